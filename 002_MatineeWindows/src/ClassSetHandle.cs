@@ -1,0 +1,40 @@
+using System.Runtime.CompilerServices;
+using System.Security;
+using System.Runtime.ConstrainedExecution;
+
+/// <summary>
+/// Non-owning wrapper: op_Implicit and IsValid both report only whether the pointer is non-null.
+/// </summary>
+internal class ClassSetHandle
+{
+	protected unsafe NativeHandleF* NativePointer;
+
+	public unsafe ClassSetHandle()
+	{
+		NativePointer = null;
+	}
+	public unsafe bool op_Implicit()
+	{
+		bool retValue = NativePointer != null;
+		return retValue;
+	}
+	// explicit conversion
+	public unsafe NativeHandleF* Get()
+	{
+		NativeHandleF* retValue = NativePointer;
+		return retValue;
+	}
+	// verifying for the presence of the data
+	public unsafe bool IsValid()
+	{
+		bool retValue = NativePointer != null;
+		return retValue;
+	}
+	/// <summary>
+	/// Overwrites the pointer without freeing the previous one.
+	/// </summary>
+	public virtual unsafe void Reset(NativeHandleF* InNativePointer)
+	{
+		NativePointer = InNativePointer;
+	}
+}
