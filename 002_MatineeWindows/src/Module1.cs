@@ -84,19 +84,19 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe FString* GetPrimaryStringField(FPerforceSourceControlProvider* provider)
 	{
-		FString* result = (FString*)((int)provider + 8L);
+		FString* result = (FString*)((byte*)provider + 8);
 		return result;
 	}
 
 	internal static unsafe FString* GetSecondaryStringField(FPerforceSourceControlProvider* provider)
 	{
-		FString* result = (FString*)((int)provider + 20L);
+		FString* result = (FString*)((byte*)provider + 20);
 		return result;
 	}
 
 	internal static unsafe FString* GetTertiaryStringField(FPerforceSourceControlProvider* provider)
 	{
-		FString* result = (FString*)((int)provider + 32L);
+		FString* result = (FString*)((byte*)provider + 32);
 		return result;
 	}
 
@@ -147,9 +147,8 @@ internal partial class Module1
 	internal static unsafe System.Collections.Generic.Dictionary<string, int> GetTagDictionary(FGameAssetDatabase* database)
 	{
 		System.Collections.Generic.Dictionary<string, int> result;
-		// The int at byte offset 196 holds a GCHandle to the managed tag dictionary. Pointers are
-		// cast to int, so this layout assumes a 32-bit process.
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)database + 196L)));
+		// The int at byte offset 196 holds a GCHandle to the managed tag dictionary.
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)database + 196)));
 		result = (System.Collections.Generic.Dictionary<string, int>)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		return result;
 	}
@@ -180,13 +179,13 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int CompareAssetClassNames(UClass* A, UClass* B)
 	{
-		int result = appStricmp(GetFStringChars((FString*)((int)ResolveClassObject(A, 0u) + 68L)), GetFStringChars((FString*)((int)ResolveClassObject(B, 0u) + 68L)));
+		int result = appStricmp(GetFStringChars((FString*)((byte*)ResolveClassObject(A, 0u) + 68)), GetFStringChars((FString*)((byte*)ResolveClassObject(B, 0u) + 68)));
 		return result;
 	}
 
 	internal static unsafe void ReleaseCommandTypeString(FObjectSupportedCommandType* commandType)
 	{
-		DestroyFString((FString*)((int)commandType + 8L));
+		DestroyFString((FString*)((byte*)commandType + 8));
 	}
 
 	internal static unsafe void ReleaseFirstNativeHandle(NativeHandleA* handle)
@@ -210,7 +209,7 @@ internal partial class Module1
 		int result = 0;
 		// Byte offset 16 of the browser holds the GCHandle of the managed control. Every browser
 		// call here resolves the control this way and does nothing when the target is null.
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null && out_ResultString != null)
 		{
@@ -221,7 +220,7 @@ internal partial class Module1
 
 	internal static unsafe void ReleaseSelectedAssetInfo(FSelectedAssetInfo* assetInfo)
 	{
-		DestroyFString((FString*)((int)assetInfo + 4L));
+		DestroyFString((FString*)((byte*)assetInfo + 4));
 	}
 
 	internal static unsafe uint IsEditableAssetPath(FString* AssetPathName)
@@ -246,10 +245,10 @@ internal partial class Module1
 		MContentBrowserControl mContentBrowserControl = null;
 		uint result;
 		MContentBrowserControl mContentBrowserControl2 = new MContentBrowserControl(browser);
-		ManagedHandleSlot* handleSlot = (ManagedHandleSlot*)((int)browser + 16L);
+		ManagedHandleSlot* handleSlot = (ManagedHandleSlot*)((byte*)browser + 16);
 		System.Runtime.InteropServices.GCHandle slotHandle = System.Runtime.InteropServices.GCHandle.FromIntPtr(new System.IntPtr(*((int*)handleSlot)));
 		slotHandle.Target = mContentBrowserControl2;
-		System.IntPtr gCHandle2 = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle2 = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle2).Target;
 		result = ((mContentBrowserControl == null) ? 0u : mContentBrowserControl.InitContentBrowser(InParentBrowser, InParentWindowHandle));
 		return result;
@@ -259,14 +258,14 @@ internal partial class Module1
 	{
 		// There is no null check here, so this must only be called after InitializeContentBrowser
 		// has set the target.
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		((MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target).Resize(hWndParent, x, y, Width, Height);
 	}
 
 	internal static unsafe void FocusContentBrowser(FContentBrowser* browser)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -280,7 +279,7 @@ internal partial class Module1
 		MContentBrowserControl mContentBrowserControl = null;
 		// The handle is read at offset 12 from this pointer, 4 bytes before the usual 16, so the
 		// pointer passed here is expected to point 4 bytes past the browser's base.
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser - 4L + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser - 4 + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -291,7 +290,7 @@ internal partial class Module1
 	internal static unsafe void SyncBrowserToObjects(FContentBrowser* browser, ObjectList* InObjects)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -302,7 +301,7 @@ internal partial class Module1
 	internal static unsafe void SyncBrowserToPackages(FContentBrowser* browser, NativeHandleM* InPackages)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -313,7 +312,7 @@ internal partial class Module1
 	internal static unsafe void CreateBrowserCollection(FContentBrowser* browser, FString* InCollectionName)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -324,7 +323,7 @@ internal partial class Module1
 	internal static unsafe void DestroyBrowserCollection(FContentBrowser* browser, FString* InCollectionName)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -335,7 +334,7 @@ internal partial class Module1
 	internal static unsafe void SelectBrowserCollection(FContentBrowser* browser, FString* InCollectionToSelect, EGADCollection.Type InCollectionType)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -346,7 +345,7 @@ internal partial class Module1
 	internal static unsafe void GoToBrowserSearch(FContentBrowser* browser)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -359,7 +358,7 @@ internal partial class Module1
 		MContentBrowserControl mContentBrowserControl = null;
 		// Event callbacks pass a pointer 8 bytes into the browser, so offset 16 becomes 8 here and
 		// the flag at 20 becomes 12.
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser - 8L + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser - 8 + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -370,7 +369,7 @@ internal partial class Module1
 					// The flag at offset 20 is the selection-authority flag set by
 					// OnSelectionAuthorityGained. Selection is loaded only while the browser holds
 					// authority.
-					if (*((int*)((int)browser - 8L + 20L)) != 0)
+					if (*((int*)((byte*)browser - 8 + 20)) != 0)
 					{
 						mContentBrowserControl.LoadSelectedObjectsIfNeeded();
 					}
@@ -384,7 +383,7 @@ internal partial class Module1
 					// authority.
 					mContentBrowserControl.RequestAssetListUpdate(AssetListRefreshMode.UIOnly, 0u, 1u);
 					mContentBrowserControl.RequestPackageListUpdate(false, 0);
-					if (*((int*)((int)browser - 8L + 20L)) != 0)
+					if (*((int*)((byte*)browser - 8 + 20)) != 0)
 					{
 						mContentBrowserControl.SyncSelectedObjectsWithGlobalSelectionSet();
 					}
@@ -402,7 +401,7 @@ internal partial class Module1
 	internal static unsafe void HandleBrowserEventFlags(FContentBrowser* browser, ECallbackEventType InType, uint InFlags)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser - 8L + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser - 8 + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		// A refresh goes through only for RefreshEditor events that have bit 0 of the flags set.
 		if (mContentBrowserControl != null && InType == ECallbackEventType.RefreshEditor && (InFlags & 1u) != 0u)
@@ -416,7 +415,7 @@ internal partial class Module1
 	internal static unsafe void HandleBrowserObjectEvent(FContentBrowser* browser, ECallbackEventType Event, UObject* InObject)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser - 8L + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser - 8 + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -431,7 +430,7 @@ internal partial class Module1
 	internal static unsafe void OnSelectionAuthorityGained(FContentBrowser* browser)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -443,7 +442,7 @@ internal partial class Module1
 	internal static unsafe void OnSelectionAuthorityLost(FContentBrowser* browser)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)browser + 16L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
@@ -839,7 +838,7 @@ internal partial class Module1
 
 	internal static unsafe FString* GetNameStringField(FGameAssetDatabase* database)
 	{
-		FString* result = (FString*)((int)database + 4L);
+		FString* result = (FString*)((byte*)database + 4);
 		return result;
 	}
 
@@ -941,7 +940,7 @@ internal partial class Module1
 
 	internal static unsafe string GetNameString(FGameAssetDatabase* database)
 	{
-		string result = ConvertFStringToString((FString*)((int)database + 4L));
+		string result = ConvertFStringToString((FString*)((byte*)database + 4));
 		return result;
 	}
 
@@ -1000,19 +999,19 @@ internal partial class Module1
 	{
 		// Offset 8 holds the GCHandle of the panel, and it must be set, because there is no null
 		// check.
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)window + 8L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)window + 8)));
 		((MWPFPanel)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target).RefreshAllProperties();
 	}
 
 	internal static unsafe uint IsMeshPaintPanelMouseOver(FMeshPaintWindow* window)
 	{
 		System.Windows.FrameworkElement frameworkElement = null;
-		System.IntPtr gCHandle = new System.IntPtr(*((int*)((int)window + 8L)));
+		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)window + 8)));
 		// The window wrapper at offset 4 is read only when the panel handle at offset 8 has a
 		// target. The result is 1 only when the mouse is over the root visual.
 		if (System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target != null)
 		{
-			System.IntPtr gCHandle2 = new System.IntPtr(*((int*)((int)window + 4L)));
+			System.IntPtr gCHandle2 = new System.IntPtr(*((int*)((byte*)window + 4)));
 			frameworkElement = (System.Windows.FrameworkElement)(object)((MWPFWindowWrapper)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle2).Target).GetRootVisual();
 			bool isMouseOver = frameworkElement.IsMouseOver;
 			if (isMouseOver)
