@@ -58,7 +58,7 @@ unsafe internal partial class NativeHandleDisposable : NativeHandleHolder, IDisp
     {
         // Passing the pointer already held does nothing. Any other pointer frees the current one
         // first, and the wrapper then owns the new one.
-        if( (int) InNativePointer != (int) NativePointer )
+        if( (nint) InNativePointer != (nint) NativePointer )
         {
             ReleaseNativePointer();
             NativePointer = InNativePointer;
@@ -153,7 +153,7 @@ unsafe internal partial class NativeTargetDisposable : NativeTargetHolder, IDisp
     {
         // Passing the same pointer is a no-op; any other pointer frees the current one before
         // taking ownership.
-        if( (int) InNativePointer != (int) NativePointer )
+        if( (nint) InNativePointer != (nint) NativePointer )
         {
             ReleaseNativePointer();
             NativePointer = InNativePointer;

@@ -722,7 +722,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                 }
             }
             // Try and add the tags to all assets in the list
-            TagResult = Module1.RemoveTagFromAssetsNative(GameAssetDB, NamesToBeTagged, TagToAdd);
+            TagResult = Module1.AddTagToAssets(GameAssetDB, NamesToBeTagged, TagToAdd);
         }
 
         // Handle status messages
@@ -769,7 +769,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                 }
             }
             // Try and remove the tags from all assets in this list
-            TagResult = Module1.AddTagToAssetsNative(GameAssetDB, NamesToRemove, TagToRemove);
+            TagResult = Module1.RemoveTagFromAssets(GameAssetDB, NamesToRemove, TagToRemove);
         }
 
         // Handle status messages

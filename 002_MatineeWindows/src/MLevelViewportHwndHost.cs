@@ -15,7 +15,7 @@ using MatineeWindows.ViewportControls;
 using U2ViewportHost;
 
 
-internal class MLevelViewportHwndHost : System.Windows.Interop.HwndHost
+internal partial class MLevelViewportHwndHost : System.Windows.Interop.HwndHost
 {
 
     private ELevelViewportType InitialViewportType;

@@ -370,7 +370,7 @@ internal partial class Module1
     internal static unsafe System.UInt32 InitializeLightmapResRatioWindow(FLightmapResRatioWindow* param_this, HWND__* InParentWindowHandle)
     {
         var OutLRRWindow = new MLightmapResRatioWindow();
-        AssignLightmapHandle((msclr.ManagedLightmapHandle*)((byte*)param_this + 4), OutLRRWindow);
+        AssignLightmapHandle((MarshalSupport.ManagedLightmapHandle*)((byte*)param_this + 4), OutLRRWindow);
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
         var OutResult = ((MLightmapResRatioWindow)Temp.Target).InitLightmapResRatioWindow(InParentWindowHandle);
         return OutResult;
@@ -698,9 +698,9 @@ internal partial class Module1
     internal static unsafe System.UInt32 InitializeLandscapeEditWindow(FLandscapeEditWindow* param_this, FEdModeLandscape* InLandscapeEditSystem, HWND__* InParentWindowHandle)
     {
         var OutLEWindow = new MLandscapeEditWindow(InLandscapeEditSystem);
-        // AssignLandscapeHandle fills the slot at offset 4, which is then read back to reach the
+        // AssignLandscapeEditHandle fills the slot at offset 4, which is then read back to reach the
         // new window.
-        AssignLandscapeHandle((msclr.ManagedLandscapeHandle*)((byte*)param_this + 4), OutLEWindow);
+        AssignLandscapeEditHandle((MarshalSupport.ManagedLandscapeHandle*)((byte*)param_this + 4), OutLEWindow);
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
         var OutResult = ((MLandscapeEditWindow)Temp.Target).InitLandscapeEditWindow(InParentWindowHandle);
         return OutResult;

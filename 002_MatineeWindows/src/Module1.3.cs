@@ -6,7 +6,7 @@ internal partial class Module1
 /// This is native deallocation of untyped memory, so no destructor runs. Callers run
 /// DestructWelcomeScreen first.
 /// </summary>
-[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+[System.Runtime.InteropServices.DllImport("libc", EntryPoint = "free")]
 [System.Security.SuppressUnmanagedCodeSecurity]
 public static extern unsafe void delete(void* p0);
 internal static unsafe void NotifyLandscapeToolChanged(FLandscapeEditWindow* window, int ToolIndex)

@@ -10,15 +10,16 @@ using b;
 internal unsafe partial class Module1
 {
 	/// <summary>
-	/// Capacity of the app-domain exit list, counted in 4-byte slots. The begin and end pointers
+	/// Capacity of the app-domain exit list, counted in pointer-sized slots. The begin and end pointers
 	/// below are stored encoded and are decoded only while the lock is held.
 	/// </summary>
 	[FixedAddressValueType]
 	internal static uint __exit_list_size_app_domain;
+	// The lists' entries are function pointers, held as void*: Mono can't load a pointer-to-function-pointer type.
 	[FixedAddressValueType]
-	internal static delegate*<void>* __onexitbegin_app_domain;
+	internal static void** __onexitbegin_app_domain;
 	[FixedAddressValueType]
-	internal static delegate*<void>* __onexitend_app_domain;
+	internal static void** __onexitend_app_domain;
 
 	[FixedAddressValueType]
 	internal static void* HandlePointer;
@@ -180,7 +181,7 @@ internal unsafe partial class Module1
 	/// Appends func to the encoded exit list and returns 0. It returns -1 when func is null, when
 	/// the lock cannot be taken, or when memory runs out.
 	/// </summary>
-	internal static int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, delegate*<void>** __ponexitend_e, delegate*<void>** __ponexitbegin_e)
+	internal static int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, void*** __ponexitend_e, void*** __ponexitbegin_e)
 	{
 		bool doUnlock = true;
 		delegate*<void> error = null;
@@ -196,8 +197,8 @@ internal unsafe partial class Module1
 			{
 				try
 				{
-					delegate*<void>* ponexitbegin_e = (delegate*<void>*)_decode_pointer(*__ponexitbegin_e);
-					delegate*<void>* ponexitend_e = (delegate*<void>*)_decode_pointer(*__ponexitend_e);
+					void** ponexitbegin_e = (void**)_decode_pointer(*__ponexitbegin_e);
+					void** ponexitend_e = (void**)_decode_pointer(*__ponexitend_e);
 					// Grows only when the list is full. For example, a size of 32 with 32 entries
 					// used gives 31 < 32.
 					if ((*__pexit_list_size - 1) < (ulong)(ponexitend_e - ponexitbegin_e))
@@ -206,23 +207,22 @@ internal unsafe partial class Module1
 						{
 							uint add;
 
-							// The buffer grows by min(size*4, 2048) bytes and the capacity by
-							// min(size, 512) slots. For example, 32 slots (128 bytes) become 64
-							// slots (256 bytes).
-							if (*__pexit_list_size * 4 < 2048)
+							// The buffer and the capacity grow by min(size, 512) slots. For example,
+							// 32 slots become 64 slots.
+							if (*__pexit_list_size < 512)
 							{
-								add = *__pexit_list_size * 4;
+								add = *__pexit_list_size * (uint)sizeof(void*);
 							}
 							else
 							{
-								add = 2048;
+								add = 512 * (uint)sizeof(void*);
 							}
-							IntPtr pbuf = Marshal.ReAllocHGlobal(new IntPtr(ponexitbegin_e), new IntPtr(*__pexit_list_size * 4 + add));
+							IntPtr pbuf = Marshal.ReAllocHGlobal(new IntPtr(ponexitbegin_e), new IntPtr(*__pexit_list_size * sizeof(void*) + add));
 
 							// ReAllocHGlobal may move the block, so the end pointer is rebuilt
 							// from its byte offset before begin is replaced.
-							ponexitend_e = (delegate*<void>*)((byte*)pbuf.ToPointer() + ((byte*)ponexitend_e - (byte*)ponexitbegin_e));
-							ponexitbegin_e = (delegate*<void>*)pbuf.ToPointer();
+							ponexitend_e = (void**)((byte*)pbuf.ToPointer() + ((byte*)ponexitend_e - (byte*)ponexitbegin_e));
+							ponexitbegin_e = (void**)pbuf.ToPointer();
 							uint inc;
 							if (512 < *__pexit_list_size)
 							{
@@ -237,9 +237,9 @@ internal unsafe partial class Module1
 						catch (OutOfMemoryException)
 						{
 							// Out of memory: retry with a small fixed growth.
-							IntPtr pbuf = Marshal.ReAllocHGlobal(new IntPtr(ponexitbegin_e), new IntPtr(*__pexit_list_size * 4 + 8));
-							ponexitend_e = (delegate*<void>*)((byte*)pbuf.ToPointer() + ((byte*)ponexitend_e - (byte*)ponexitbegin_e));
-							ponexitbegin_e = (delegate*<void>*)pbuf.ToPointer();
+							IntPtr pbuf = Marshal.ReAllocHGlobal(new IntPtr(ponexitbegin_e), new IntPtr((*__pexit_list_size + 4) * sizeof(void*)));
+							ponexitend_e = (void**)((byte*)pbuf.ToPointer() + ((byte*)ponexitend_e - (byte*)ponexitbegin_e));
+							ponexitbegin_e = (void**)pbuf.ToPointer();
 							*__pexit_list_size += 4;
 						}
 					}
@@ -249,8 +249,8 @@ internal unsafe partial class Module1
 					// Set only after the store, so it also serves as the success flag. An
 					// out-of-memory failure leaves it null and returns -1.
 					error = func;
-					*__ponexitbegin_e = (delegate*<void>*)_encode_pointer(ponexitbegin_e);
-					*__ponexitend_e = (delegate*<void>*)_encode_pointer(ponexitend_e);
+					*__ponexitbegin_e = (void**)_encode_pointer(ponexitbegin_e);
+					*__ponexitend_e = (void**)_encode_pointer(ponexitend_e);
 				}
 				catch (OutOfMemoryException)
 				{
@@ -272,14 +272,14 @@ internal unsafe partial class Module1
 	{
 		bool doUnlock = true;
 
-		// Allocates 32 slots of 4 bytes. Returns 1 only when the init lock was acquired, otherwise
+		// Allocates 32 pointer-sized slots. Returns 1 only when the init lock was acquired, otherwise
 		// 0.
 		Debug.Assert(AppDomain.CurrentDomain.IsDefaultAppDomain(), "This function must be called in the default domain");
 		int number = 0;
 		if (AcquireInitLock() == doUnlock)
 		{
-			IntPtr buffer = Marshal.AllocHGlobal(4 * 32);
-			jam = (delegate*<void>*)_encode_pointer(buffer.ToPointer());
+			IntPtr buffer = Marshal.AllocHGlobal(sizeof(void*) * 32);
+			jam = (void**)_encode_pointer(buffer.ToPointer());
 			jan = jam;
 			jal = 32;
 			number = 1;
@@ -297,8 +297,8 @@ internal unsafe partial class Module1
 		int number;
 		if (AcquireInitLock() == doUnlock)
 		{
-			IntPtr buffer = Marshal.AllocHGlobal(4 * 32);
-			__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(buffer.ToPointer());
+			IntPtr buffer = Marshal.AllocHGlobal(sizeof(void*) * 32);
+			__onexitbegin_app_domain = (void**)_encode_pointer(buffer.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32;
 		}

@@ -140,7 +140,7 @@ internal partial class Module1
 
 	internal static unsafe uint HasSharedHandle()
 	{
-		uint result = ((SharedHandle != null) ? 1u : 0u);
+		uint result = ((HandlePointer != null) ? 1u : 0u);
 		return result;
 	}
 
@@ -316,7 +316,7 @@ internal partial class Module1
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
-			mContentBrowserControl.CreateCollection(ConvertFStringToString(InCollectionName), ContentBrowser.EBrowserCollectionType.Local);
+			mContentBrowserControl.CreateCollection(ConvertFStringToString(InCollectionName), ContentBrowser.EBrowserCollectionType.CT_LocalCollection);
 		}
 	}
 
@@ -327,7 +327,7 @@ internal partial class Module1
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
-			mContentBrowserControl.DestroyCollection(ConvertFStringToString(InCollectionName), ContentBrowser.EBrowserCollectionType.Local);
+			mContentBrowserControl.DestroyCollection(ConvertFStringToString(InCollectionName), ContentBrowser.EBrowserCollectionType.CT_LocalCollection);
 		}
 	}
 
@@ -338,7 +338,7 @@ internal partial class Module1
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
-			mContentBrowserControl.SelectCollection(ConvertFStringToString(InCollectionToSelect), InCollectionType);
+			mContentBrowserControl.SelectCollection(ConvertFStringToString(InCollectionToSelect), (ContentBrowser.EBrowserCollectionType)InCollectionType);
 		}
 	}
 
@@ -545,12 +545,12 @@ internal partial class Module1
 		// The asset list is captured before any change, so later steps work from the assets that
 		// held the current tag at entry.
 		GetAssetsWithTag(database, InCurrentTagName, out list);
-		// The new tag must already exist; this method does not create it.
+		// HasTag creates the new tag when it does not exist yet.
 		if (!HasTag(database, InNewTagName))
 		{
 			result = false;
 		}
-		else if (list.Count > 0 && !RemoveTagFromAssets(database, (System.Collections.Generic.ICollection<string>)list, InNewTagName))
+		else if (list.Count > 0 && !AddTagToAssets(database, (System.Collections.Generic.ICollection<string>)list, InNewTagName))
 		{
 			result = false;
 		}
@@ -566,8 +566,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// For a local collection this creates the tag and always returns true. Other types only report
-	/// whether the tag already exists.
+	/// For a local collection this creates the tag and always returns true. Other types create the
+	/// tag through HasTag and report whether it exists afterwards.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool HasCollection(FGameAssetDatabase* database, string InCollectionName, EGADCollection.Type InType)
@@ -664,7 +664,7 @@ internal partial class Module1
 		list = new System.Collections.Generic.List<string>();
 		// The tag list comes first and is then walked in full. Each tag is removed from the asset
 		// through the local-tag path.
-		GetTagsForAsset(database, InAssetFullName, ETagQueryOptions.Type.None, out list);
+		GetTagListForAssetSearch(database, InAssetFullName, ETagQueryOptions.Type.TQO_AllTags, out list);
 		System.Collections.Generic.List<string>.Enumerator enumerator = list.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
@@ -685,7 +685,7 @@ internal partial class Module1
 		}
 		else
 		{
-			result = RemoveTagFromAssets(database, InAssetFullNames, BuildSystemTag(eSystemTagType, InCollectionName));
+			result = AddTagToAssets(database, InAssetFullNames, BuildSystemTag(eSystemTagType, InCollectionName));
 		}
 		bool result2 = result;
 		return result2;
@@ -757,7 +757,7 @@ internal partial class Module1
 		}
 		else
 		{
-			result = AddTagToAssets(database, InAssetFullNames, BuildSystemTag(eSystemTagType, InCollectionName));
+			result = RemoveTagFromAssets(database, InAssetFullNames, BuildSystemTag(eSystemTagType, InCollectionName));
 		}
 		bool result2 = result;
 		return result2;
@@ -897,7 +897,7 @@ internal partial class Module1
 					result = Tag.Substring(num + 1);
 					// For private collections this removes everything up to and including the
 					// first user delimiter, reversing the prefix added by BuildSystemTag.
-					if (IsTagOfType(Tag, EGADCollection.Type.ePrivate))
+					if (IsTagOfType(Tag, EGADCollection.Type.Private))
 					{
 						int num2 = result.IndexOf(GADDefs.PrivateCollectionUserDelimiter);
 						if (num2 != -1)

@@ -1,0 +1,55 @@
+using System;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// The mesh paint window's native half: the GCHandles of its frame (offset 4) and of its panel
+/// (offset 8), then the brush settings that the editor's mesh paint mode paints with.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 20)]
+internal struct FMeshPaintWindow
+{
+	[FieldOffset(4)] public MarshalSupport.NativeWpfFrameHandle Frame;
+	[FieldOffset(8)] public MarshalSupport.MeshPaintWindowHandle Panel;
+	[FieldOffset(12)] public float BrushRadius;
+	[FieldOffset(16)] public float Strength;
+}
+
+/// <summary>The mesh paint panel: edits the brush settings of its native half.</summary>
+unsafe class MMeshPaintWindow : MWPFPanel
+{
+	FMeshPaintWindow* NativeWindow;
+
+	public MMeshPaintWindow(FMeshPaintWindow* InNativeWindow)
+		: base("MeshPaintWindow.xaml")
+	{
+		NativeWindow = InNativeWindow;
+	}
+
+	public float BrushRadius
+	{
+		get { return NativeWindow->BrushRadius; }
+		set { NativeWindow->BrushRadius = value; }
+	}
+
+	public float Strength
+	{
+		get { return NativeWindow->Strength; }
+		set { NativeWindow->Strength = value; }
+	}
+}
+
+internal partial class Module1
+{
+	/// <summary>
+	/// Creates the mesh paint frame and panel for their native half, keeps their handles at offsets
+	/// 4 and 8 and shows the panel in the frame.
+	/// </summary>
+	internal static unsafe void InitializeMeshPaintWindow(FMeshPaintWindow* param_this, HWND__* InParentWindowHandle)
+	{
+		var Frame = new MWPFFrame(InParentWindowHandle, "Mesh Paint");
+		var Panel = new MMeshPaintWindow(param_this);
+		CreateWpfFrameReference(&param_this->Frame, Frame);
+		CreateMeshPaintWindowHandle(&param_this->Panel, Panel);
+		Frame.SetContentAndShow(Panel);
+	}
+}
