@@ -124,6 +124,7 @@ public unsafe class GameAssetDatabaseTests : IDisposable
 		Assert.Equal("Mine", Module1.GetTagValue(mine));
 		Assert.True(Module1.IsMyUserCollection(mine));
 		Assert.False(Module1.IsMyUserCollection("[PrivateCollection]someone" + GADDefs.PrivateCollectionUserDelimiter + "Mine"));
+		Assert.Equal(ESystemTagType.Invalid, Module1.ParseSystemTagType("Props"));
 		Assert.Equal(ESystemTagType.Invalid, Module1.ParseSystemTagType("[SharedCollection"));
 		Assert.Equal("", Module1.GetTagValue("[SharedCollection"));
 	}
