@@ -12,7 +12,7 @@ using System.Runtime.InteropServices;
 
 /// <summary>The editor application: the folders last used by its file dialogs.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 48)]
-public struct WxUnrealEdApp
+public struct WxEditorApp
 {
 	[FieldOffset(0)] public FString LastExportDirectory;
 	[FieldOffset(12)] public FString LastImportDirectory;
@@ -27,7 +27,7 @@ public struct WxBrowserManager
 }
 
 /// <summary>The editor engine; it holds the browser manager.</summary>
-public struct UUnrealEdEngine
+public struct UEditorEngine
 {
 	public WxBrowserManager BrowserManager;
 }
@@ -46,7 +46,7 @@ public struct WxContentBrowserHost
 
 /// <summary>A browsable type, an object: the name the browser lists it by, its classes and the border color of its assets.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 260)]
-public struct UGenericBrowserType
+public struct UBrowsableType
 {
 	[FieldOffset(0)] public UObject Object;
 	[FieldOffset(224)] public FString Description;
@@ -127,8 +127,8 @@ internal partial class Module1
 		return Result;
 	}
 
-	internal static unsafe WxUnrealEdApp* GApp = AllocHostStruct<WxUnrealEdApp>();
-	internal static unsafe UUnrealEdEngine* GUnrealEd = AllocHostStruct<UUnrealEdEngine>();
+	internal static unsafe WxEditorApp* GApp = AllocHostStruct<WxEditorApp>();
+	internal static unsafe UEditorEngine* GUnrealEd = AllocHostStruct<UEditorEngine>();
 	/// <summary>Nonzero while a play-in-editor world runs.</summary>
 	internal static int GIsPlayInEditorWorld;
 
@@ -443,7 +443,7 @@ internal partial class Module1
 
 	// ---- The editor's configuration ----
 
-	/// <summary>The browsable types (UGenericBrowserType*).</summary>
+	/// <summary>The browsable types (UBrowsableType*).</summary>
 	internal static readonly List<IntPtr> GBrowsableTypes = new List<IntPtr>();
 	/// <summary>The factory classes that make new objects (UClass*).</summary>
 	internal static readonly List<IntPtr> GFactoryClasses = new List<IntPtr>();
@@ -468,9 +468,9 @@ internal partial class Module1
 	internal static unsafe void appGetQuarantineAssetTypeNames(FStringArray* OutNames) { CopyListToFStringArray(GQuarantineAssetTypeNames, OutNames); }
 	internal static unsafe void appGetRecentObjectNames(FStringArray* OutNames) { CopyListToFStringArray(GRecentObjectNames, OutNames); }
 
-	internal static unsafe FString* GetOptionName(UObject* Type) { return &((UGenericBrowserType*)Type)->Description; }
-	internal static unsafe NativeHandleF* GetBrowsableTypeClasses(UObject* Type) { return &((UGenericBrowserType*)Type)->SupportedClasses; }
-	internal static unsafe FColor* GetBorderColor(UObject* Type) { return &((UGenericBrowserType*)Type)->BorderColor; }
+	internal static unsafe FString* GetOptionName(UObject* Type) { return &((UBrowsableType*)Type)->Description; }
+	internal static unsafe NativeHandleF* GetBrowsableTypeClasses(UObject* Type) { return &((UBrowsableType*)Type)->SupportedClasses; }
+	internal static unsafe FColor* GetBorderColor(UObject* Type) { return &((UBrowsableType*)Type)->BorderColor; }
 
 	/// <summary>The factories' default objects, by factory class.</summary>
 	private static readonly Dictionary<IntPtr, IntPtr> GFactoryDefaults = new Dictionary<IntPtr, IntPtr>();
@@ -500,7 +500,7 @@ internal partial class Module1
 	internal static readonly Dictionary<int, bool> GBrowserPanesShown = new Dictionary<int, bool>();
 	internal static readonly HashSet<int> GFloatingBrowserPanes = new HashSet<int>();
 
-	internal static unsafe WxBrowserManager* GetBrowserManager(UUnrealEdEngine* Editor) { return &Editor->BrowserManager; }
+	internal static unsafe WxBrowserManager* GetBrowserManager(UEditorEngine* Editor) { return &Editor->BrowserManager; }
 	internal static unsafe int GetBrowserPaneId(WxBrowser* Browser) { return Browser->PaneId; }
 	internal static unsafe void ShowBrowserPane(WxBrowserManager* Manager, int PaneId, uint bShow) { GBrowserPanesShown[PaneId] = bShow != 0; }
 

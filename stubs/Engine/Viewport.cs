@@ -1,5 +1,5 @@
 // Stand-in for the editor's native host: the level viewports (their types and the editor's viewport
-// client, which owns the viewport's child window) and the sequence (Matinee) editor whose director
+// client, which owns the viewport's child window) and the sequence editor whose director
 // and record panels the module shows. The viewport's window is a user32 child window, so it works
 // where WPF does. Memory comes from Marshal.AllocHGlobal.
 using System;
