@@ -31,6 +31,8 @@ unsafe class MColorPickerPanel : MWPFPanel
 		{
 			CurrentColor = Module1.ConvertFColorToMediaColor((FColor*)ColorTargets[0]);
 		}
+		// The view was bound (base constructor) before the color was read: it shows it now.
+		RefreshAllProperties();
 		((Button)LogicalTreeHelper.FindLogicalNode(this, "OKButton")).Click += OnOKClicked;
 		ColorPickerPanels.Add(this);
 	}

@@ -14,8 +14,11 @@ internal struct FMeshPaintWindow
 	[FieldOffset(16)] public float Strength;
 }
 
-/// <summary>The mesh paint panel: edits the brush settings of its native half.</summary>
-unsafe class MMeshPaintWindow : MWPFPanel
+/// <summary>
+/// The mesh paint panel: edits the brush settings of its native half. The panel slot disposes the
+/// panel it lets go of (SetMeshPaintWindow).
+/// </summary>
+unsafe class MMeshPaintWindow : MWPFPanel, IDisposable
 {
 	FMeshPaintWindow* NativeWindow;
 
@@ -23,6 +26,14 @@ unsafe class MMeshPaintWindow : MWPFPanel
 		: base("MeshPaintWindow.xaml")
 	{
 		NativeWindow = InNativeWindow;
+		// The view was bound (base constructor) before the native half was known: it reads it now.
+		RefreshAllProperties();
+	}
+
+	/// <summary>The native half let go of the panel: the panel no longer reaches it.</summary>
+	public void Dispose()
+	{
+		NativeWindow = null;
 	}
 
 	public float BrushRadius

@@ -57,6 +57,8 @@ namespace ContentBrowser
 			Panel.Children.Add(FilterPanel);
 			Panel.Children.Add(AssetView);
 			Content = Panel;
+			// The editor gives the browser keyboard focus (Focus), which a UserControl refuses by default.
+			Focusable = true;
 		}
 
 		/// <summary>Hooks the control to the editor: the filter options, the selection, the sources and the commands.</summary>
