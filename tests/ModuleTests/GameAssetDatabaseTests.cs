@@ -52,10 +52,18 @@ public unsafe class GameAssetDatabaseTests : IDisposable
 	[Fact]
 	public void TaggingAddsAndRemovesTagsOnAssets()
 	{
+		// Through the host's entry points, with its strings and string lists.
 		FGameAssetDatabase* database = Open(JournalFileName);
-		Assert.True(Module1.AddTagToAssets(database, new[] { "A", "B" }, "Props"));
+		FString tag = default(FString);
+		FStringArray names = default(FStringArray);
+		Module1.SetFString(&tag, "Props");
+		Module1.CopyListToFStringArray(new[] { "A", "B" }, &names);
+		Assert.Equal(1u, Module1.AddTagToAssetsNative(database, &names, &tag));
 		Assert.Equal(new[] { "A", "B" }, AssetsWithTag(database, "Props"));
-		Assert.True(Module1.RemoveTagFromAssets(database, new[] { "A" }, "Props"));
+		Module1.CopyListToFStringArray(new[] { "A" }, &names);
+		Assert.Equal(1u, Module1.RemoveTagFromAssetsNative(database, &names, &tag));
+		Module1.DestroyFString(&tag);
+		Module1.DestroyFStringArray(&names);
 		List<string> tagsOfA, tagsOfB;
 		Module1.GetTagListForAssetSearch(database, "A", ETagQueryOptions.Type.TQO_AllTags, out tagsOfA);
 		Module1.GetTagListForAssetSearch(database, "B", ETagQueryOptions.Type.TQO_AllTags, out tagsOfB);
@@ -69,6 +77,7 @@ public unsafe class GameAssetDatabaseTests : IDisposable
 		FGameAssetDatabase* database = Open(JournalFileName);
 		Module1.AddTagToAssets(database, new[] { "A", "B" }, "Props");
 		Module1.AddTagToAssets(database, new[] { "A" }, "Red");
+		Module1.AddTagToAssets(database, new[] { "C" }, "Blue");
 		List<string> assets;
 		Module1.FindAssetsWithTags(database, new List<string> { "Props", "Red" }, out assets);
 		Assert.Equal(new[] { "A" }, assets);
@@ -96,6 +105,10 @@ public unsafe class GameAssetDatabaseTests : IDisposable
 			Assert.Equal(new[] { "A" }, assets);
 		}
 		Assert.Contains(Module1.AddPrivateCollectionUserPrefix("Mine"), string.Join(",", Tags(database, ETagQueryOptions.Type.TQO_System)));
+		Assert.True(Module1.MoveCollection(database, "Mine", EGADCollection.Type.Local, "There", EGADCollection.Type.Local, true));
+		List<string> moved;
+		Module1.GetAssetsInCollection(database, "There", EGADCollection.Type.Local, out moved);
+		Assert.Equal(new[] { "A" }, moved);
 		Assert.True(Module1.RemoveCollection(database, "Mine", EGADCollection.Type.Shared));
 		Assert.Equal(2, Tags(database, ETagQueryOptions.Type.TQO_System).Count);
 	}
@@ -109,7 +122,13 @@ public unsafe class GameAssetDatabaseTests : IDisposable
 		Module1.HasCollection(database, "Here", EGADCollection.Type.Local);
 		Module1.AddAssetsToCollection(database, "Here", EGADCollection.Type.Local, new[] { "C" });
 		Module1.ReTagAsset(database, "C", "[Ghost]1", true);
+		Module1.HasTag(database, "Empty");
+		Module1.HasTag(database, "Gone");
+		Module1.RemoveTag(database, "Gone");
 		FGameAssetDatabase* restarted = Open(JournalFileName);
+		List<string> userTags = Tags(restarted, ETagQueryOptions.Type.TQO_UserDefined);
+		userTags.Sort();
+		Assert.Equal(new[] { "Empty", "Props" }, userTags);
 		Assert.Equal(new[] { "A" }, AssetsWithTag(restarted, "Props"));
 		Assert.Equal(new[] { "C" }, AssetsWithTag(restarted, "[LocalCollection]Here"));
 		Assert.Empty(AssetsWithTag(restarted, "[Ghost]1"));

@@ -3,11 +3,16 @@ using Xunit;
 
 public unsafe class ModuleStartupTests
 {
-	private static int Calls;
+	private static string Calls = "";
 
-	private static void CountCall()
+	private static void First()
 	{
-		Calls++;
+		Calls += "1";
+	}
+
+	private static void Second()
+	{
+		Calls += "2";
 	}
 
 	[Fact]
@@ -26,10 +31,12 @@ public unsafe class ModuleStartupTests
 		fixed (void*** pend = &Module1.__onexitend_app_domain)
 		fixed (void*** pbegin = &Module1.__onexitbegin_app_domain)
 		{
-			Assert.Equal(0, Module1._atexit_helper(&CountCall, size, pend, pbegin));
+			Assert.Equal(0, Module1._atexit_helper(&First, size, pend, pbegin));
+			Assert.Equal(0, Module1._atexit_helper(&Second, size, pend, pbegin));
 		}
+		// Newest first, each once.
 		Module1.ModuleExit(null, EventArgs.Empty);
 		Module1.ModuleExit(null, EventArgs.Empty);
-		Assert.Equal(1, Calls);
+		Assert.Equal("21", Calls);
 	}
 }

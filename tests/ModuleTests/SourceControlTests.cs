@@ -17,6 +17,7 @@ public unsafe class SourceControlTests
 		FSourceControlCommand Command = default(FSourceControlCommand);
 		Command.Operation = Operation;
 		uint Result = Module1.ExecutePerforceCommand(Provider, &Command);
+		Assert.Equal((int)Result, Command.Result);
 		if (Result != 0)
 		{
 			Module1.UpdateProviderEnabledFlag(Provider, &Command);
