@@ -63,7 +63,7 @@ unsafe class MConsolidateObjectsPanel : MWPFPanel
 			UObject* Object = (UObject*)InProposedObjects->Data[Index];
 			if (IsCompatible(Object))
 			{
-				Module1.AppendObject(OutCompatibleObjects, Object);
+				Module1.AddObject(OutCompatibleObjects, Object);
 			}
 			else
 			{
