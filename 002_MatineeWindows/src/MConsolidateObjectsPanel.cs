@@ -98,7 +98,7 @@ internal partial class Module1
 	{
 		if (ConsolidateWindowInstance == null)
 		{
-			ConsolidateWindowInstance = (FConsolidateWindow*)Marshal.AllocHGlobal(sizeof(FConsolidateWindow));
+			ConsolidateWindowInstance = (FConsolidateWindow*)malloc((System.UIntPtr)sizeof(FConsolidateWindow));
 			CreateWpfFrameHandleFor(&ConsolidateWindowInstance->Frame, new MWPFFrame(null, "Consolidate Objects"));
 			CreateConsolidateObjectsPanelHandleFor(&ConsolidateWindowInstance->Panel, new MConsolidateObjectsPanel());
 		}

@@ -186,11 +186,23 @@ internal partial class Module1
 {
     /// <summary>
     /// Creates the MK2Panel showing InDMC in the host panel and stores it in the panel's handle
-    /// slot at offset 336 (allocated by the host panel, as the focus handler reads it).
+    /// slot at offset 336 (allocated by ConstructK2HostPanel, as the focus handler reads it).
     /// </summary>
     internal static unsafe void InitializeK2Panel(WxK2HostPanel* param_this, UDMC_Prototype* InDMC, FK2OwnerInterface* InOwnerInt)
     {
         var NewPanel = new MK2Panel((wxWindow*)param_this, InDMC, InOwnerInt);
         SetPanelTarget((NativePanelHandle*)((byte*)param_this + 336), NewPanel);
+    }
+
+    /// <summary>The host made the K2 host panel: its slot at 336 gets an empty handle.</summary>
+    internal static unsafe void ConstructK2HostPanel(WxK2HostPanel* param_this)
+    {
+        AllocPanelHandle((NativePanelHandle*)((byte*)param_this + 336));
+    }
+
+    /// <summary>The host destroys the K2 host panel: its slot is freed and the panel let go.</summary>
+    internal static unsafe void DestructK2HostPanel(WxK2HostPanel* param_this)
+    {
+        FreePanelHandle((NativePanelHandle*)((byte*)param_this + 336));
     }
 }

@@ -74,9 +74,26 @@ internal partial class Module1
 	internal static unsafe System.UInt32 InitializeLightingToolsWindow(FLightingToolsWindow* param_this, HWND__* InParentWindowHandle)
 	{
 		var OutLTWindow = new MLightingToolsWindow(param_this);
-		AllocLightingToolsHandle(&param_this->WindowHandle, OutLTWindow);
+		AssignLightingToolsHandle(&param_this->WindowHandle, OutLTWindow);
 		LightingToolsWindowInstance = param_this;
 		return OutLTWindow.InitLightingToolsWindow(InParentWindowHandle);
+	}
+
+	/// <summary>The host made the lighting tools' native half: its slot at 4 gets an empty handle.</summary>
+	internal static unsafe void ConstructLightingToolsWindow(FLightingToolsWindow* param_this)
+	{
+		AllocLightingToolsHandle(&param_this->WindowHandle, null);
+	}
+
+	/// <summary>The host destroys the lighting tools' native half: the window is disposed and the slot freed.</summary>
+	internal static unsafe void DestructLightingToolsWindow(FLightingToolsWindow* param_this)
+	{
+		AssignLightingToolsHandle(&param_this->WindowHandle, null);
+		FreeLightingToolsHandle((NativeLightingToolsSlot*)&param_this->WindowHandle);
+		if (LightingToolsWindowInstance == param_this)
+		{
+			LightingToolsWindowInstance = null;
+		}
 	}
 
 	/// <summary>The shown window reads its lighting views again.</summary>

@@ -52,15 +52,32 @@ unsafe class MMeshPaintWindow : MWPFPanel, IDisposable
 internal partial class Module1
 {
 	/// <summary>
-	/// Creates the mesh paint frame and panel for their native half, keeps their handles at offsets
-	/// 4 and 8 and shows the panel in the frame.
+	/// Creates the mesh paint frame and panel for their native half, stores them in its slots at
+	/// offsets 4 and 8 (disposing any earlier ones) and shows the panel in the frame. Returns 1.
 	/// </summary>
-	internal static unsafe void InitializeMeshPaintWindow(FMeshPaintWindow* param_this, HWND__* InParentWindowHandle)
+	internal static unsafe System.UInt32 InitializeMeshPaintWindow(FMeshPaintWindow* param_this, HWND__* InParentWindowHandle)
 	{
 		var Frame = new MWPFFrame(InParentWindowHandle, "Mesh Paint");
 		var Panel = new MMeshPaintWindow(param_this);
-		CreateWpfFrameReference(&param_this->Frame, Frame);
-		CreateMeshPaintWindowHandle(&param_this->Panel, Panel);
+		AssignWpfFrameHandle(&param_this->Frame, Frame);
+		AssignMeshPaintHandle(&param_this->Panel, Panel);
 		Frame.SetContentAndShow(Panel);
+		return 1u;
+	}
+
+	/// <summary>The host made the mesh paint native half: its frame and panel slots get empty handles.</summary>
+	internal static unsafe void ConstructMeshPaintWindow(FMeshPaintWindow* param_this)
+	{
+		CreateEmptyWpfFrameHandle((WpfFrameHandle*)&param_this->Frame);
+		AllocMeshPaintHandle((NativeMeshPaintSlot*)&param_this->Panel, null);
+	}
+
+	/// <summary>The host destroys the mesh paint native half: panel and frame are disposed and both slots freed.</summary>
+	internal static unsafe void DestructMeshPaintWindow(FMeshPaintWindow* param_this)
+	{
+		AssignMeshPaintHandle(&param_this->Panel, null);
+		AssignWpfFrameHandle(&param_this->Frame, null);
+		FreeMeshPaintHandle((NativeMeshPaintSlot*)&param_this->Panel);
+		FreeWpfFrameHandle((WpfFrameHandle*)&param_this->Frame);
 	}
 }

@@ -31,7 +31,7 @@ internal partial class Module1
 	{
 		if (WelcomeScreenInstance == null)
 		{
-			WelcomeScreenInstance = (FWelcomeScreen*)Marshal.AllocHGlobal(sizeof(FWelcomeScreen));
+			WelcomeScreenInstance = (FWelcomeScreen*)malloc((System.UIntPtr)sizeof(FWelcomeScreen));
 			CreateWpfFrameHandleFor(&WelcomeScreenInstance->Frame, new MWPFFrame(null, "Welcome"));
 			AllocWelcomeScreenHandle(&WelcomeScreenInstance->Panel, new MWelcomeScreenPanel());
 		}

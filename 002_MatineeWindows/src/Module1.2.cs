@@ -350,6 +350,23 @@ internal partial class Module1
         }
     }
 
+    /// <summary>The host made the start page's native half: its slot at 4 gets an empty handle.</summary>
+    internal static unsafe void ConstructStartPage(FStartPage* param_this)
+    {
+        CreateEmptyStartPageHandle(&param_this->StartPageControl);
+    }
+
+    /// <summary>The host destroys the start page's native half: its control is disposed and the slot freed.</summary>
+    internal static unsafe void DestructStartPage(FStartPage* param_this)
+    {
+        var OutStartPageControl = GetStartPageControl(&param_this->StartPageControl);
+        if (OutStartPageControl != null)
+        {
+            OutStartPageControl.Dispose();
+        }
+        FreeStartPageHandle(&param_this->StartPageControl);
+    }
+
     internal static unsafe void ResizeStartPage(FStartPage* param_this, HWND__* hWndParent, System.Int32 x, System.Int32 y, System.Int32 Width, System.Int32 Height)
     {
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
@@ -374,6 +391,19 @@ internal partial class Module1
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
         var OutResult = ((MLightmapResRatioWindow)Temp.Target).InitLightmapResRatioWindow(InParentWindowHandle);
         return OutResult;
+    }
+
+    /// <summary>The host made the lightmap window's native half: its slot at 4 gets an empty handle.</summary>
+    internal static unsafe void ConstructLightmapResRatioWindow(FLightmapResRatioWindow* param_this)
+    {
+        AllocLightmapHandle((NativeLightmapSlot*)&param_this->WindowHandle, null);
+    }
+
+    /// <summary>The host destroys the lightmap window's native half: the window is disposed and the slot freed.</summary>
+    internal static unsafe void DestructLightmapResRatioWindow(FLightmapResRatioWindow* param_this)
+    {
+        AssignLightmapHandle(&param_this->WindowHandle, null);
+        FreeLightmapHandle((NativeLightmapSlot*)&param_this->WindowHandle);
     }
 
     internal static unsafe void SetLightmapWindowVisible(FLightmapResRatioWindow* param_this, System.UInt32 bShow)
@@ -704,6 +734,19 @@ internal partial class Module1
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
         var OutResult = ((MLandscapeEditWindow)Temp.Target).InitLandscapeEditWindow(InParentWindowHandle);
         return OutResult;
+    }
+
+    /// <summary>The host made the landscape window's native half: its slot at 4 gets an empty handle.</summary>
+    internal static unsafe void ConstructLandscapeEditWindow(FLandscapeEditWindow* param_this)
+    {
+        AllocLandscapeEditHandle(&param_this->ManagedWindow, null);
+    }
+
+    /// <summary>The host destroys the landscape window's native half: the window is disposed and the slot freed.</summary>
+    internal static unsafe void DestructLandscapeEditWindow(FLandscapeEditWindow* param_this)
+    {
+        AssignLandscapeEditHandle(&param_this->ManagedWindow, null);
+        FreeLandscapeEditHandle((NativeLandscapeEditSlot*)&param_this->ManagedWindow);
     }
 
     internal static unsafe void NotifyLandscapeEditPropertiesChanged(FLandscapeEditWindow* param_this)

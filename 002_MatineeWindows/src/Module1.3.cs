@@ -6,9 +6,13 @@ internal partial class Module1
 /// This is native deallocation of untyped memory, so no destructor runs. Callers run
 /// DestructWelcomeScreen first.
 /// </summary>
-[System.Runtime.InteropServices.DllImport("libc", EntryPoint = "free")]
+[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "free")]
 [System.Security.SuppressUnmanagedCodeSecurity]
 public static extern unsafe void delete(void* p0);
+/// <summary>Native allocation of untyped memory that delete frees: the module's own native halves.</summary>
+[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "malloc")]
+[System.Security.SuppressUnmanagedCodeSecurity]
+public static extern unsafe void* malloc(System.UIntPtr size);
 internal static unsafe void NotifyLandscapeToolChanged(FLandscapeEditWindow* window, int ToolIndex)
 {
   // The native window keeps a GCHandle to its managed counterpart as a 32-bit value 4 bytes past

@@ -254,6 +254,24 @@ internal partial class Module1
 		return result;
 	}
 
+	/// <summary>The host made the browser's native half: its control slot at 16 gets an empty handle.</summary>
+	internal static unsafe void ConstructContentBrowser(FContentBrowser* browser)
+	{
+		CreateEmptyContentBrowserHandle((ManagedHandleSlot*)((byte*)browser + 16));
+	}
+
+	/// <summary>The host destroys the browser's native half: its control is disposed and the slot freed.</summary>
+	internal static unsafe void DestructContentBrowser(FContentBrowser* browser)
+	{
+		ManagedHandleSlot* handleSlot = (ManagedHandleSlot*)((byte*)browser + 16);
+		MContentBrowserControl mContentBrowserControl = GetContentBrowserControl(handleSlot);
+		if (mContentBrowserControl != null)
+		{
+			mContentBrowserControl.Dispose();
+		}
+		FreeContentBrowserHandle(handleSlot);
+	}
+
 	internal static unsafe void ResizeContentBrowser(FContentBrowser* browser, HWND__* hWndParent, int x, int y, int Width, int Height)
 	{
 		// There is no null check here, so this must only be called after InitializeContentBrowser

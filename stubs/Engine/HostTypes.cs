@@ -799,6 +799,22 @@ internal unsafe partial class Module1
 		*(int*)((byte*)Target + 8) = Num;
 	}
 
+	/// <summary>Releases what a pick request owns (its four color lists and its object list), never the request itself.</summary>
+	internal static void DestroyPickColorStruct(FPickColorStruct* PickColorData)
+	{
+		void*[] Lists = { &PickColorData->DWORDColorArray, &PickColorData->FLOATColorArray, &PickColorData->PartialFLOATColorArray, &PickColorData->FColorArray };
+		foreach (void* List in Lists)
+		{
+			if (*(void**)List != null)
+			{
+				Marshal.FreeHGlobal((IntPtr)(*(void**)List));
+			}
+			*(void**)List = null;
+			*(int*)((byte*)List + 8) = 0;
+		}
+		DestroyHostList(&PickColorData->RefreshWindows);
+	}
+
 	internal static void CopyPickColorSectionA(PickColorSectionA* Target, PickColorSectionA* Source) { CopyPickColorSection(Target, Source); }
 	internal static void CopyPickColorSectionB(PickColorSectionB* Target, PickColorSectionB* Source) { CopyPickColorSection(Target, Source); }
 	internal static void CopyPickColorSectionC(PickColorSectionC* Target, PickColorSectionC* Source) { CopyPickColorSection(Target, Source); }

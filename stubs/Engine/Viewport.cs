@@ -26,7 +26,7 @@ public unsafe struct FEditorLevelViewportClient
 }
 
 /// <summary>The sequence editor's frame: its window and the slots of its director and record
-/// panels (allocated empty by the editor, filled by the module).</summary>
+/// panels (made empty by ConstructInterpEdPanels, filled by the module).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 24)]
 internal struct WxInterpEd
 {

@@ -71,6 +71,24 @@ public unsafe class HandleTests
 	}
 
 	[Fact]
+	public void K2HostPanelSlotIsMadeByItsConstructorAndFreedByItsDestructor()
+	{
+		WxK2HostPanel* Panel = (WxK2HostPanel*)Marshal.AllocHGlobal(sizeof(WxK2HostPanel));
+		int* Slot = (int*)((byte*)Panel + 336);
+		*Slot = 0;
+
+		Module1.ConstructK2HostPanel(Panel);
+		GCHandle Handle = GCHandle.FromIntPtr(new IntPtr(*Slot));
+		Assert.Null(Handle.Target);
+		// The start stores its panel into the handle (SetPanelTarget); any object stands in for it here.
+		Handle.Target = new object();
+
+		Module1.DestructK2HostPanel(Panel);
+		Assert.Equal(0, *Slot);
+		Marshal.FreeHGlobal((IntPtr)Panel);
+	}
+
+	[Fact]
 	public void ConversionsAndPathChecks()
 	{
 		// Host strings and string lists to managed ones.

@@ -36,4 +36,28 @@ internal partial class Module1
         SetDirectorPanelHelper(&InInterpEd->DirectorPanels, Helper);
         new MWPFFrame(InInterpEd->Window.m_hWnd, "Director").SetContentAndShow(ControlPanel);
     }
+
+    /// <summary>The host made the sequence editor's frame: its director and record slots get empty handles.</summary>
+    internal static unsafe void ConstructInterpEdPanels(WxInterpEd* InInterpEd)
+    {
+        CreateEmptyDirectorPanelHandle(&InInterpEd->DirectorPanels);
+        CreateEmptyRecordPanelHandle(&InInterpEd->RecordPanels);
+    }
+
+    /// <summary>The host destroys the sequence editor's frame: both helpers dispose their panels and the slots are freed.</summary>
+    internal static unsafe void DestructInterpEdPanels(WxInterpEd* InInterpEd)
+    {
+        var DirectorHelper = GetDirectorPanelHelper(&InInterpEd->DirectorPanels);
+        if (DirectorHelper != null)
+        {
+            DirectorHelper.Dispose();
+        }
+        var RecordHelper = GetRecordPanelHelper(&InInterpEd->RecordPanels);
+        if (RecordHelper != null)
+        {
+            RecordHelper.Dispose();
+        }
+        FreeDirectorPanelHandle(&InInterpEd->DirectorPanels);
+        FreeRecordPanelHandle(&InInterpEd->RecordPanels);
+    }
 }
