@@ -118,6 +118,30 @@ unsafe internal abstract class MK2PanelBase : IK2Host
         K2Control.UpdateGraph();
     }
 
+    /// <summary>
+    /// Offers, under the category, a new node of each thing of that kind the graph can make nodes of.
+    /// </summary>
+    protected void AddNewNodeOptions(UK2GraphBase* Graph, EK2NodeOffer Kind, string Category)
+    {
+        for (int OfferIndex = 0; OfferIndex < Graph->NumOffers; OfferIndex++)
+        {
+            FK2NodeOffer* Offer = Graph->Offers + OfferIndex;
+            if (Offer->Kind == Kind)
+            {
+                K2Control.NewNodeOptions.Add(new K2NewNodeOption(Category, global::Module1.ConvertFStringToString(&Offer->ClassName), global::Module1.ConvertFStringToString(&Offer->Name)));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Offers the constructs that CreateNewForLoopNode and CreateNewIfElseNode make.
+    /// </summary>
+    protected void AddConstructOptions()
+    {
+        K2Control.NewNodeOptions.Add(new K2NewNodeOption("New Construct", "K2Node_ForLoop", "For Loop"));
+        K2Control.NewNodeOptions.Add(new K2NewNodeOption("New Construct", "K2Node_IfElse", "If/Else"));
+    }
+
     protected void CreateNewForLoopNode(Point Location)
     {
         CreateNodeInGraph("K2Node_ForLoop", "For Loop", Location);

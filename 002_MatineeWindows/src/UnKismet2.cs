@@ -30,10 +30,13 @@ unsafe internal partial class MK2AITreeUtilityPanel : MK2PanelBase
     {
         CommandNode = InNode;
 
-        // A null node clears the displayed graph.
+        // A null node clears the displayed graph and the new-node options.
+        K2Control.NewNodeOptions.Clear();
         if(CommandNode != null)
         {
             NodeGraph = CommandNode->EdGraph;
+            AddConstructOptions();
+            AddNewNodeOptions(&Tree->Graph, EK2NodeOffer.ImplementableFunction, "New Implement");
         }
         else
         {
@@ -162,6 +165,9 @@ unsafe internal partial class MK2AITreePanel : MK2PanelBase
         // The base receives the raw pointer as a graph, while Tree holds the result of
         // CastToAITree.
         Tree = global::Module1.CastToAITree(InTree);
+        AddNewNodeOptions(NodeGraph, EK2NodeOffer.RootClass, "Root");
+        AddNewNodeOptions(NodeGraph, EK2NodeOffer.CommandClass, "Command");
+        AddNewNodeOptions(NodeGraph, EK2NodeOffer.ActionClass, "Action");
     }
 
     /// <summary>
@@ -216,6 +222,12 @@ unsafe partial class MK2Panel : MK2PanelBase
     {
          EditDMC = InDMC;
         this.OwnerInterface = InOwnerInt;
+        AddNewNodeOptions(NodeGraph, EK2NodeOffer.Function, "New Function");
+        AddNewNodeOptions(NodeGraph, EK2NodeOffer.PureFunction, "New Pure");
+        AddNewNodeOptions(NodeGraph, EK2NodeOffer.Component, "New Component");
+        AddConstructOptions();
+        AddNewNodeOptions(NodeGraph, EK2NodeOffer.ImplementableFunction, "New Implement");
+        AddNewNodeOptions(NodeGraph, EK2NodeOffer.Variable, "New Variable");
     }
 
     public override uint AllowMultipleConnectionsFrom(byte InUType)

@@ -1,6 +1,6 @@
 // Stand-in for the editor's native host: the wx windows that host the node-graph (K2) panels and
 // their focus events, the K2 graphs and nodes (UK2GraphBase, UDMC_Prototype, UAITree and its command
-// nodes) and the host functions that make and cast them. Just the layout and behaviour the module's
+// nodes), what each graph can make nodes of, and the host functions that make and cast them. Just the layout and behaviour the module's
 // code reads. Memory comes from Marshal.AllocHGlobal.
 using System;
 using System.Runtime.InteropServices;
@@ -48,13 +48,40 @@ public struct WxK2AITree_GatherPanel
 	[FieldOffset(0)] public wxWindow Window;
 }
 
-/// <summary>A node graph: its nodes (element data, count, capacity).</summary>
-[StructLayout(LayoutKind.Explicit, Size = 16)]
+/// <summary>The kinds of thing a graph can make nodes of: AI tree node classes, functions to call
+/// (pure or not) or to implement, components and variables.</summary>
+public enum EK2NodeOffer
+{
+	RootClass,
+	CommandClass,
+	ActionClass,
+	Function,
+	PureFunction,
+	ImplementableFunction,
+	Component,
+	Variable,
+}
+
+/// <summary>One thing a graph can make a node of: its kind, its class (the node's class, or the class
+/// that owns the function, component or variable) and its name.</summary>
+[StructLayout(LayoutKind.Explicit, Size = 40)]
+public struct FK2NodeOffer
+{
+	[FieldOffset(0)] public EK2NodeOffer Kind;
+	[FieldOffset(8)] public FString ClassName;
+	[FieldOffset(24)] public FString Name;
+}
+
+/// <summary>A node graph: its nodes (element data, count, capacity) and what it can make nodes of
+/// (filled by the host).</summary>
+[StructLayout(LayoutKind.Explicit, Size = 32)]
 public unsafe struct UK2GraphBase
 {
 	[FieldOffset(0)] public UK2NodeBase** Nodes;
 	[FieldOffset(8)] public int NumNodes;
 	[FieldOffset(12)] public int MaxNodes;
+	[FieldOffset(16)] public FK2NodeOffer* Offers;
+	[FieldOffset(24)] public int NumOffers;
 }
 
 /// <summary>A node of a graph: its class, name, position, selection, whether it is an AI command
@@ -72,7 +99,7 @@ public struct UK2NodeBase
 }
 
 /// <summary>A graph of nodes made in the K2 editor (a UK2GraphBase).</summary>
-[StructLayout(LayoutKind.Explicit, Size = 16)]
+[StructLayout(LayoutKind.Explicit, Size = 32)]
 public struct UDMC_Prototype
 {
 	[FieldOffset(0)] public UK2GraphBase Graph;
@@ -80,11 +107,11 @@ public struct UDMC_Prototype
 
 /// <summary>An AI tree: the graph of its root, command and action nodes (a UK2GraphBase), and the
 /// graph its gather panel edits.</summary>
-[StructLayout(LayoutKind.Explicit, Size = 24)]
+[StructLayout(LayoutKind.Explicit, Size = 40)]
 public unsafe struct UAITree
 {
 	[FieldOffset(0)] public UK2GraphBase Graph;
-	[FieldOffset(16)] public UK2GraphBase* EdGraph;
+	[FieldOffset(32)] public UK2GraphBase* EdGraph;
 }
 
 /// <summary>A command node of an AI tree (a UK2NodeBase) with the graph that holds its data.</summary>
