@@ -712,7 +712,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                     string FullName = AssetData.FullName;
 
                     List<string> SystemTags = null;
-                    Module1.GetTagListForAssetSearch(GameAssetDB, FullName, ETagQueryOptions.Type.TQO_System, out SystemTags);
+                    Module1.GetTagListForAssetSearch(GameAssetDB, FullName, ETagQueryOptions.Type.TQO_AllTags, out SystemTags);
 
                     // If it doesn't have the associated tag, add it to the list
                     if (!SystemTags.Contains(TagToAdd))
@@ -759,7 +759,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                     string FullName = AssetData.FullName;
 
                     List<string> SystemTags = null;
-                    Module1.GetTagListForAssetSearch(GameAssetDB, FullName, ETagQueryOptions.Type.TQO_System, out SystemTags);
+                    Module1.GetTagListForAssetSearch(GameAssetDB, FullName, ETagQueryOptions.Type.TQO_AllTags, out SystemTags);
 
                     // If it has the associated tag, add it to the list
                     if (SystemTags.Contains(TagToRemove))
