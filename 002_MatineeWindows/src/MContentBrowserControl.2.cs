@@ -243,8 +243,8 @@ internal partial class MContentBrowserControl
 
     /// <summary>
     /// Starts a new asset query, which UpdateAssetQuery runs over the next ticks. A query that is already
-    /// running is dropped. The query shows what the sources panel selects, unless a restarted query has handed
-    /// its data back.
+    /// running is dropped. The query shows what the sources panel selects now, also when a start before it
+    /// hasn't run yet.
     /// </summary>
     public void StartAssetQuery()
     {
@@ -252,10 +252,7 @@ internal partial class MContentBrowserControl
         {
             AssetQuery_ClearQuery();
         }
-        if (CachedQueryData.GetHandle() == null)
-        {
-            CachedQueryData.reset(GatherQueryData());
-        }
+        CachedQueryData.reset(GatherQueryData());
         CachedQueryIteratorIndex = 0;
         QueryEngineState = EContentBrowserQueryState.StartNewQuery;
     }

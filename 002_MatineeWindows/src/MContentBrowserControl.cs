@@ -1766,10 +1766,8 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             {
                 AssetQuery_ClearQuery();
                 CachedQueryData.reset(SavedQueryData.release());
-                // The state is set to StartNewQuery before StartAssetQuery is called, so the next
-                // UpdateAssetQuery begins again from the gathering step.
+                // The next UpdateAssetQuery begins again from the gathering step, with the data handed back
                 QueryEngineState = EContentBrowserQueryState.StartNewQuery;
-                StartAssetQuery();
             }
             finally
             {
