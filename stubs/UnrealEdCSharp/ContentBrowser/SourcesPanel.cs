@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
 
 namespace ContentBrowser
 {
@@ -55,7 +57,7 @@ namespace ContentBrowser
 		}
 	}
 
-	/// <summary>What the sources panel lists: the packages tree and the collection names.</summary>
+	/// <summary>What the sources panel lists: the packages tree and the collection names (the private list holds the local ones too).</summary>
 	public class SourcesPanelModel
 	{
 		public readonly ObservableCollection<ObjectContainerNode> RootNodes = new ObservableCollection<ObjectContainerNode>();
@@ -144,6 +146,9 @@ namespace ContentBrowser
 	public class SourcesPanel : UserControl
 	{
 		public readonly TreeView PackageTree = new TreeView();
+		/// <summary>The name the user gives for a rename or a copy of the selected collection.</summary>
+		public readonly TextBox NewCollectionNameBox = new TextBox();
+		readonly SourcesPanelModel Model;
 		readonly Dictionary<EBrowserCollectionType, ListBox> CollectionLists = new Dictionary<EBrowserCollectionType, ListBox>();
 		List<ObjectContainerNode> SelectedPackages = new List<ObjectContainerNode>();
 
@@ -154,13 +159,16 @@ namespace ContentBrowser
 
 		public SourcesPanel(SourcesPanelModel InModel)
 		{
+			Model = InModel;
 			StackPanel Panel = new StackPanel();
 			PackageTree.ItemsSource = InModel.RootNodes;
 			PackageTree.SelectedItemChanged += (Sender, Args) => SetSelectedPackages(new List<ObjectContainerNode> { (ObjectContainerNode)PackageTree.SelectedItem });
 			Panel.Children.Add(PackageTree);
+			Panel.Children.Add(NewCollectionNameBox);
 			AddCollectionList(Panel, EBrowserCollectionType.CT_SharedCollection, InModel.SharedCollectionNames);
 			AddCollectionList(Panel, EBrowserCollectionType.CT_PrivateCollection, InModel.PrivateCollectionNames);
-			AddCollectionList(Panel, EBrowserCollectionType.CT_LocalCollection, InModel.LocalCollectionNames);
+			// Local collections are shown in the private list; the model's local names say which they are
+			CollectionLists[EBrowserCollectionType.CT_LocalCollection] = CollectionLists[EBrowserCollectionType.CT_PrivateCollection];
 			Content = Panel;
 		}
 
@@ -168,6 +176,14 @@ namespace ContentBrowser
 		{
 			ListBox List = new ListBox { ItemsSource = InNames, SelectionMode = SelectionMode.Extended };
 			List.SelectionChanged += (Sender, Args) => SourcesChanged?.Invoke(this, EventArgs.Empty);
+			// The collection commands; the new name box's text is their parameter
+			List.ContextMenu = new ContextMenu();
+			foreach (RoutedUICommand Command in new[] { CollectionCommands.Rename, CollectionCommands.CreateSharedCopy, CollectionCommands.CreatePrivateCopy, CollectionCommands.Destroy })
+			{
+				MenuItem Item = new MenuItem { Command = Command };
+				Item.SetBinding(MenuItem.CommandParameterProperty, new Binding("Text") { Source = NewCollectionNameBox });
+				List.ContextMenu.Items.Add(Item);
+			}
 			CollectionLists[InType] = List;
 			Panel.Children.Add(List);
 		}
@@ -177,7 +193,10 @@ namespace ContentBrowser
 			List<string> Names = new List<string>();
 			foreach (string Name in CollectionLists[InType].SelectedItems)
 			{
-				Names.Add(Name);
+				if (InType == EBrowserCollectionType.CT_SharedCollection || Model.LocalCollectionNames.Contains(Name) == (InType == EBrowserCollectionType.CT_LocalCollection))
+				{
+					Names.Add(Name);
+				}
 			}
 			return Names;
 		}
