@@ -244,7 +244,7 @@ internal partial class MContentBrowserControl
     /// <summary>
     /// Starts a new asset query, which UpdateAssetQuery runs over the next ticks. A query that is already
     /// running is dropped. The query shows what the sources panel selects now, also when a start before it
-    /// hasn't run yet.
+    /// hasn't run yet or the query restarts.
     /// </summary>
     public void StartAssetQuery()
     {

@@ -1766,8 +1766,10 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             {
                 AssetQuery_ClearQuery();
                 CachedQueryData.reset(SavedQueryData.release());
-                // The next UpdateAssetQuery begins again from the gathering step, with the data handed back
+                // The state is set to StartNewQuery before StartAssetQuery is called, so the next
+                // UpdateAssetQuery begins again from the gathering step.
                 QueryEngineState = EContentBrowserQueryState.StartNewQuery;
+                StartAssetQuery();
             }
             finally
             {
