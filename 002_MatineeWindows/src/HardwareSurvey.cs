@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
@@ -22,22 +23,43 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Asks WMI for the desktop monitor's Plug and Play device id (the first one WMI lists), of
-	/// the form Enumerator\DeviceId\Instance; empty when WMI lists none.
+	/// The device id of the primary display adapter's first monitor as user32's EnumDisplayDevices
+	/// reports it, of the form MONITOR\Model\{class guid}\Index; empty when there is none.
 	/// </summary>
 	internal static String GetDesktopMonitorDeviceId()
 	{
-		using (var Searcher = new System.Management.ManagementObjectSearcher("SELECT PNPDeviceID FROM Win32_DesktopMonitor"))
+		var Adapter = new DISPLAY_DEVICE();
+		Adapter.cb = Marshal.SizeOf(typeof(DISPLAY_DEVICE));
+		for (uint AdapterIndex = 0; EnumDisplayDevices(null, AdapterIndex, ref Adapter, 0); AdapterIndex++)
 		{
-			foreach (var MonitorObject in Searcher.Get())
+			if ((Adapter.StateFlags & DISPLAY_DEVICE_PRIMARY_DEVICE) == 0)
 			{
-				var DeviceId = (String)MonitorObject["PNPDeviceID"];
-				if (DeviceId != null)
-				{
-					return DeviceId;
-				}
+				continue;
 			}
+			var Monitor = new DISPLAY_DEVICE();
+			Monitor.cb = Marshal.SizeOf(typeof(DISPLAY_DEVICE));
+			if (EnumDisplayDevices(Adapter.DeviceName, 0, ref Monitor, 0))
+			{
+				return Monitor.DeviceID;
+			}
+			break;
 		}
 		return String.Empty;
 	}
+
+	const int DISPLAY_DEVICE_PRIMARY_DEVICE = 0x4;
+
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+	internal struct DISPLAY_DEVICE
+	{
+		public int cb;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)] public String DeviceName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)] public String DeviceString;
+		public int StateFlags;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)] public String DeviceID;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)] public String DeviceKey;
+	}
+
+	[DllImport("user32.dll", CharSet = CharSet.Ansi)]
+	static extern bool EnumDisplayDevices(String lpDevice, uint iDevNum, ref DISPLAY_DEVICE lpDisplayDevice, uint dwFlags);
 }
