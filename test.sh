@@ -4,6 +4,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build examples/EditorHost -v q -nologo
+dotnet build stubs/SqlServer -v q -nologo
 dotnet build tests/ModuleTests -v q -nologo
 results=$(mktemp)
 mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
