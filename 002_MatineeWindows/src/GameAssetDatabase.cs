@@ -101,7 +101,7 @@ internal partial class Module1
 
 	/// <summary>
 	/// Attaches the journals the config names that can be reached and replays their entries
-	/// into the tags.
+	/// into the tags: the server's first, then the file's local changes on top of them.
 	/// </summary>
 	internal static unsafe FGameAssetDatabase* CreateGameAssetDatabase(FGameAssetDatabaseStartupConfig* config)
 	{
@@ -132,7 +132,7 @@ internal partial class Module1
 			}
 		}
 		List<MGameAssetJournalEntry> entries;
-		foreach (MGameAssetJournalBase journal in new MGameAssetJournalBase[] { AttachedJournalFile(database), AttachedJournalClient(database) })
+		foreach (MGameAssetJournalBase journal in new MGameAssetJournalBase[] { AttachedJournalClient(database), AttachedJournalFile(database) })
 		{
 			if (journal != null && journal.QueryJournalEntries(out entries))
 			{
