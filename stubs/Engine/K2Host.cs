@@ -1,7 +1,7 @@
 // Stand-in for the editor's native host: the wx windows that host the node-graph (K2) panels and
 // their focus events, the K2 graphs and nodes (UK2GraphBase, UDMC_Prototype, UAITree and its command
-// nodes), what each graph can make nodes of, and the host functions that make and cast them. Just the layout and behaviour the module's
-// code reads. Memory comes from Marshal.AllocHGlobal.
+// nodes), what each graph can make nodes of, and the host functions that make and cast them. Just
+// the layout and behaviour the module's code reads. Memory comes from Marshal.AllocHGlobal.
 using System;
 using System.Runtime.InteropServices;
 
