@@ -781,10 +781,7 @@ internal unsafe partial class Module1
 	/// <summary>Copies one of the color picker's 12-byte color lists (data at 0, count at 8).</summary>
 	private static void CopyPickColorSection(void* Target, void* Source)
 	{
-		if (*(void**)Target != null)
-		{
-			Marshal.FreeHGlobal((IntPtr)(*(void**)Target));
-		}
+		DestroyPickColorSection(Target);
 		int Num = *(int*)((byte*)Source + 8);
 		void** Data = null;
 		if (Num > 0)
@@ -802,17 +799,22 @@ internal unsafe partial class Module1
 	/// <summary>Releases what a pick request owns (its four color lists and its object list), never the request itself.</summary>
 	internal static void DestroyPickColorStruct(FPickColorStruct* PickColorData)
 	{
-		void*[] Lists = { &PickColorData->DWORDColorArray, &PickColorData->FLOATColorArray, &PickColorData->PartialFLOATColorArray, &PickColorData->FColorArray };
-		foreach (void* List in Lists)
-		{
-			if (*(void**)List != null)
-			{
-				Marshal.FreeHGlobal((IntPtr)(*(void**)List));
-			}
-			*(void**)List = null;
-			*(int*)((byte*)List + 8) = 0;
-		}
+		DestroyPickColorSection(&PickColorData->DWORDColorArray);
+		DestroyPickColorSection(&PickColorData->FLOATColorArray);
+		DestroyPickColorSection(&PickColorData->PartialFLOATColorArray);
+		DestroyPickColorSection(&PickColorData->FColorArray);
 		DestroyHostList(&PickColorData->RefreshWindows);
+	}
+
+	/// <summary>Frees one of the color picker's 12-byte color lists' storage and empties it.</summary>
+	private static void DestroyPickColorSection(void* Section)
+	{
+		if (*(void**)Section != null)
+		{
+			Marshal.FreeHGlobal((IntPtr)(*(void**)Section));
+		}
+		*(void**)Section = null;
+		*(int*)((byte*)Section + 8) = 0;
 	}
 
 	internal static void CopyPickColorSectionA(PickColorSectionA* Target, PickColorSectionA* Source) { CopyPickColorSection(Target, Source); }
