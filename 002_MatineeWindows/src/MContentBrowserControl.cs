@@ -846,14 +846,13 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
         // Remove all New Object CommandBindings
         RoutedCommand BindingOwner = null;
         // The loop runs backwards so that RemoveAt does not shift entries that have not been
-        // checked yet. Every binding whose command is a RoutedCommand is removed, not only the
-        // ones added for factories.
+        // checked yet. Only the bindings whose command is owned by ObjectFactoryCommands are removed.
         for ( int nextBinding = ContentBrowserCtrl.AssetView.CommandBindings.Count - 1; 
                 nextBinding >= 0; --nextBinding )
         {
             CommandBinding Binding = ContentBrowserCtrl.AssetView.CommandBindings[ nextBinding ];
             BindingOwner = Binding.Command as RoutedCommand;
-            if ( BindingOwner != null )
+            if ( BindingOwner != null && BindingOwner.OwnerType == typeof(ObjectFactoryCommands) )
             {
                 ContentBrowserCtrl.AssetView.CommandBindings.RemoveAt( nextBinding );
             }
@@ -1011,9 +1010,11 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
         List<string> TypeNamesForClass = null;
         for (int ClassIndex = 0, ClassNameListCount = ClassNameList.Count; ClassIndex < ClassNameListCount; ++ClassIndex )
         { 
-            // The map indexer throws KeyNotFoundException when a class name has no entry, so every
-            // name passed in must be a mapped class.
-            TypeNamesForClass = ClassNameToBrowsableTypeNameMap[ClassNameList[ClassIndex]];
+            // A class name with no entry has no browsable types and adds nothing.
+            if (!ClassNameToBrowsableTypeNameMap.TryGetValue(ClassNameList[ClassIndex], out TypeNamesForClass))
+            {
+                continue;
+            }
 
             int BrowsableCount = TypeNamesForClass.Count;
             for (int BrowsableIndex = 0; BrowsableIndex < BrowsableCount; ++BrowsableIndex)

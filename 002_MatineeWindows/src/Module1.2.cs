@@ -243,7 +243,7 @@ internal partial class Module1
         {
             throw (new System.ApplicationException(System.String.Format("DesktopMonitorDeviceID {0} does not have 3 parts", DesktopMonitorDeviceID)));
         }
-        var DisplayKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Enum\\Display");
+        using var DisplayKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Enum\\Display");
         if (DisplayKey == null)
         {
             throw (new System.ApplicationException(@"Failed to open RegKey HKLM\SYSTEM\CurrentControlSet\Enum\Display"));
@@ -255,11 +255,11 @@ internal partial class Module1
             {
                 continue;
             }
-            var ManufacturerKey = DisplayKey.OpenSubKey(ManufacturerName);
+            using var ManufacturerKey = DisplayKey.OpenSubKey(ManufacturerName);
             var ManufacturerDisplayKeyNames = ManufacturerKey.GetSubKeyNames();
             foreach (var DisplayKeyName in ManufacturerDisplayKeyNames)
             {
-                var DeviceKey = ManufacturerKey.OpenSubKey(DisplayKeyName);
+                using var DeviceKey = ManufacturerKey.OpenSubKey(DisplayKeyName);
                 var DriverString = (System.String)DeviceKey.GetValue(@"Driver");
                 if (DriverString == null)
                 {
@@ -273,7 +273,7 @@ internal partial class Module1
                 {
                     continue;
                 }
-                var DeviceParametersKey = DeviceKey.OpenSubKey(@"Device Parameters");
+                using var DeviceParametersKey = DeviceKey.OpenSubKey(@"Device Parameters");
                 if (DeviceParametersKey == null)
                 {
                     ErrorString = ErrorString + System.String.Format("Device Parameters SubKey not found in {0}.\n\n", DeviceKey.Name);

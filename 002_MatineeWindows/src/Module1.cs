@@ -1004,7 +1004,7 @@ internal partial class Module1
 		while (num < MColorPickerPanel.GetNumColorPickerPanels())
 		{
 			MColorPickerPanel staticColorPicker = MColorPickerPanel.GetStaticColorPicker(num);
-			MWPFFrame parentFrame = staticColorPicker.GetParentFrame();
+			MWPFFrame parentFrame = (staticColorPicker != null) ? staticColorPicker.GetParentFrame() : null;
 			if (staticColorPicker != null && parentFrame != null && IsWindowVisible(parentFrame.GetWindowHandle()) != 0)
 			{
 				staticColorPicker.Tick();

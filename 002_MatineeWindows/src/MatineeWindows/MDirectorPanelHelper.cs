@@ -16,11 +16,12 @@ namespace MatineeWindows
         #region Disposable Region
 
         /// <summary>
-        /// Panels are disposed only on the Dispose() path; with Disposing false nothing runs.
+        /// Panels are disposed only on the Dispose() path; with Disposing false, or once the list
+        /// has been cleaned up, nothing runs.
         /// </summary>
         protected virtual void Dispose(bool Disposing)
         {
-            if (Disposing == true)
+            if (Disposing == true && DirectorPanelList != null)
             {
                 DisposeAndCleanUpInternal();
             }
