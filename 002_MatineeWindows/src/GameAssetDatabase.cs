@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Runtime.InteropServices;
 
 /// <summary>
@@ -264,7 +263,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool AddTagToAssets(FGameAssetDatabase* database, ICollection<string> InAssetFullNames, string InTag)
 	{
-		return HasTag(database, InTag) && CommitChanges(database, "Can't add tag '" + InTag + "' to assets", InAssetFullNames.Select(Name => new MGameAssetJournalEntry(EJournalEntryType.AddTag, InTag, Name)).ToList());
+		return HasTag(database, InTag) && CommitChanges(database, "Can't add tag '" + InTag + "' to assets", AssetJournalEntries(EJournalEntryType.AddTag, InTag, InAssetFullNames));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -274,7 +273,18 @@ internal partial class Module1
 		{
 			return SetLastError(database, "Can't remove tag '" + InTag + "' from assets: there is no such tag.");
 		}
-		return CommitChanges(database, "Can't remove tag '" + InTag + "' from assets", InAssetFullNames.Select(Name => new MGameAssetJournalEntry(EJournalEntryType.RemoveTag, InTag, Name)).ToList());
+		return CommitChanges(database, "Can't remove tag '" + InTag + "' from assets", AssetJournalEntries(EJournalEntryType.RemoveTag, InTag, InAssetFullNames));
+	}
+
+	/// <summary>One entry of the given type for each asset.</summary>
+	private static List<MGameAssetJournalEntry> AssetJournalEntries(EJournalEntryType Type, string InTag, ICollection<string> InAssetFullNames)
+	{
+		List<MGameAssetJournalEntry> entries = new List<MGameAssetJournalEntry>();
+		foreach (string name in InAssetFullNames)
+		{
+			entries.Add(new MGameAssetJournalEntry(Type, InTag, name));
+		}
+		return entries;
 	}
 
 	internal static unsafe void GetAssetsWithTag(FGameAssetDatabase* database, string InTag, out List<string> OutAssetFullNames)
@@ -285,11 +295,39 @@ internal partial class Module1
 	/// <summary>The assets that carry every tag of InAllTags and, when InAnyTags isn't empty, one of InAnyTags.</summary>
 	internal static unsafe void QueryAssetsByTags(FGameAssetDatabase* database, ICollection<string> InAllTags, ICollection<string> InAnyTags, out List<string> OutAssetFullNames)
 	{
-		Dictionary<string, int> tags = GetTagDictionary(database);
-		List<HashSet<string>> tagAssets = GetTagAssets(database);
-		Func<string, string, bool> isTagged = (Tag, Asset) => tags.TryGetValue(Tag, out int index) && tagAssets[index].Contains(Asset);
-		HashSet<string> assets = new HashSet<string>(tagAssets.Where(Set => Set != null).SelectMany(Set => Set), StringComparer.OrdinalIgnoreCase);
-		OutAssetFullNames = assets.Where(Asset => InAllTags.All(Tag => isTagged(Tag, Asset)) && (InAnyTags.Count == 0 || InAnyTags.Any(Tag => isTagged(Tag, Asset)))).ToList();
+		HashSet<string> assets = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+		foreach (HashSet<string> tagged in GetTagAssets(database))
+		{
+			if (tagged != null)
+			{
+				assets.UnionWith(tagged);
+			}
+		}
+		OutAssetFullNames = new List<string>();
+		foreach (string asset in assets)
+		{
+			bool bHasAllTags = true;
+			foreach (string tag in InAllTags)
+			{
+				bHasAllTags = bHasAllTags && IsAssetTagged(database, asset, tag);
+			}
+			bool bHasAnyTag = (InAnyTags.Count == 0);
+			foreach (string tag in InAnyTags)
+			{
+				bHasAnyTag = bHasAnyTag || IsAssetTagged(database, asset, tag);
+			}
+			if (bHasAllTags && bHasAnyTag)
+			{
+				OutAssetFullNames.Add(asset);
+			}
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	private static unsafe bool IsAssetTagged(FGameAssetDatabase* database, string InAssetFullName, string InTag)
+	{
+		int index;
+		return GetTagDictionary(database).TryGetValue(InTag, out index) && GetTagAssets(database)[index].Contains(InAssetFullName);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -312,13 +350,27 @@ internal partial class Module1
 	internal static unsafe void GetTagListForAssetSearch(FGameAssetDatabase* database, string InAssetFullName, ETagQueryOptions.Type InOptions, out List<string> OutTags)
 	{
 		List<HashSet<string>> tagAssets = GetTagAssets(database);
-		OutTags = GetTagDictionary(database).Where(Tag => tagAssets[Tag.Value].Contains(InAssetFullName) && MatchesTagQuery(Tag.Key, InOptions)).Select(Tag => Tag.Key).ToList();
+		OutTags = new List<string>();
+		foreach (KeyValuePair<string, int> tag in GetTagDictionary(database))
+		{
+			if (tagAssets[tag.Value].Contains(InAssetFullName) && MatchesTagQuery(tag.Key, InOptions))
+			{
+				OutTags.Add(tag.Key);
+			}
+		}
 	}
 
 	/// <summary>The tags of the catalogue that match the options (collections are system tags).</summary>
 	internal static unsafe void GetCollectionListForTagSearch(FGameAssetDatabase* database, out List<string> OutTags, ETagQueryOptions.Type InOptions)
 	{
-		OutTags = GetTagDictionary(database).Keys.Where(Tag => MatchesTagQuery(Tag, InOptions)).ToList();
+		OutTags = new List<string>();
+		foreach (string tag in GetTagDictionary(database).Keys)
+		{
+			if (MatchesTagQuery(tag, InOptions))
+			{
+				OutTags.Add(tag);
+			}
+		}
 	}
 
 	internal static ESystemTagType ToSystemTagType(EGADCollection.Type InType)
@@ -377,9 +429,12 @@ internal partial class Module1
 	{
 		List<string> tags;
 		GetTagListForAssetSearch(database, InAssetFullName, ETagQueryOptions.Type.TQO_System, out tags);
-		foreach (string tag in tags.Where(Tag => ParseSystemTagType(Tag) == ParseSystemTagType(InTag)))
+		foreach (string tag in tags)
 		{
-			CommitLocalChange(database, new MGameAssetJournalEntry(EJournalEntryType.RemoveTag, tag, InAssetFullName), bUnsaved);
+			if (ParseSystemTagType(tag) == ParseSystemTagType(InTag))
+			{
+				CommitLocalChange(database, new MGameAssetJournalEntry(EJournalEntryType.RemoveTag, tag, InAssetFullName), bUnsaved);
+			}
 		}
 		AddAssetToLocalTag(database, InAssetFullName, InTag, bUnsaved);
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 
 /// <summary>
 /// The game asset journal kept in a file on this machine, oldest change first, one a line:
@@ -59,7 +58,12 @@ internal class MGameAssetJournalFile : MGameAssetJournalBase
 	{
 		try
 		{
-			File.AppendAllLines(FileName, JournalEntries.Select(Entry => Entry.Type + "\t" + Entry.Tag + "\t" + Entry.AssetFullName));
+			List<string> lines = new List<string>();
+			foreach (MGameAssetJournalEntry entry in JournalEntries)
+			{
+				lines.Add(entry.Type + "\t" + entry.Tag + "\t" + entry.AssetFullName);
+			}
+			File.AppendAllLines(FileName, lines);
 			return true;
 		}
 		catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
