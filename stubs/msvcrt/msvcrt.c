@@ -1,4 +1,4 @@
-/* Stand-in for the three functions the module imports from msvcrt.dll (Module1.5.cs): Mono maps
+/* Stand-in for the three functions the module imports from msvcrt.dll (Module1.Runtime.cs): Mono maps
    msvcrt.dll to libc, which lacks them. Built by gcc to libmsvcrt.so beside the module; the module's
    .dll.config maps msvcrt.dll here, and maps the C++ name ?terminate@@YAXXZ (which ELF can't export)
    to msvcrt_terminate. */

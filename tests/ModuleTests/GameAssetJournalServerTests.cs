@@ -27,7 +27,7 @@ public unsafe class GameAssetJournalServerTests
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "stubs/SqlServer/bin/Debug/net48/SqlServer.exe") + "\" " + port + " \"" + Path.Combine(root, "002_MatineeWindows/sql/GameAssetJournal.sql") + "\"");
+		ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "stubs/SqlServer/bin/Debug/net48/SqlServer.exe") + "\" " + port + " \"" + Path.Combine(root, "MatineeWindows/sql/GameAssetJournal.sql") + "\"");
 		start.UseShellExecute = false;
 		start.RedirectStandardOutput = true;
 		Process server = Process.Start(start);

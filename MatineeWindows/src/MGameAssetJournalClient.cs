@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 
 /// <summary>
 /// The game asset journal shared through a SQL server: the GameAssetJournal table
-/// (002_MatineeWindows/sql/GameAssetJournal.sql), one row a change, in the order of EntryId.
+/// (MatineeWindows/sql/GameAssetJournal.sql), one row a change, in the order of EntryId.
 /// </summary>
 internal class MGameAssetJournalClient : MGameAssetJournalBase
 {

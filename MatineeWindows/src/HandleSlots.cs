@@ -1,6 +1,6 @@
 // The handle slots: 4 bytes inside a native object that hold a GCHandle to its managed counterpart,
-// stored as a 32-bit int (GCHandle values fit in 32 bits under Mono). Module1.3/Module1.4 read and
-// write them as *(int*)slot.
+// stored as a 32-bit int (GCHandle values fit in 32 bits under Mono). Module1.HandleSlots and
+// Module1.Handles read and write them as *(int*)slot.
 using System;
 using System.Runtime.InteropServices;
 
