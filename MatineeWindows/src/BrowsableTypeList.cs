@@ -9,12 +9,12 @@ internal partial class BrowsableTypeList : BrowsableTypeListHandle, IDisposable
 #region Protection
 	private unsafe void DisposeManaged()
 	{
-		// kvr runs before delete. Clearing the pointer afterwards makes a second dispose do
+		// DestroyResourceTypeList runs before delete. Clearing the pointer afterwards makes a second dispose do
 		// nothing.
 		ResourceTypeList* Instance = NativePointer;
 		if( Instance != null )
 		{
-			Module1.kvr( Instance );
+			Module1.DestroyResourceTypeList( Instance );
 			bool CondNativeDelete = true;
 			if( CondNativeDelete == true )
 			{
@@ -34,7 +34,7 @@ internal partial class BrowsableTypeList : BrowsableTypeListHandle, IDisposable
 			ResourceTypeList* NativeToDelete = NativePointer;
 			if( NativeToDelete != null )
 			{
-				Module1.kvr( NativeToDelete );
+				Module1.DestroyResourceTypeList( NativeToDelete );
 				bool CondNativeDelete = true;
 				if( CondNativeDelete == true )
 				{

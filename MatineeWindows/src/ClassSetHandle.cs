@@ -7,7 +7,7 @@ using System.Runtime.ConstrainedExecution;
 /// </summary>
 internal class ClassSetHandle
 {
-	protected unsafe NativeHandleF* NativePointer;
+	protected unsafe ClassSet* NativePointer;
 
 	public unsafe ClassSetHandle()
 	{
@@ -19,9 +19,9 @@ internal class ClassSetHandle
 		return retValue;
 	}
 	// explicit conversion
-	public unsafe NativeHandleF* Get()
+	public unsafe ClassSet* Get()
 	{
-		NativeHandleF* retValue = NativePointer;
+		ClassSet* retValue = NativePointer;
 		return retValue;
 	}
 	// verifying for the presence of the data
@@ -33,7 +33,7 @@ internal class ClassSetHandle
 	/// <summary>
 	/// Overwrites the pointer without freeing the previous one.
 	/// </summary>
-	public virtual unsafe void Reset(NativeHandleF* InNativePointer)
+	public virtual unsafe void Reset(ClassSet* InNativePointer)
 	{
 		NativePointer = InNativePointer;
 	}

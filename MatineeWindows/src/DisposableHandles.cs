@@ -2,107 +2,72 @@
 // holds is destroyed when the wrapper is collected without an explicit Dispose.
 using System;
 
-internal partial class DisposableHfHandle
+internal partial class DisposableClassSetHandle
 {
-	~DisposableHfHandle()
+	~DisposableClassSetHandle()
 	{
 		Dispose(false);
 	}
 
-	private void lrj()
-	{
-		DestroyNative();
-	}
-
-	public static explicit operator bool(DisposableHfHandle Handle)
+	public static explicit operator bool(DisposableClassSetHandle Handle)
 	{
 		return Handle.op_Implicit();
 	}
 }
 
-internal partial class DisposableHgHandle
+internal partial class DisposableBrowsableTypeToClassMapHandle
 {
-	~DisposableHgHandle()
+	~DisposableBrowsableTypeToClassMapHandle()
 	{
 		Dispose(false);
-	}
-
-	private void lrl()
-	{
-		DestroyNative();
 	}
 }
 
-internal partial class DisposableHhHandle
+internal partial class DisposableClassToBrowsableTypeMapHandle
 {
-	~DisposableHhHandle()
+	~DisposableClassToBrowsableTypeMapHandle()
 	{
 		Dispose(false);
-	}
-
-	private void lrn()
-	{
-		DestroyNative();
 	}
 }
 
-internal partial class DisposableHiHandle
+internal partial class DisposableObjectListHandle
 {
-	~DisposableHiHandle()
+	~DisposableObjectListHandle()
 	{
 		Dispose(false);
 	}
 
-	private void lrp()
-	{
-		DestroyNative();
-	}
-
-	public static explicit operator bool(DisposableHiHandle Handle)
+	public static explicit operator bool(DisposableObjectListHandle Handle)
 	{
 		return Handle.op_Implicit();
 	}
 }
 
-internal partial class DisposableHjHandle
+internal partial class DisposableAssetNameListHandle
 {
-	~DisposableHjHandle()
+	~DisposableAssetNameListHandle()
 	{
 		Dispose(false);
-	}
-
-	private void lrs()
-	{
-		DestroyNative();
 	}
 }
 
-internal partial class DisposableHkHandle
+internal partial class DisposableLoadedAssetNameListHandle
 {
-	~DisposableHkHandle()
+	~DisposableLoadedAssetNameListHandle()
 	{
 		Dispose(false);
-	}
-
-	private void lru()
-	{
-		DestroyNative();
 	}
 }
 
-internal partial class DisposableHmHandle
+internal partial class DisposablePackageListHandle
 {
-	~DisposableHmHandle()
+	~DisposablePackageListHandle()
 	{
 		Dispose(false);
 	}
 
-	private void lrw()
-	{
-		DestroyNative();
-	}
-
-	public static explicit operator bool(DisposableHmHandle Handle)
+	public static explicit operator bool(DisposablePackageListHandle Handle)
 	{
 		return Handle.op_Implicit();
 	}
@@ -152,12 +117,12 @@ internal unsafe partial class Module1
 	/// <summary>Destroys what a pin's native data owns (not its memory).</summary>
 	internal static void DeleteNativeHandleStruct(NativeHandleStruct* InNativePointer)
 	{
-		ldu(InNativePointer);
+		DestroyNativeHandleStruct(InNativePointer);
 	}
 
 	internal static void DeleteNativeTargetStruct(NativeTargetStruct* InNativePointer)
 	{
-		ldt(InNativePointer);
+		DestroyNativeTargetStruct(InNativePointer);
 	}
 
 	/// <summary>Frees native memory.</summary>

@@ -198,19 +198,4 @@ internal partial class Module1
 		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)handle);
 		gcHandle.Target = _new_ptr;
 	}
-
-	internal static unsafe void jzq(MarshalSupport.NativeDictionaryHandle* handle, System.Collections.Generic.Dictionary<string, int> _new_ptr)
-	{
-		ResetStringIntDictionary(handle, _new_ptr);
-	}
-
-	internal static unsafe void jzr(MarshalSupport.GameAssetJournalClientHandle* handle, MGameAssetJournalClient _new_ptr)
-	{
-		ResetGameAssetJournalClient(handle, _new_ptr);
-	}
-
-	internal static unsafe void jzs(MarshalSupport.GameAssetJournalFileHandle* handle, MGameAssetJournalFile _new_ptr)
-	{
-		ResetGameAssetJournalFile(handle, _new_ptr);
-	}
 }

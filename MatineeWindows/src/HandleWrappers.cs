@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using UnrealEdCSharp;
-internal partial class DisposableHfHandle : ClassSetHandle, IDisposable
+internal partial class DisposableClassSetHandle : ClassSetHandle, IDisposable
 {
     /// <summary>
     /// Frees the held native object and clears the field, so calling Dispose a second time finds
@@ -10,17 +10,17 @@ internal partial class DisposableHfHandle : ClassSetHandle, IDisposable
     /// </summary>
     private unsafe void DestroyNative()
     {
-        NativeHandleF* value = NativePointer;
+        ClassSet* value = NativePointer;
         if (value != null)
         {
-            Module1.kto(value);
+            Module1.DestroyClassSet(value);
             Module1.delete((void*)value);
         }
 
         NativePointer = null;
     }
 
-    public override unsafe void Reset(NativeHandleF* InNativePointer)
+    public override unsafe void Reset(ClassSet* InNativePointer)
     {
         // Skipping equal pointers matters: resetting to the pointer already held would otherwise
         // free that object and then store the freed address.
@@ -28,10 +28,10 @@ internal partial class DisposableHfHandle : ClassSetHandle, IDisposable
         {
             // The old object is freed before the new pointer is stored, so the wrapper never holds
             // two objects at once. A null old pointer just adopts the new one.
-            NativeHandleF* ptr = NativePointer;
+            ClassSet* ptr = NativePointer;
             if (ptr != null)
             {
-                Module1.kto(ptr);
+                Module1.DestroyClassSet(ptr);
                 Module1.delete((void*)ptr);
             }
 
@@ -41,7 +41,7 @@ internal partial class DisposableHfHandle : ClassSetHandle, IDisposable
 
     /// <summary>
     /// Only the disposing path frees the native object here. The other path leaves NativePointer
-    /// alone and calls lrj instead.
+    /// alone and calls DestroyNative instead.
     /// </summary>
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
@@ -51,7 +51,7 @@ internal partial class DisposableHfHandle : ClassSetHandle, IDisposable
         }
         else
         {
-            lrj();
+            DestroyNative();
         }
     }
 
@@ -63,21 +63,21 @@ internal partial class DisposableHfHandle : ClassSetHandle, IDisposable
         GC.SuppressFinalize(this);
     }
 }
-internal class HgHandleBase
+internal class BrowsableTypeToClassMapHandle
 {
-    protected unsafe NativeHandleG* NativePointer;
+    protected unsafe BrowsableTypeToClassMap* NativePointer;
 
     /// <summary>
     /// Starts empty, so Dispose or Reset on a fresh wrapper frees nothing.
     /// </summary>
-    public unsafe HgHandleBase()
+    public unsafe BrowsableTypeToClassMapHandle()
     {
         NativePointer = null;
     }
 
-    public unsafe NativeHandleG* Get()
+    public unsafe BrowsableTypeToClassMap* Get()
     {
-        NativeHandleG* nativePointer = NativePointer;
+        BrowsableTypeToClassMap* nativePointer = NativePointer;
         return nativePointer;
     }
 
@@ -85,35 +85,35 @@ internal class HgHandleBase
     /// Plain assignment with no cleanup. Only the disposable subclass frees the previous object on
     /// reset.
     /// </summary>
-    public virtual unsafe void Reset(NativeHandleG* InNativePointer)
+    public virtual unsafe void Reset(BrowsableTypeToClassMap* InNativePointer)
     {
         NativePointer = InNativePointer;
     }
 }
-internal partial class DisposableHgHandle : HgHandleBase, IDisposable
+internal partial class DisposableBrowsableTypeToClassMapHandle : BrowsableTypeToClassMapHandle, IDisposable
 {
     private unsafe void DestroyNative()
     {
-        NativeHandleG* value = NativePointer;
+        BrowsableTypeToClassMap* value = NativePointer;
         if (value != null)
         {
-            Module1.lds((NativeDeeData*)value);
+            Module1.DestroyNativeMapData((NativeMapData*)value);
             Module1.delete((void*)value);
         }
 
         NativePointer = null;
     }
 
-    public override unsafe void Reset(NativeHandleG* InNativePointer)
+    public override unsafe void Reset(BrowsableTypeToClassMap* InNativePointer)
     {
         // Same self-reset guard as the other handles: an equal pointer must not be destroyed and
         // then kept.
         if ((nint)InNativePointer != (nint)NativePointer)
         {
-            NativeHandleG* ptr = NativePointer;
+            BrowsableTypeToClassMap* ptr = NativePointer;
             if (ptr != null)
             {
-                Module1.lds((NativeDeeData*)ptr);
+                Module1.DestroyNativeMapData((NativeMapData*)ptr);
                 Module1.delete((void*)ptr);
             }
 
@@ -129,7 +129,7 @@ internal partial class DisposableHgHandle : HgHandleBase, IDisposable
         }
         else
         {
-            lrl();
+            DestroyNative();
         }
     }
 
@@ -139,11 +139,11 @@ internal partial class DisposableHgHandle : HgHandleBase, IDisposable
         GC.SuppressFinalize(this);
     }
 }
-internal class HhHandleBase
+internal class ClassToBrowsableTypeMapHandle
 {
-    protected unsafe NativeHandleH* NativePointer;
+    protected unsafe ClassToBrowsableTypeMap* NativePointer;
 
-    public unsafe HhHandleBase()
+    public unsafe ClassToBrowsableTypeMapHandle()
     {
         NativePointer = null;
     }
@@ -165,41 +165,41 @@ internal class HhHandleBase
         return result;
     }
 
-    public unsafe NativeHandleH* Get()
+    public unsafe ClassToBrowsableTypeMap* Get()
     {
-        NativeHandleH* nativePointer = NativePointer;
+        ClassToBrowsableTypeMap* nativePointer = NativePointer;
         return nativePointer;
     }
 
-    public virtual unsafe void Reset(NativeHandleH* InNativePointer)
+    public virtual unsafe void Reset(ClassToBrowsableTypeMap* InNativePointer)
     {
         NativePointer = InNativePointer;
     }
 }
-internal partial class DisposableHhHandle : HhHandleBase, IDisposable
+internal partial class DisposableClassToBrowsableTypeMapHandle : ClassToBrowsableTypeMapHandle, IDisposable
 {
     private unsafe void DestroyNative()
     {
-        NativeHandleH* value = NativePointer;
+        ClassToBrowsableTypeMap* value = NativePointer;
         if (value != null)
         {
-            Module1.ldr((NativeDdwData*)value);
+            Module1.DestroyNativeSetData((NativeSetData*)value);
             Module1.delete((void*)value);
         }
 
         NativePointer = null;
     }
 
-    public override unsafe void Reset(NativeHandleH* InNativePointer)
+    public override unsafe void Reset(ClassToBrowsableTypeMap* InNativePointer)
     {
-        // An equal pointer is left untouched. Otherwise ldr and delete run on the old object
+        // An equal pointer is left untouched. Otherwise DestroyNativeSetData and delete run on the old object
         // before the new one is adopted.
         if ((nint)InNativePointer != (nint)NativePointer)
         {
-            NativeHandleH* ptr = NativePointer;
+            ClassToBrowsableTypeMap* ptr = NativePointer;
             if (ptr != null)
             {
-                Module1.ldr((NativeDdwData*)ptr);
+                Module1.DestroyNativeSetData((NativeSetData*)ptr);
                 Module1.delete((void*)ptr);
             }
 
@@ -215,7 +215,7 @@ internal partial class DisposableHhHandle : HhHandleBase, IDisposable
         }
         else
         {
-            lrn();
+            DestroyNative();
         }
     }
 
@@ -225,11 +225,11 @@ internal partial class DisposableHhHandle : HhHandleBase, IDisposable
         GC.SuppressFinalize(this);
     }
 }
-internal class HiHandleBase
+internal class ObjectListHandle
 {
-    protected unsafe NativeHandleI* NativePointer;
+    protected unsafe ObjectList* NativePointer;
 
-    public unsafe HiHandleBase()
+    public unsafe ObjectListHandle()
     {
         NativePointer = null;
     }
@@ -272,19 +272,19 @@ internal class HiHandleBase
         return result;
     }
 
-    public unsafe NativeHandleI* Get()
+    public unsafe ObjectList* Get()
     {
-        NativeHandleI* nativePointer = NativePointer;
+        ObjectList* nativePointer = NativePointer;
         return nativePointer;
     }
 
-    public virtual unsafe void Reset(NativeHandleI* InNativePointer)
+    public virtual unsafe void Reset(ObjectList* InNativePointer)
     {
         NativePointer = InNativePointer;
     }
 
     /// <summary>
-    /// Calls the virtual Reset(null), so on a DisposableHiHandle this frees the held object rather
+    /// Calls the virtual Reset(null), so on a DisposableObjectListHandle this frees the held object rather
     /// than just dropping it.
     /// </summary>
     public unsafe void Reset()
@@ -292,29 +292,29 @@ internal class HiHandleBase
         Reset(null);
     }
 }
-internal partial class DisposableHiHandle : HiHandleBase, IDisposable
+internal partial class DisposableObjectListHandle : ObjectListHandle, IDisposable
 {
     private unsafe void DestroyNative()
     {
-        NativeHandleI* value = NativePointer;
+        ObjectList* value = NativePointer;
         if (value != null)
         {
-            Module1.krg(value);
+            Module1.DestroyObjectList(value);
             Module1.delete((void*)value);
         }
 
         NativePointer = null;
     }
 
-    public override unsafe void Reset(NativeHandleI* InNativePointer)
+    public override unsafe void Reset(ObjectList* InNativePointer)
     {
         // The guard keeps Reset(Get()) from freeing the live object.
         if ((nint)InNativePointer != (nint)NativePointer)
         {
-            NativeHandleI* ptr = NativePointer;
+            ObjectList* ptr = NativePointer;
             if (ptr != null)
             {
-                Module1.krg(ptr);
+                Module1.DestroyObjectList(ptr);
                 Module1.delete((void*)ptr);
             }
 
@@ -330,7 +330,7 @@ internal partial class DisposableHiHandle : HiHandleBase, IDisposable
         }
         else
         {
-            lrp();
+            DestroyNative();
         }
     }
 
@@ -495,11 +495,11 @@ namespace msclr
         }
     }
 }
-internal class HjHandleBase
+internal class AssetNameListHandle
 {
-    protected unsafe NativeHandleJ* NativePointer;
+    protected unsafe AssetNameList* NativePointer;
 
-    public unsafe HjHandleBase()
+    public unsafe AssetNameListHandle()
     {
         NativePointer = null;
     }
@@ -521,9 +521,9 @@ internal class HjHandleBase
         return result;
     }
 
-    public unsafe NativeHandleJ* Get()
+    public unsafe AssetNameList* Get()
     {
-        NativeHandleJ* nativePointer = NativePointer;
+        AssetNameList* nativePointer = NativePointer;
         return nativePointer;
     }
 
@@ -531,42 +531,42 @@ internal class HjHandleBase
     /// Hands the pointer to the caller without freeing it. The caller must free it, because the
     /// wrapper now holds null.
     /// </summary>
-    public unsafe NativeHandleJ* Release()
+    public unsafe AssetNameList* Release()
     {
-        NativeHandleJ* result = NativePointer;
+        AssetNameList* result = NativePointer;
         NativePointer = null;
         return result;
     }
 
-    public virtual unsafe void Reset(NativeHandleJ* InNativePointer)
+    public virtual unsafe void Reset(AssetNameList* InNativePointer)
     {
         NativePointer = InNativePointer;
     }
 }
-internal partial class DisposableHjHandle : HjHandleBase, IDisposable
+internal partial class DisposableAssetNameListHandle : AssetNameListHandle, IDisposable
 {
     private unsafe void DestroyNative()
     {
-        NativeHandleJ* value = NativePointer;
+        AssetNameList* value = NativePointer;
         if (value != null)
         {
-            Module1.knv(value);
+            Module1.DestroyAssetNameList(value);
             Module1.delete((void*)value);
         }
 
         NativePointer = null;
     }
 
-    public override unsafe void Reset(NativeHandleJ* InNativePointer)
+    public override unsafe void Reset(AssetNameList* InNativePointer)
     {
-        // The self-reset guard applies here too: knv and delete run only on an old object that
+        // The self-reset guard applies here too: DestroyAssetNameList and delete run only on an old object that
         // differs from the new one.
         if ((nint)InNativePointer != (nint)NativePointer)
         {
-            NativeHandleJ* ptr = NativePointer;
+            AssetNameList* ptr = NativePointer;
             if (ptr != null)
             {
-                Module1.knv(ptr);
+                Module1.DestroyAssetNameList(ptr);
                 Module1.delete((void*)ptr);
             }
 
@@ -582,7 +582,7 @@ internal partial class DisposableHjHandle : HjHandleBase, IDisposable
         }
         else
         {
-            lrs();
+            DestroyNative();
         }
     }
 
@@ -592,11 +592,11 @@ internal partial class DisposableHjHandle : HjHandleBase, IDisposable
         GC.SuppressFinalize(this);
     }
 }
-internal class HkHandleBase
+internal class LoadedAssetNameListHandle
 {
-    protected unsafe NativeHandleK* NativePointer;
+    protected unsafe LoadedAssetNameList* NativePointer;
 
-    public unsafe HkHandleBase()
+    public unsafe LoadedAssetNameListHandle()
     {
         NativePointer = null;
     }
@@ -622,44 +622,44 @@ internal class HkHandleBase
     /// Ownership passes to the caller. A later Dispose sees null and does not touch the returned
     /// object.
     /// </summary>
-    public unsafe NativeHandleK* Release()
+    public unsafe LoadedAssetNameList* Release()
     {
-        NativeHandleK* result = NativePointer;
+        LoadedAssetNameList* result = NativePointer;
         NativePointer = null;
         return result;
     }
 
-    public virtual unsafe void Reset(NativeHandleK* InNativePointer)
+    public virtual unsafe void Reset(LoadedAssetNameList* InNativePointer)
     {
         NativePointer = InNativePointer;
     }
 }
-internal partial class DisposableHkHandle : HkHandleBase, IDisposable
+internal partial class DisposableLoadedAssetNameListHandle : LoadedAssetNameListHandle, IDisposable
 {
     /// <summary>
-    /// Unlike the other handles, cleanup here is one call, kom with the argument 1u, and has no
+    /// Unlike the other handles, cleanup here is one call, DestroyLoadedAssetNameList with the argument 1u, and has no
     /// separate delete.
     /// </summary>
     private unsafe void DestroyNative()
     {
-        NativeHandleK* value = NativePointer;
+        LoadedAssetNameList* value = NativePointer;
         if (value != null)
         {
-            Module1.kom(value, 1u);
+            Module1.DestroyLoadedAssetNameList(value, 1u);
         }
 
         NativePointer = null;
     }
 
-    public override unsafe void Reset(NativeHandleK* InNativePointer)
+    public override unsafe void Reset(LoadedAssetNameList* InNativePointer)
     {
-        // Equal pointers are skipped, so kom never runs on the object that is about to be kept.
+        // Equal pointers are skipped, so DestroyLoadedAssetNameList never runs on the object that is about to be kept.
         if ((nint)InNativePointer != (nint)NativePointer)
         {
-            NativeHandleK* ptr = NativePointer;
+            LoadedAssetNameList* ptr = NativePointer;
             if (ptr != null)
             {
-                Module1.kom(ptr, 1u);
+                Module1.DestroyLoadedAssetNameList(ptr, 1u);
             }
 
             NativePointer = InNativePointer;
@@ -674,7 +674,7 @@ internal partial class DisposableHkHandle : HkHandleBase, IDisposable
         }
         else
         {
-            lru();
+            DestroyNative();
         }
     }
 
@@ -684,11 +684,11 @@ internal partial class DisposableHkHandle : HkHandleBase, IDisposable
         GC.SuppressFinalize(this);
     }
 }
-internal class HmHandleBase
+internal class PackageListHandle
 {
-    protected unsafe NativeHandleM* NativePointer;
+    protected unsafe PackageList* NativePointer;
 
-    public unsafe HmHandleBase()
+    public unsafe PackageListHandle()
     {
         NativePointer = null;
     }
@@ -711,25 +711,25 @@ internal class HmHandleBase
         return result;
     }
 
-    public unsafe NativeHandleM* Get()
+    public unsafe PackageList* Get()
     {
-        NativeHandleM* nativePointer = NativePointer;
+        PackageList* nativePointer = NativePointer;
         return nativePointer;
     }
 
-    public virtual unsafe void Reset(NativeHandleM* InNativePointer)
+    public virtual unsafe void Reset(PackageList* InNativePointer)
     {
         NativePointer = InNativePointer;
     }
 }
-internal partial class DisposableHmHandle : HmHandleBase, IDisposable
+internal partial class DisposablePackageListHandle : PackageListHandle, IDisposable
 {
     private unsafe void DestroyNative()
     {
-        NativeHandleM* value = NativePointer;
+        PackageList* value = NativePointer;
         if (value != null)
         {
-            Module1.ksf(value);
+            Module1.DestroyPackageList(value);
             Module1.delete((void*)value);
         }
 
@@ -737,17 +737,17 @@ internal partial class DisposableHmHandle : HmHandleBase, IDisposable
     }
 
     /// <summary>
-    /// The old object goes through ksf then delete before the new pointer is stored. An identical
+    /// The old object goes through DestroyPackageList then delete before the new pointer is stored. An identical
     /// pointer is left as is.
     /// </summary>
-    public override unsafe void Reset(NativeHandleM* InNativePointer)
+    public override unsafe void Reset(PackageList* InNativePointer)
     {
         if ((nint)InNativePointer != (nint)NativePointer)
         {
-            NativeHandleM* ptr = NativePointer;
+            PackageList* ptr = NativePointer;
             if (ptr != null)
             {
-                Module1.ksf(ptr);
+                Module1.DestroyPackageList(ptr);
                 Module1.delete((void*)ptr);
             }
 
@@ -763,7 +763,7 @@ internal partial class DisposableHmHandle : HmHandleBase, IDisposable
         }
         else
         {
-            lrw();
+            DestroyNative();
         }
     }
 

@@ -20,24 +20,24 @@ internal partial class MContentBrowserControl
     {
         NativeBrowserPtr = InNativeBrowserPtr;
         BrowsableObjectTypeList = new BrowsableTypeList();
-        SharedThumbnailClasses = new DisposableHfHandle();
-        ObjectFactoryClasses = new DisposableHfHandle();
-        BrowsableObjectTypeToClassMap = new DisposableHgHandle();
-        ClassToBrowsableObjectTypeMap = new DisposableHhHandle();
-        ReferencedObjects = new DisposableHiHandle();
+        SharedThumbnailClasses = new DisposableClassSetHandle();
+        ObjectFactoryClasses = new DisposableClassSetHandle();
+        BrowsableObjectTypeToClassMap = new DisposableBrowsableTypeToClassMapHandle();
+        ClassToBrowsableObjectTypeMap = new DisposableClassToBrowsableTypeMapHandle();
+        ReferencedObjects = new DisposableObjectListHandle();
         CachedQueryData = new msclr.ScopedHandle();
-        CachedQueryAssetFullNameFNamesFromGAD = new DisposableHjHandle();
-        LastQueryAssetFullNameFNamesFromGAD = new DisposableHjHandle();
-        CachedQueryObjects = new DisposableHiHandle();
-        CachedQueryLoadedAssetFullNames = new DisposableHkHandle();
-        LastQueryLoadedAssetFullNames = new DisposableHkHandle();
-        CallbackEventObjects = new DisposableHiHandle();
-        CallbackEventPackages = new DisposableHmHandle();
-        CallbackEventSyncObjects = new DisposableHiHandle();
+        CachedQueryAssetFullNameFNamesFromGAD = new DisposableAssetNameListHandle();
+        LastQueryAssetFullNameFNamesFromGAD = new DisposableAssetNameListHandle();
+        CachedQueryObjects = new DisposableObjectListHandle();
+        CachedQueryLoadedAssetFullNames = new DisposableLoadedAssetNameListHandle();
+        LastQueryLoadedAssetFullNames = new DisposableLoadedAssetNameListHandle();
+        CallbackEventObjects = new DisposableObjectListHandle();
+        CallbackEventPackages = new DisposablePackageListHandle();
+        CallbackEventSyncObjects = new DisposableObjectListHandle();
 
         ReferencedObjects.Reset((ObjectList*)Module1.NewHostList());
         CallbackEventObjects.Reset((ObjectList*)Module1.NewHostList());
-        CallbackEventPackages.Reset((NativeHandleM*)Module1.NewHostList());
+        CallbackEventPackages.Reset((PackageList*)Module1.NewHostList());
         CallbackEventSyncObjects.Reset((ObjectList*)Module1.NewHostList());
 
         bPackageListUpdateRequested = true;
@@ -54,14 +54,14 @@ internal partial class MContentBrowserControl
         Module1.appGetBrowsableTypes(Types);
         BrowsableObjectTypeList.Reset(Types);
 
-        NativeHandleH* BrowsableClasses = (NativeHandleH*)Module1.NewHostList();
+        ClassToBrowsableTypeMap* BrowsableClasses = (ClassToBrowsableTypeMap*)Module1.NewHostList();
         ClassNameToBrowsableTypeNameMap = new Dictionary<string, List<string>>();
         ClassNameToBorderColorMap = new Dictionary<string, Color>();
         for (int TypeIndex = 0; TypeIndex < Module1.NumBrowsableTypes(Types); ++TypeIndex)
         {
             UObject* Type = *Module1.GetBrowsableTypeAt(Types, TypeIndex);
             string TypeName = Module1.ConvertFStringToString(Module1.GetOptionName(Type));
-            NativeHandleF* Classes = Module1.GetBrowsableTypeClasses(Type);
+            ClassSet* Classes = Module1.GetBrowsableTypeClasses(Type);
             for (int ClassIndex = 0; ClassIndex < Module1.NumClasses(Classes); ++ClassIndex)
             {
                 UClass* Class = *Module1.GetClassAt(Classes, ClassIndex);
@@ -77,7 +77,7 @@ internal partial class MContentBrowserControl
         }
         ClassToBrowsableObjectTypeMap.Reset(BrowsableClasses);
 
-        NativeHandleF* ThumbnailClasses = (NativeHandleF*)Module1.NewHostList();
+        ClassSet* ThumbnailClasses = (ClassSet*)Module1.NewHostList();
         Module1.appGetSharedThumbnailClasses(ThumbnailClasses);
         SharedThumbnailClasses.Reset(ThumbnailClasses);
 
@@ -93,7 +93,7 @@ internal partial class MContentBrowserControl
     /// </summary>
     protected unsafe void InitFactoryClassList()
     {
-        NativeHandleF* FactoryClasses = (NativeHandleF*)Module1.NewHostList();
+        ClassSet* FactoryClasses = (ClassSet*)Module1.NewHostList();
         Module1.appGetFactoryClasses(FactoryClasses);
         ObjectFactoryClasses.Reset(FactoryClasses);
     }
@@ -286,7 +286,7 @@ internal partial class MContentBrowserControl
                         Module1.AddObject(Objects, Object);
                     }
                 }
-                Module1.krg(&PackageObjects);
+                Module1.DestroyObjectList(&PackageObjects);
             }
         }
         CachedQueryObjects.Reset(Objects);
@@ -332,8 +332,8 @@ internal partial class MContentBrowserControl
         {
             Module1.AddName(Names, FullName);
         }
-        CachedQueryAssetFullNameFNamesFromGAD.Reset((NativeHandleJ*)Names);
-        CachedQueryLoadedAssetFullNames.Reset((NativeHandleK*)Module1.NewHostList());
+        CachedQueryAssetFullNameFNamesFromGAD.Reset((AssetNameList*)Names);
+        CachedQueryLoadedAssetFullNames.Reset((LoadedAssetNameList*)Module1.NewHostList());
 
         Module1.GetAssetsWithTag(GameAssetDB, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""), out FoundNames);
         CachedQueryQuarantinedAssets = new UnrealEd.NameSet();
@@ -346,12 +346,12 @@ internal partial class MContentBrowserControl
     }
 
     /// <summary>
-    /// The names of the loaded assets the running query has added. The K wrapper hands its list out only by
-    /// Release, so it is given back at once.
+    /// The names of the loaded assets the running query has added. The LoadedAssetNameList wrapper
+    /// hands its list out only by Release, so it is given back at once.
     /// </summary>
     protected unsafe NameEntry* GetLoadedAssetNames()
     {
-        NativeHandleK* LoadedNames = CachedQueryLoadedAssetFullNames.Release();
+        LoadedAssetNameList* LoadedNames = CachedQueryLoadedAssetFullNames.Release();
         CachedQueryLoadedAssetFullNames.Reset(LoadedNames);
         return (NameEntry*)LoadedNames;
     }
@@ -548,7 +548,7 @@ internal partial class MContentBrowserControl
         ObjectList SelectedObjects = default(ObjectList);
         GetSelectedObjects(&SelectedObjects, bLoadIfNeeded);
         Module1.SelectObjects(&SelectedObjects);
-        Module1.krg(&SelectedObjects);
+        Module1.DestroyObjectList(&SelectedObjects);
     }
 
     /// <summary>
@@ -624,20 +624,20 @@ internal partial class MContentBrowserControl
 
         FilteredPackageMap FilteredPackages = default(FilteredPackageMap);
         GroupPackageList GroupPackages = default(GroupPackageList);
-        NativeHandleM Packages = default(NativeHandleM);
+        PackageList Packages = default(PackageList);
         GetFilteredPackageList(ClassToBrowsableObjectTypeMap.Get(), &FilteredPackages, &GroupPackages, &Packages);
         for (int NextPackage = 0; NextPackage < Module1.NumPackages(&Packages); ++NextPackage)
         {
             PackageNames.Add(Module1.GetPackageName(*Module1.GetPackageAt(&Packages, NextPackage)));
         }
         // The group list has the package list's layout
-        for (int NextPackage = 0; NextPackage < Module1.NumPackages((NativeHandleM*)&GroupPackages); ++NextPackage)
+        for (int NextPackage = 0; NextPackage < Module1.NumPackages((PackageList*)&GroupPackages); ++NextPackage)
         {
-            PackageNames.Add(Module1.GetPackageName(*Module1.GetPackageAt((NativeHandleM*)&GroupPackages, NextPackage)));
+            PackageNames.Add(Module1.GetPackageName(*Module1.GetPackageAt((PackageList*)&GroupPackages, NextPackage)));
         }
-        Module1.ksf(&Packages);
-        Module1.ksf((NativeHandleM*)&GroupPackages);
-        Module1.ksf((NativeHandleM*)&FilteredPackages);
+        Module1.DestroyPackageList(&Packages);
+        Module1.DestroyPackageList((PackageList*)&GroupPackages);
+        Module1.DestroyPackageList((PackageList*)&FilteredPackages);
 
         List<string> SystemTags;
         Module1.GetCollectionListForTagSearch(Module1.GAssetDB(), out SystemTags, ETagQueryOptions.Type.TQO_System);
@@ -701,7 +701,7 @@ internal partial class MContentBrowserControl
     /// for one that isn't loaded) and, when OutPackageNames is given, its name beside it. With bit 0 of
     /// PackageMask set only the loaded ones are listed.
     /// </summary>
-    public unsafe void GetSelectedPackages(NativeHandleM* OutPackageList, FStringArray* OutPackageNames, uint PackageMask)
+    public unsafe void GetSelectedPackages(PackageList* OutPackageList, FStringArray* OutPackageNames, uint PackageMask)
     {
         List<string> Names = new List<string>();
         foreach (ContentBrowser.ObjectContainerNode Node in ContentBrowserCtrl.MySourcesPanel.GetSelectedPackages())
@@ -715,7 +715,7 @@ internal partial class MContentBrowserControl
     /// Lists the outermost packages of the packages and groups selected in the sources panel, each once, as
     /// GetSelectedPackages does
     /// </summary>
-    public unsafe void GetSelectedRootPackages(NativeHandleM* OutPackageList, FStringArray* OutPackageNames, uint PackageMask)
+    public unsafe void GetSelectedRootPackages(PackageList* OutPackageList, FStringArray* OutPackageNames, uint PackageMask)
     {
         List<string> Names = new List<string>();
         foreach (ContentBrowser.ObjectContainerNode Node in ContentBrowserCtrl.MySourcesPanel.GetSelectedPackages())
@@ -729,7 +729,7 @@ internal partial class MContentBrowserControl
         AddPackagesByName(Names, OutPackageList, OutPackageNames, PackageMask);
     }
 
-    protected unsafe void AddPackagesByName(List<string> InNames, NativeHandleM* OutPackageList, FStringArray* OutPackageNames, uint PackageMask)
+    protected unsafe void AddPackagesByName(List<string> InNames, PackageList* OutPackageList, FStringArray* OutPackageNames, uint PackageMask)
     {
         foreach (string Name in InNames)
         {
@@ -835,11 +835,11 @@ internal partial class MContentBrowserControl
         }
         else
         {
-            NativeHandleM Packages = default(NativeHandleM);
+            PackageList Packages = default(PackageList);
             FStringArray PackageNames = default(FStringArray);
             GetSelectedPackages(&Packages, &PackageNames, 0);
             OnCanExecutePackageCommand(Sender, EventArgs, &Packages, &PackageNames);
-            Module1.ksf(&Packages);
+            Module1.DestroyPackageList(&Packages);
             Module1.DestroyFStringArray(&PackageNames);
         }
     }
@@ -877,7 +877,7 @@ internal partial class MContentBrowserControl
     /// </summary>
     protected unsafe void ExecutePackageCommand(RoutedCommand Command)
     {
-        NativeHandleM Packages = default(NativeHandleM);
+        PackageList Packages = default(PackageList);
         FStringArray PackageNames = default(FStringArray);
         // Loading needs the names of the packages that aren't loaded; the other commands act on loaded ones
         GetSelectedRootPackages(&Packages, &PackageNames, (Command == ContentBrowser.PackageCommands.FullyLoadPackage) ? 0u : DefaultSelectedPackageMask);
@@ -902,7 +902,7 @@ internal partial class MContentBrowserControl
             CheckOutRootPackages(&Packages);
             Module1.SavePackages(&Packages);
         }
-        Module1.ksf(&Packages);
+        Module1.DestroyPackageList(&Packages);
         Module1.DestroyFStringArray(&PackageNames);
 
         RequestPackageListUpdate(false, 1);
@@ -918,7 +918,7 @@ internal partial class MContentBrowserControl
         ObjectList SelectedObjects = default(ObjectList);
         GetSelectedObjects(&SelectedObjects, true);
         Module1.ExecuteObjectCommand(CommandId, &SelectedObjects);
-        Module1.krg(&SelectedObjects);
+        Module1.DestroyObjectList(&SelectedObjects);
         bIsExecutingMenuCommand = false;
     }
 

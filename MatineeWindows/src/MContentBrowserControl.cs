@@ -62,13 +62,13 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 											/// Native container for the list of user-selectable object types
 	protected readonly BrowsableTypeList			BrowsableObjectTypeList;
 											/// UClass Names of all classes that should have their assets found as Content Browser "Shared Thumbnail" objects
-	protected readonly DisposableHfHandle			SharedThumbnailClasses;
+	protected readonly DisposableClassSetHandle			SharedThumbnailClasses;
 											/// UClass Names of all classes that have object factories in the editor
-	protected readonly DisposableHfHandle			ObjectFactoryClasses;
+	protected readonly DisposableClassSetHandle			ObjectFactoryClasses;
 											/// Map of Factory Class Names ==> local list of UClasses for each Factory
-	protected readonly DisposableHgHandle			BrowsableObjectTypeToClassMap;
+	protected readonly DisposableBrowsableTypeToClassMapHandle			BrowsableObjectTypeToClassMap;
 											/// Map of whole UClass name ==> user-settable Category name
-	protected readonly DisposableHhHandle			ClassToBrowsableObjectTypeMap;
+	protected readonly DisposableClassToBrowsableTypeMapHandle			ClassToBrowsableObjectTypeMap;
 											/// Map of class names to their corresponding browsable class names
     protected Dictionary<string, List<string>>                   ClassNameToBrowsableTypeNameMap = null;
 											/// Map of class names to their corresponding border colors
@@ -76,7 +76,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 											/// The set that holds the names of all assets that should be quarantined
 	protected UnrealEd.NameSet						AssetTypeNames = null;
 											/// Serializable object container to hold ScriptReferencer results
-	protected readonly DisposableHiHandle			ReferencedObjects;
+	protected readonly DisposableObjectListHandle			ReferencedObjects;
 											/// Current state of the async query engine
 	protected EContentBrowserQueryState				QueryEngineState = EContentBrowserQueryState.Idle;
 											/// set to TRUE when the SCC state of an object has changed and we need to update our tree SCC status
@@ -124,19 +124,19 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                                             // This way we can early-out of a query if none of the state variables that form our query
                                             // have changed since last time
 	protected readonly msclr.ScopedHandle			CachedQueryData;
-    protected readonly DisposableHjHandle			CachedQueryAssetFullNameFNamesFromGAD;
-    protected readonly DisposableHjHandle			LastQueryAssetFullNameFNamesFromGAD;
+    protected readonly DisposableAssetNameListHandle			CachedQueryAssetFullNameFNamesFromGAD;
+    protected readonly DisposableAssetNameListHandle			LastQueryAssetFullNameFNamesFromGAD;
 	protected UnrealEd.NameSet						CachedQueryQuarantinedAssets;
     protected int                                   CachedQueryIteratorIndex;      // used to track progress of the query across update cycles
-	protected readonly DisposableHiHandle			CachedQueryObjects;
-	protected readonly DisposableHkHandle			CachedQueryLoadedAssetFullNames;
-	protected readonly DisposableHkHandle			LastQueryLoadedAssetFullNames;
+	protected readonly DisposableObjectListHandle			CachedQueryObjects;
+	protected readonly DisposableLoadedAssetNameListHandle			CachedQueryLoadedAssetFullNames;
+	protected readonly DisposableLoadedAssetNameListHandle			LastQueryLoadedAssetFullNames;
 
 											// Arrays containing objects that were updated (~usually~ in response to
 											// global editor callbacks)
-	protected readonly DisposableHiHandle			CallbackEventObjects;
-	protected readonly DisposableHmHandle			CallbackEventPackages;
-	protected readonly DisposableHiHandle			CallbackEventSyncObjects;
+	protected readonly DisposableObjectListHandle			CallbackEventObjects;
+	protected readonly DisposablePackageListHandle			CallbackEventPackages;
+	protected readonly DisposableObjectListHandle			CallbackEventSyncObjects;
 
     /// <summary>
     /// Cleans the native object pointer and the handles for the interop window
@@ -291,9 +291,9 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// Retrieves a pointer to the local set of classes that are listed as Shared Thumbnails.
     /// </summary>
     /// <returns>Pointer to the list of "shared thumbnail" classes</returns>
-    public unsafe NativeHandleF* GetSharedThumbnailClasses()
+    public unsafe ClassSet* GetSharedThumbnailClasses()
     {
-        NativeHandleF* ReturnValue = null;
+        ClassSet* ReturnValue = null;
 
         if ( SharedThumbnailClasses.IsValid() )
         {
@@ -807,7 +807,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             ctxMenu.Closed += new RoutedEventHandler(OnObjectFactoryContextMenuClosed);
 
             // Add a MenuItem for each supported factory
-            NativeHandleF* FactoryClasses = ObjectFactoryClasses.Get();
+            ClassSet* FactoryClasses = ObjectFactoryClasses.Get();
             for ( int nextFactory = 0; nextFactory < Module1.NumClasses(FactoryClasses); ++nextFactory )
             {
                 UClass* FactoryClass = *Module1.GetClassAt( FactoryClasses, nextFactory );
@@ -1185,7 +1185,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 	/// </summary>
 	/// <param name="Packages">The list of packages that need to be checked</param>
 	/// <returns>Returns 1 if any of the packages in the list are cooked packages</returns>
-	public unsafe uint ContainsCookedPackageInSet(NativeHandleM* Packages)
+	public unsafe uint ContainsCookedPackageInSet(PackageList* Packages)
 	{
         for ( int NextPackage = 0; NextPackage < Module1.NumPackages(Packages); ++NextPackage )
         {
@@ -1262,7 +1262,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 	/// Fills the list with UnrealPackages that are currently highlighted by the content browser.
 	/// </summary>
 	/// <param name="OutPackageList">A list of UnrealPackages that should be saved</param>
-	public unsafe void GetSelectedRootPackages(NativeHandleM* OutPackageList)
+	public unsafe void GetSelectedRootPackages(PackageList* OutPackageList)
 	{
         // These overloads pass no extra filter and use the default package mask.
         GetSelectedRootPackages(OutPackageList, null, DefaultSelectedPackageMask);
@@ -1272,7 +1272,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 	/// Fills the list with UnrealPackages that are currently highlighted by the content browser.
 	/// </summary>
 	/// <param name="OutPackageList">A list of UnrealPackages that should be saved</param>
-	public unsafe void GetSelectedPackages(NativeHandleM* OutPackageList)
+	public unsafe void GetSelectedPackages(PackageList* OutPackageList)
 	{
         GetSelectedPackages(OutPackageList, null, DefaultSelectedPackageMask);
 	}
@@ -1281,7 +1281,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 	/// Checks out the list of packages
 	/// </summary>
 	/// <param name="Packages">List of packages to checkout</param>
-	protected unsafe void CheckOutRootPackages(NativeHandleM* Packages)
+	protected unsafe void CheckOutRootPackages(PackageList* Packages)
 	{
 		Module1.CheckOutPackages(Packages);
 	}
@@ -1293,7 +1293,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <param name="EvtArgs">The event args associated with the execute.  Needed because we can set the Execute state here</param>
     /// <param name="Packages">The packages the command applies to; entries are null for packages that are not loaded</param>
     /// <param name="PackageNames">The names of the packages the command applies to</param>
-    protected unsafe void OnCanExecutePackageCommand(object Sender, CanExecuteRoutedEventArgs EvtArgs, NativeHandleM* Packages, FStringArray* PackageNames)
+    protected unsafe void OnCanExecutePackageCommand(object Sender, CanExecuteRoutedEventArgs EvtArgs, PackageList* Packages, FStringArray* PackageNames)
     {
         int TmpIdx;
         EvtArgs.Handled = true;
@@ -1483,7 +1483,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// Syncs the content browser selection to the specified packages
     /// </summary>
     /// <param name="InPackages">The packages to sync to</param>
-    public unsafe void SyncToPackages(NativeHandleM* InPackages)
+    public unsafe void SyncToPackages(PackageList* InPackages)
     {
         // make sure to select the package in the packages tree, otherwise it won't update the assets view
         ContentBrowser.ObjectContainerNode NewFolder = null;
@@ -1594,7 +1594,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 
         if ((bool)CallbackEventPackages)
         {
-            NativeHandleM* TmpArray = CallbackEventPackages.Get();
+            PackageList* TmpArray = CallbackEventPackages.Get();
             Module1.EmptyPackages( TmpArray, 0 );
         }
 
@@ -1821,7 +1821,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             // every package node in the tree is refreshed.
             if ( (bool)CallbackEventPackages && Module1.NumPackages(CallbackEventPackages.Get()) > 0 )
             {
-                NativeHandleM* TmpArray = CallbackEventPackages.Get();
+                PackageList* TmpArray = CallbackEventPackages.Get();
                 for ( int nextPackage = 0; nextPackage < Module1.NumPackages(TmpArray); ++nextPackage )
                 {
                     UPackage* TmpPackage = *Module1.GetPackageElement( TmpArray, nextPackage );
@@ -1968,9 +1968,9 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <param name="OutFilteredPackageMap">The map of packages filtered by the given information</param>
     /// <param name="OutGroupPackages">The set of packages that are also group objects, if present</param>
     /// <param name="OutPackageList">The resulting list of packages</param>
-    protected unsafe void GetFilteredPackageList(NativeHandleH* ObjectTypes, 
+    protected unsafe void GetFilteredPackageList(ClassToBrowsableTypeMap* ObjectTypes, 
             FilteredPackageMap* OutFilteredPackageMap, GroupPackageList* OutGroupPackages,
-			NativeHandleM* OutPackageList)
+			PackageList* OutPackageList)
     {
         Module1.appGetPackageListFromTypes(ObjectTypes, OutFilteredPackageMap, OutGroupPackages, OutPackageList);
     }
@@ -2111,7 +2111,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// Updates SCC status in the package list for a list of packages
     /// </summary>
     /// <param name="UnrealPackages">The list of packages that are to be updated</param>
-    protected unsafe void UpdatePackageSCCState(NativeHandleM* UnrealPackages)
+    protected unsafe void UpdatePackageSCCState(PackageList* UnrealPackages)
     {
         for ( int NextPackage = 0; NextPackage < Module1.NumPackages(UnrealPackages); ++NextPackage )
         {

@@ -465,10 +465,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void Destruct(NativeResourceSa* _Lhs)
     {
-        ldq(((cpi.cpj*)_Lhs));
+        DestroyCpj(((cpi.cpj*)_Lhs));
     }
     /// <summary>
-    /// Tears down a ResourceTypeList in place with kvr. When bit 0 of __flags is set, the storage
+    /// Tears down a ResourceTypeList in place with DestroyResourceTypeList. When bit 0 of __flags is set, the storage
     /// is freed as well. With the bit clear, only the contents are released and the memory stays
     /// with whoever holds it. Other flag bits are ignored.
     /// </summary>
@@ -476,7 +476,7 @@ internal partial class Module1
     {
         // The address is captured before teardown, so the same value is both deleted and returned.
         ResourceTypeList* _Pval_ = _Pval;
-        kvr(_Pval);
+        DestroyResourceTypeList(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         // The original address is returned even when bit 0 freed it, so in that case it must not
@@ -487,31 +487,31 @@ internal partial class Module1
     /// Same pattern as the ResourceTypeList overload: teardown first, then free only when bit 0 of
     /// __flags is set.
     /// </summary>
-    internal static unsafe void* DestructAndFree(NativeHandleF* _Pval, uint __flags)
+    internal static unsafe void* DestructAndFree(ClassSet* _Pval, uint __flags)
     {
-        NativeHandleF* _Pval_ = _Pval;
-        kto(_Pval);
+        ClassSet* _Pval_ = _Pval;
+        DestroyClassSet(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
     }
-    internal static unsafe void* DestructAndFree(NativeHandleG* _Pval, uint __flags)
+    internal static unsafe void* DestructAndFree(BrowsableTypeToClassMap* _Pval, uint __flags)
     {
-        NativeHandleG* _Pval_ = _Pval;
-        // NativeHandleG is torn down as NativeDeeData. So are NativeResourceCpa, NativeResourceChp
-        // and Destruct(NativeHandleG*), so each of these types must begin with the NativeDeeData
+        BrowsableTypeToClassMap* _Pval_ = _Pval;
+        // BrowsableTypeToClassMap is torn down as NativeMapData. So are NativeResourceCpa, NativeResourceChp
+        // and Destruct(BrowsableTypeToClassMap*), so each of these types must begin with the NativeMapData
         // layout.
-        lds(((NativeDeeData*)_Pval));
+        DestroyNativeMapData(((NativeMapData*)_Pval));
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
     }
-    internal static unsafe void* DestructAndFree(NativeHandleH* _Pval, uint __flags)
+    internal static unsafe void* DestructAndFree(ClassToBrowsableTypeMap* _Pval, uint __flags)
     {
-        NativeHandleH* _Pval_ = _Pval;
-        // NativeHandleH is torn down as NativeDdwData. So are NativeResourceCoz and
-        // NativeResourceChm, so each must begin with the NativeDdwData layout.
-        ldr(((NativeDdwData*)_Pval));
+        ClassToBrowsableTypeMap* _Pval_ = _Pval;
+        // ClassToBrowsableTypeMap is torn down as NativeSetData. So are NativeResourceCoz and
+        // NativeResourceChm, so each must begin with the NativeSetData layout.
+        DestroyNativeSetData(((NativeSetData*)_Pval));
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -519,39 +519,39 @@ internal partial class Module1
     internal static unsafe void* DestructAndFree(ObjectList* _Pval, uint __flags)
     {
         ObjectList* _Pval_ = _Pval;
-        krg(_Pval);
+        DestroyObjectList(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
     }
-    internal static unsafe void* DestructAndFree(NativeHandleJ* _Pval, uint __flags)
+    internal static unsafe void* DestructAndFree(AssetNameList* _Pval, uint __flags)
     {
-        NativeHandleJ* _Pval_ = _Pval;
-        knv(_Pval);
+        AssetNameList* _Pval_ = _Pval;
+        DestroyAssetNameList(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
     }
-    internal static unsafe void* DestructAndFree(NativeHandleM* _Pval, uint __flags)
+    internal static unsafe void* DestructAndFree(PackageList* _Pval, uint __flags)
     {
-        NativeHandleM* _Pval_ = _Pval;
-        ksf(_Pval);
+        PackageList* _Pval_ = _Pval;
+        DestroyPackageList(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
     }
     internal static unsafe void Destruct(NativeResourceCoz* _Pval)
     {
-        ldr(((NativeDdwData*)_Pval));
+        DestroyNativeSetData(((NativeSetData*)_Pval));
     }
     internal static unsafe void Destruct(NativeResourceCpa* _Pval)
     {
-        lds(((NativeDeeData*)_Pval));
+        DestroyNativeMapData(((NativeMapData*)_Pval));
     }
     internal static unsafe void* DestructAndFree(NativeHandleStruct* _Pval, uint __flags)
     {
         NativeHandleStruct* _Pval_ = _Pval;
-        ldu(_Pval);
+        DestroyNativeHandleStruct(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -559,7 +559,7 @@ internal partial class Module1
     internal static unsafe void* DestructAndFree(NativeTargetStruct* _Pval, uint __flags)
     {
         NativeTargetStruct* _Pval_ = _Pval;
-        ldt(_Pval);
+        DestroyNativeTargetStruct(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -567,43 +567,43 @@ internal partial class Module1
     internal static unsafe void* DestructAndFree(FDefaultParameterValue* _Pval, uint __flags)
     {
         FDefaultParameterValue* _Pval_ = _Pval;
-        jxe(_Pval);
+        DestroyDefaultParameterValue(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
     }
-    internal static unsafe void Destruct(NativeHandleG* _Pval)
+    internal static unsafe void Destruct(BrowsableTypeToClassMap* _Pval)
     {
-        lds(((NativeDeeData*)_Pval));
+        DestroyNativeMapData(((NativeMapData*)_Pval));
     }
-    internal static unsafe void Destruct(NativeHandleH* _Pval)
+    internal static unsafe void Destruct(ClassToBrowsableTypeMap* _Pval)
     {
-        ldr(((NativeDdwData*)_Pval));
+        DestroyNativeSetData(((NativeSetData*)_Pval));
     }
     internal static unsafe void Destruct(NativeResourceChm* _Pval)
     {
-        ldr(((NativeDdwData*)_Pval));
+        DestroyNativeSetData(((NativeSetData*)_Pval));
     }
     internal static unsafe void Destruct(NativeResourceChp* _Pval)
     {
-        lds(((NativeDeeData*)_Pval));
+        DestroyNativeMapData(((NativeMapData*)_Pval));
     }
     /// <summary>
-    /// Copies _Right's contents into _Lhs through ldv. It returns _Lhs so assignments can chain.
+    /// Copies _Right's contents into _Lhs through CopyTokenChainData. It returns _Lhs so assignments can chain.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName()]
     internal static unsafe FTokenChain* AssignTokenChain(FTokenChain* _Lhs, FTokenChain* _Right)
     {
-        ldv(((TokenChainData*)_Lhs), ((TokenChainData*)_Right));
+        CopyTokenChainData(((TokenChainData*)_Lhs), ((TokenChainData*)_Right));
         return _Lhs;
     }
     /// <summary>
-    /// The store itself is done by jzq. The left slot is returned so assignments can chain.
+    /// The store itself is done by ResetStringIntDictionary. The left slot is returned so assignments can chain.
     /// </summary>
     internal static unsafe MarshalSupport.NativeDictionaryHandle* AssignDictionaryHandle(MarshalSupport.NativeDictionaryHandle* _Lhs, System.Collections.Generic.Dictionary<string, int>? _right)
     {
         MarshalSupport.NativeDictionaryHandle* _Result;
-        jzq(_Lhs, _right);
+        ResetStringIntDictionary(_Lhs, _right);
         _Result = _Lhs;
         return _Result;
     }
@@ -664,12 +664,12 @@ internal partial class Module1
         return _Result;
     }
     /// <summary>
-    /// The store is done by jzr, and the slot is returned for chaining.
+    /// The store is done by ResetGameAssetJournalClient, and the slot is returned for chaining.
     /// </summary>
     internal static unsafe MarshalSupport.GameAssetJournalClientHandle* AssignJournalClientHandle(MarshalSupport.GameAssetJournalClientHandle* _Lhs, MGameAssetJournalClient? _right)
     {
         MarshalSupport.GameAssetJournalClientHandle* _Result;
-        jzr(_Lhs, _right);
+        ResetGameAssetJournalClient(_Lhs, _right);
         _Result = _Lhs;
         return _Result;
     }
@@ -717,12 +717,12 @@ internal partial class Module1
         return _Result;
     }
     /// <summary>
-    /// The store is done by jzs, and the slot is returned for chaining.
+    /// The store is done by ResetGameAssetJournalFile, and the slot is returned for chaining.
     /// </summary>
     internal static unsafe MarshalSupport.GameAssetJournalFileHandle* AssignJournalFileHandle(MarshalSupport.GameAssetJournalFileHandle* _Lhs, MGameAssetJournalFile? _right)
     {
         MarshalSupport.GameAssetJournalFileHandle* _Result;
-        jzs(_Lhs, _right);
+        ResetGameAssetJournalFile(_Lhs, _right);
         _Result = _Lhs;
         return _Result;
     }
@@ -1077,7 +1077,7 @@ internal partial class Module1
     internal static unsafe void* DestructAndFree(FString* _Pval, uint __flags)
     {
         FString* _Pval_ = _Pval;
-        kju(_Pval);
+        DestroyFString(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -1086,23 +1086,23 @@ internal partial class Module1
     {
         // Both jw and jx are released as FHeapAllocator.ForAnyElementType, so each must share that
         // type's layout.
-        kjc(((FHeapAllocator.ForAnyElementType*)_Pval));
+        FreeAllocatorData(((FHeapAllocator.ForAnyElementType*)_Pval));
     }
     internal static unsafe void Destruct(FHeapAllocator.jx* _Pval)
     {
-        kjc(((FHeapAllocator.ForAnyElementType*)_Pval));
+        FreeAllocatorData(((FHeapAllocator.ForAnyElementType*)_Pval));
     }
     internal static unsafe void Destruct(oc.FPair* _Pval)
     {
         // Only the FString at byte offset 8 of the pair is released. The first 8 bytes are left
         // untouched.
-        kju(((FString*)((nint)_Pval + 8)));
+        DestroyFString(((FString*)((nint)_Pval + 8)));
     }
     internal static unsafe void* DestructAndFree(FDebugNavCost* _Pval, uint __flags)
     {
         FDebugNavCost* _Pval_ = _Pval;
         // The object is released as an FStringNoInit that starts at its first byte.
-        kks(((FStringNoInit*)_Pval));
+        DestroyFStringNoInit(((FStringNoInit*)_Pval));
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -1112,7 +1112,7 @@ internal partial class Module1
         FPathStep.FPathEnd* _Pval_ = _Pval;
         // The member at byte offset 8 is released as NativeResourceBjc. The 8 bytes before it are
         // not touched.
-        kui(((NativeResourceBjc*)((nint)_Pval + 8)));
+        DestroyNativeResourceBjc(((NativeResourceBjc*)((nint)_Pval + 8)));
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -1120,7 +1120,7 @@ internal partial class Module1
     internal static unsafe void* DestructAndFree(NativeResourceCvp* _Pval, uint __flags)
     {
         NativeResourceCvp* _Pval_ = _Pval;
-        lec(_Pval);
+        DestroyNativeResourceCvp(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -1129,7 +1129,7 @@ internal partial class Module1
     {
         FObjectSupportedCommandType* _Pval_ = _Pval;
         // Only the FString at byte offset 8 is released before the optional free.
-        kju(((FString*)((nint)_Pval + 8)));
+        DestroyFString(((FString*)((nint)_Pval + 8)));
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -1139,7 +1139,7 @@ internal partial class Module1
         FSelectedAssetInfo* _Pval_ = _Pval;
         // Here the FString sits at byte offset 4, not 8. Only that member is released before the
         // optional free.
-        kju(((FString*)((nint)_Pval + 4)));
+        DestroyFString(((FString*)((nint)_Pval + 4)));
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -1147,23 +1147,23 @@ internal partial class Module1
     internal static unsafe void Destruct2(DataSegment.FPair* _Pval)
     {
         // Only the member at byte offset 4 of the pair is released, as NativeResourceCkn.
-        ldy(((NativeResourceCkn*)((nint)_Pval + 4)));
+        DestroyNativeResourceCkn(((NativeResourceCkn*)((nint)_Pval + 4)));
     }
     internal static unsafe void Destruct3(FieldDataC.FPair* _Pval)
     {
         // Only the member at byte offset 4 of the pair is released, as NativeResourceCks.
-        ldz(((NativeResourceCks*)((nint)_Pval + 4)));
+        DestroyNativeResourceCks(((NativeResourceCks*)((nint)_Pval + 4)));
     }
     internal static unsafe void Destruct4(FieldDataF.FPair* _Pval)
     {
         // Only the member at byte offset 4 of the pair is released, as NativeResourceCkw.
-        lea(((NativeResourceCkw*)((nint)_Pval + 4)));
+        DestroyNativeResourceCkw(((NativeResourceCkw*)((nint)_Pval + 4)));
     }
     internal static unsafe void* DestructAndFree(FMultipleInheritanceBaseClass* _Pval, uint __flags)
     {
         FMultipleInheritanceBaseClass* _Pval_ = _Pval;
         // The FString is released at offset 0, the start of the object, before the optional free.
-        kju(((FString*)_Pval));
+        DestroyFString(((FString*)_Pval));
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -1171,12 +1171,12 @@ internal partial class Module1
     internal static unsafe void Destruct5(MetadataStoreC.FPair* _Pval)
     {
         // Only the member at byte offset 4 of the pair is released, as NativeResourceClb.
-        leb(((NativeResourceClb*)((nint)_Pval + 4)));
+        DestroyNativeResourceClb(((NativeResourceClb*)((nint)_Pval + 4)));
     }
     internal static unsafe void* DestructAndFree(NativeResourceDfr* _Pval, uint __flags)
     {
         NativeResourceDfr* _Pval_ = _Pval;
-        led(_Pval);
+        DestroyNativeResourceDfr(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -1184,7 +1184,7 @@ internal partial class Module1
     internal static unsafe void* DestructAndFree(FLandscapeLayerThumbnailInfo* _Pval, uint __flags)
     {
         FLandscapeLayerThumbnailInfo* _Pval_ = _Pval;
-        jzp(_Pval);
+        DestroyLandscapeLayerThumbnailInfo(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);

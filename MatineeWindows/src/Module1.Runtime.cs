@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Security;
 using System.Runtime.ConstrainedExecution;
 using System.Threading;
-using b;
+using CrtImplementationDetails;
 
 internal unsafe partial class Module1
 {
@@ -77,16 +77,16 @@ internal unsafe partial class Module1
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static void SetDomainHandle(object value)
 	{
-		// HandlePointer is cleared before khe runs.
+		// HandlePointer is cleared before StoreDomainHandle runs.
 		HandlePointer = null;
 
-		khe(value);
+		StoreDomainHandle(value);
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static bool HasDomainHandle()
 	{
-		bool retValue = khf() != null;
+		bool retValue = GetDomainLockObject() != null;
 		return retValue;
 	}
 
@@ -118,25 +118,25 @@ internal unsafe partial class Module1
 
 		Debug.Assert(condition != 0, "Reference count must be greater than zero");
 		ReferenceCount--;
-		// When the last reference is released, khg runs.
+		// When the last reference is released, FreeDomainHandle runs.
 		if (ReferenceCount == 0)
 		{
 			Debug.Assert(HasDomainHandle(), "Lock must be initialized");
 
-			khg();
+			FreeDomainHandle();
 		}
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static void EnterLock()
 	{
-		Monitor.Enter(khf());
+		Monitor.Enter(GetDomainLockObject());
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static void ExitLock()
 	{
-		Monitor.Exit(khf());
+		Monitor.Exit(GetDomainLockObject());
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
@@ -279,9 +279,9 @@ internal unsafe partial class Module1
 		if (AcquireInitLock() == doUnlock)
 		{
 			IntPtr buffer = Marshal.AllocHGlobal(sizeof(void*) * 32);
-			jam = (void**)_encode_pointer(buffer.ToPointer());
-			jan = jam;
-			jal = 32;
+			__onexitbegin_m = (void**)_encode_pointer(buffer.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32;
 			number = 1;
 		}
 
@@ -311,7 +311,7 @@ internal unsafe partial class Module1
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		ModuleHandle retValue = typeof(b.ThisModule).Module.ModuleHandle;
+		ModuleHandle retValue = typeof(ThisModule).Module.ModuleHandle;
 		return retValue;
 	}
 

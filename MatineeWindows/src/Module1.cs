@@ -316,7 +316,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void SyncBrowserToPackages(FContentBrowser* browser, NativeHandleM* InPackages)
+	internal static unsafe void SyncBrowserToPackages(FContentBrowser* browser, PackageList* InPackages)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
 		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)browser + 16)));

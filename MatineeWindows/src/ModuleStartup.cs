@@ -11,20 +11,20 @@ internal unsafe partial class Module1
 	/// app-domain trio.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static uint jal;
+	internal static uint __exit_list_size;
 	[FixedAddressValueType]
-	internal static void** jam;
+	internal static void** __onexitbegin_m;
 	[FixedAddressValueType]
-	internal static void** jan;
+	internal static void** __onexitend_m;
 
 	/// <summary>Stores a new handle to the domain lock's object behind HandlePointer.</summary>
-	internal static void khe(object value)
+	internal static void StoreDomainHandle(object value)
 	{
 		HandlePointer = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 	}
 
 	/// <summary>The domain lock's object, or null when there is none.</summary>
-	internal static object khf()
+	internal static object GetDomainLockObject()
 	{
 		object retValue = null;
 		if (HandlePointer != null)
@@ -35,7 +35,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Frees the domain lock's handle.</summary>
-	internal static void khg()
+	internal static void FreeDomainHandle()
 	{
 		GCHandle.FromIntPtr(new IntPtr(HandlePointer)).Free();
 		HandlePointer = null;
@@ -77,8 +77,8 @@ internal unsafe partial class Module1
 		{
 			RunExitList(begin, end);
 		}
-		fixed (void*** begin = &jam)
-		fixed (void*** end = &jan)
+		fixed (void*** begin = &__onexitbegin_m)
+		fixed (void*** end = &__onexitend_m)
 		{
 			RunExitList(begin, end);
 		}
@@ -103,7 +103,7 @@ internal unsafe partial class Module1
 	}
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>Stands for this module: GetThisModuleHandle takes the module of this type.</summary>
 	internal class ThisModule

@@ -50,7 +50,7 @@ public struct UBrowsableType
 {
 	[FieldOffset(0)] public UObject Object;
 	[FieldOffset(224)] public FString Description;
-	[FieldOffset(236)] public NativeHandleF SupportedClasses;
+	[FieldOffset(236)] public ClassSet SupportedClasses;
 	[FieldOffset(252)] public FColor BorderColor;
 }
 
@@ -163,8 +163,8 @@ internal partial class Module1
 
 	internal static unsafe UObject** GetObjectAt(ObjectList* Objects, int Index) { return (UObject**)HostListElementAt(Objects, Index); }
 	internal static unsafe void AddObject(ObjectList* Objects, UObject* Object) { AddHostListElement(Objects, Object); }
-	internal static unsafe void AddPackage(NativeHandleM* Packages, UPackage* Package) { AddHostListElement(Packages, Package); }
-	internal static unsafe void AddObjectType(NativeHandleH* Types, UClass* Class) { AddHostListElement(Types, Class); }
+	internal static unsafe void AddPackage(PackageList* Packages, UPackage* Package) { AddHostListElement(Packages, Package); }
+	internal static unsafe void AddObjectType(ClassToBrowsableTypeMap* Types, UClass* Class) { AddHostListElement(Types, Class); }
 
 	internal static unsafe int NumCommands(SupportedCommandList* Commands) { return Commands->Num; }
 
@@ -317,7 +317,7 @@ internal partial class Module1
 	}
 
 	/// <summary>Forgets the packages and the objects in them (their memory stays: the host's garbage collection frees it).</summary>
-	internal static unsafe void UnloadPackages(NativeHandleM* Packages)
+	internal static unsafe void UnloadPackages(PackageList* Packages)
 	{
 		for (int Index = 0; Index < Packages->Num; Index++)
 		{
@@ -333,7 +333,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void SavePackages(NativeHandleM* Packages)
+	internal static unsafe void SavePackages(PackageList* Packages)
 	{
 		for (int Index = 0; Index < Packages->Num; Index++)
 		{
@@ -341,7 +341,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void CheckOutPackages(NativeHandleM* Packages)
+	internal static unsafe void CheckOutPackages(PackageList* Packages)
 	{
 		for (int Index = 0; Index < Packages->Num; Index++)
 		{
@@ -364,7 +364,7 @@ internal partial class Module1
 	/// The loaded packages that hold objects of the given classes: outermost ones into OutPackageList, group
 	/// packages into OutGroupPackages, and each of them once into OutFilteredPackageMap.
 	/// </summary>
-	internal static unsafe void appGetPackageListFromTypes(NativeHandleH* ObjectTypes, FilteredPackageMap* OutFilteredPackageMap, GroupPackageList* OutGroupPackages, NativeHandleM* OutPackageList)
+	internal static unsafe void appGetPackageListFromTypes(ClassToBrowsableTypeMap* ObjectTypes, FilteredPackageMap* OutFilteredPackageMap, GroupPackageList* OutGroupPackages, PackageList* OutPackageList)
 	{
 		List<string> ClassNames = new List<string>();
 		for (int Index = 0; Index < ObjectTypes->Num; Index++)
@@ -424,7 +424,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void CheckPackagesForErrors(NativeHandleM* Packages)
+	internal static unsafe void CheckPackagesForErrors(PackageList* Packages)
 	{
 		LogHostRequest("Check for errors: " + Packages->Num + " packages");
 	}
@@ -463,13 +463,13 @@ internal partial class Module1
 	}
 
 	internal static unsafe void appGetBrowsableTypes(ResourceTypeList* OutTypes) { AddHostListElements(OutTypes, GBrowsableTypes); }
-	internal static unsafe void appGetFactoryClasses(NativeHandleF* OutClasses) { AddHostListElements(OutClasses, GFactoryClasses); }
-	internal static unsafe void appGetSharedThumbnailClasses(NativeHandleF* OutClasses) { AddHostListElements(OutClasses, GSharedThumbnailClasses); }
+	internal static unsafe void appGetFactoryClasses(ClassSet* OutClasses) { AddHostListElements(OutClasses, GFactoryClasses); }
+	internal static unsafe void appGetSharedThumbnailClasses(ClassSet* OutClasses) { AddHostListElements(OutClasses, GSharedThumbnailClasses); }
 	internal static unsafe void appGetQuarantineAssetTypeNames(FStringArray* OutNames) { CopyListToFStringArray(GQuarantineAssetTypeNames, OutNames); }
 	internal static unsafe void appGetRecentObjectNames(FStringArray* OutNames) { CopyListToFStringArray(GRecentObjectNames, OutNames); }
 
 	internal static unsafe FString* GetOptionName(UObject* Type) { return &((UBrowsableType*)Type)->Description; }
-	internal static unsafe NativeHandleF* GetBrowsableTypeClasses(UObject* Type) { return &((UBrowsableType*)Type)->SupportedClasses; }
+	internal static unsafe ClassSet* GetBrowsableTypeClasses(UObject* Type) { return &((UBrowsableType*)Type)->SupportedClasses; }
 	internal static unsafe FColor* GetBorderColor(UObject* Type) { return &((UBrowsableType*)Type)->BorderColor; }
 
 	/// <summary>The factories' default objects, by factory class.</summary>

@@ -77,7 +77,7 @@ public struct VectorRegister
 
 // The host's containers below share the list layout: element data at 0, count at 8, capacity at 12.
 
-/// <summary>The browsable resource types (released by kvr).</summary>
+/// <summary>The browsable resource types (released by DestroyResourceTypeList).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct ResourceTypeList
 {
@@ -86,25 +86,25 @@ public unsafe struct ResourceTypeList
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A native map's storage (released by lds).</summary>
+/// <summary>A native map's storage (released by DestroyNativeMapData).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeDeeData
+public unsafe struct NativeMapData
 {
 	[FieldOffset(0)] public void* Data;
 	[FieldOffset(8)] public int Num;
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A native set's storage (released by ldr).</summary>
+/// <summary>A native set's storage (released by DestroyNativeSetData).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeDdwData
+public unsafe struct NativeSetData
 {
 	[FieldOffset(0)] public void* Data;
 	[FieldOffset(8)] public int Num;
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage laid out as NativeDdwData.</summary>
+/// <summary>Storage laid out as NativeSetData.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceCoz
 {
@@ -113,7 +113,7 @@ public unsafe struct NativeResourceCoz
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage laid out as NativeDdwData.</summary>
+/// <summary>Storage laid out as NativeSetData.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceChm
 {
@@ -122,7 +122,7 @@ public unsafe struct NativeResourceChm
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage laid out as NativeDeeData.</summary>
+/// <summary>Storage laid out as NativeMapData.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceCpa
 {
@@ -131,7 +131,7 @@ public unsafe struct NativeResourceCpa
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage laid out as NativeDeeData.</summary>
+/// <summary>Storage laid out as NativeMapData.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceChp
 {
@@ -140,7 +140,7 @@ public unsafe struct NativeResourceChp
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A node-graph pin's native data (released by ldu).</summary>
+/// <summary>A node-graph pin's native data (released by DestroyNativeHandleStruct).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeHandleStruct
 {
@@ -149,7 +149,7 @@ public unsafe struct NativeHandleStruct
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A node-graph pin target's native data (released by ldt).</summary>
+/// <summary>A node-graph pin target's native data (released by DestroyNativeTargetStruct).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeTargetStruct
 {
@@ -158,7 +158,7 @@ public unsafe struct NativeTargetStruct
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage released by ldq.</summary>
+/// <summary>Storage released by DestroyCpj.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceSa
 {
@@ -167,7 +167,7 @@ public unsafe struct NativeResourceSa
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage released by kui.</summary>
+/// <summary>Storage released by DestroyNativeResourceBjc.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceBjc
 {
@@ -176,7 +176,7 @@ public unsafe struct NativeResourceBjc
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage released by lec.</summary>
+/// <summary>Storage released by DestroyNativeResourceCvp.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceCvp
 {
@@ -185,7 +185,7 @@ public unsafe struct NativeResourceCvp
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage released by led.</summary>
+/// <summary>Storage released by DestroyNativeResourceDfr.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceDfr
 {
@@ -194,7 +194,7 @@ public unsafe struct NativeResourceDfr
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage released by ldy.</summary>
+/// <summary>Storage released by DestroyNativeResourceCkn.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceCkn
 {
@@ -203,7 +203,7 @@ public unsafe struct NativeResourceCkn
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage released by ldz.</summary>
+/// <summary>Storage released by DestroyNativeResourceCks.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceCks
 {
@@ -212,7 +212,7 @@ public unsafe struct NativeResourceCks
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage released by lea.</summary>
+/// <summary>Storage released by DestroyNativeResourceCkw.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceCkw
 {
@@ -221,7 +221,7 @@ public unsafe struct NativeResourceCkw
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>Storage released by leb.</summary>
+/// <summary>Storage released by DestroyNativeResourceClb.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeResourceClb
 {
@@ -374,7 +374,7 @@ public unsafe struct FCompilerMetadataManager
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A default parameter value (released by jxe).</summary>
+/// <summary>A default parameter value (released by DestroyDefaultParameterValue).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct FDefaultParameterValue
 {
@@ -537,7 +537,7 @@ public struct oc
 	}
 }
 
-/// <summary>A container whose storage (cpj) is released by ldq.</summary>
+/// <summary>A container whose storage (cpj) is released by DestroyCpj.</summary>
 public struct cpi
 {
 	[StructLayout(LayoutKind.Explicit, Size = 16)]
@@ -618,7 +618,7 @@ public unsafe struct FPickColorStruct
 	[FieldOffset(20)] public PickColorSectionB FLOATColorArray;
 	[FieldOffset(32)] public PickColorSectionC PartialFLOATColorArray;
 	[FieldOffset(44)] public PickColorSectionD FColorArray;
-	[FieldOffset(56)] public NativeHandleI RefreshWindows;
+	[FieldOffset(56)] public ObjectList RefreshWindows;
 	[FieldOffset(72)] public int bSendEventsOnlyOnMouseUp;
 }
 
@@ -824,27 +824,26 @@ internal unsafe partial class Module1
 	internal static void CopyObjectList(ObjectList* Target, ObjectList* Source) { CopyHostList(Target, Source); }
 
 	// The destructors of the host's structs: each releases what the struct owns, never the struct itself.
-	internal static void kvr(ResourceTypeList* List) { DestroyHostList(List); }
-	internal static void kto(NativeHandleF* List) { DestroyHostList(List); }
-	internal static void lds(NativeDeeData* List) { DestroyHostList(List); }
-	internal static void ldr(NativeDdwData* List) { DestroyHostList(List); }
-	internal static void krg(ObjectList* List) { DestroyHostList(List); }
-	internal static void knv(NativeHandleJ* List) { DestroyHostList(List); }
-	internal static void ksf(NativeHandleM* List) { DestroyHostList(List); }
-	internal static void ldu(NativeHandleStruct* List) { DestroyHostList(List); }
-	internal static void ldt(NativeTargetStruct* List) { DestroyHostList(List); }
-	internal static void jxe(FDefaultParameterValue* List) { DestroyHostList(List); }
-	internal static void ldq(cpi.cpj* List) { DestroyHostList(List); }
-	internal static void kui(NativeResourceBjc* List) { DestroyHostList(List); }
-	internal static void lec(NativeResourceCvp* List) { DestroyHostList(List); }
-	internal static void led(NativeResourceDfr* List) { DestroyHostList(List); }
-	internal static void ldy(NativeResourceCkn* List) { DestroyHostList(List); }
-	internal static void ldz(NativeResourceCks* List) { DestroyHostList(List); }
-	internal static void lea(NativeResourceCkw* List) { DestroyHostList(List); }
-	internal static void leb(NativeResourceClb* List) { DestroyHostList(List); }
-	internal static void kju(FString* String) { DestroyFString(String); }
-	internal static void kks(FStringNoInit* String) { DestroyFString((FString*)String); }
-	internal static void jzp(FLandscapeLayerThumbnailInfo* Info) { DestroyFString(&Info->LayerName); }
+	internal static void DestroyResourceTypeList(ResourceTypeList* List) { DestroyHostList(List); }
+	internal static void DestroyClassSet(ClassSet* List) { DestroyHostList(List); }
+	internal static void DestroyNativeMapData(NativeMapData* List) { DestroyHostList(List); }
+	internal static void DestroyNativeSetData(NativeSetData* List) { DestroyHostList(List); }
+	internal static void DestroyObjectList(ObjectList* List) { DestroyHostList(List); }
+	internal static void DestroyAssetNameList(AssetNameList* List) { DestroyHostList(List); }
+	internal static void DestroyPackageList(PackageList* List) { DestroyHostList(List); }
+	internal static void DestroyNativeHandleStruct(NativeHandleStruct* List) { DestroyHostList(List); }
+	internal static void DestroyNativeTargetStruct(NativeTargetStruct* List) { DestroyHostList(List); }
+	internal static void DestroyDefaultParameterValue(FDefaultParameterValue* List) { DestroyHostList(List); }
+	internal static void DestroyCpj(cpi.cpj* List) { DestroyHostList(List); }
+	internal static void DestroyNativeResourceBjc(NativeResourceBjc* List) { DestroyHostList(List); }
+	internal static void DestroyNativeResourceCvp(NativeResourceCvp* List) { DestroyHostList(List); }
+	internal static void DestroyNativeResourceDfr(NativeResourceDfr* List) { DestroyHostList(List); }
+	internal static void DestroyNativeResourceCkn(NativeResourceCkn* List) { DestroyHostList(List); }
+	internal static void DestroyNativeResourceCks(NativeResourceCks* List) { DestroyHostList(List); }
+	internal static void DestroyNativeResourceCkw(NativeResourceCkw* List) { DestroyHostList(List); }
+	internal static void DestroyNativeResourceClb(NativeResourceClb* List) { DestroyHostList(List); }
+	internal static void DestroyFStringNoInit(FStringNoInit* String) { DestroyFString((FString*)String); }
+	internal static void DestroyLandscapeLayerThumbnailInfo(FLandscapeLayerThumbnailInfo* Info) { DestroyFString(&Info->LayerName); }
 	internal static void ReleaseNativeObject(NativeObjectBase* List) { DestroyHostList(List); }
 	internal static void ReleaseNativeColorPanel(NativeColorPanelBase* List) { DestroyHostList(List); }
 	internal static void ReleaseNativeSlate(NativeSlateBase* List) { DestroyHostList(List); }
@@ -854,7 +853,7 @@ internal unsafe partial class Module1
 	internal static void DestroyFieldStorageAlt(FieldStorageAlt* List) { DestroyHostList(List); }
 	internal static void DestroyMetadataBlock(MetadataBlock* List) { DestroyHostList(List); }
 
-	internal static void kjc(FHeapAllocator.ForAnyElementType* Allocator)
+	internal static void FreeAllocatorData(FHeapAllocator.ForAnyElementType* Allocator)
 	{
 		if (Allocator->Data != null)
 		{
@@ -864,7 +863,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Destroys the list, and frees its memory too when bit 0 of Flags is set.</summary>
-	internal static void* kom(NativeHandleK* List, uint Flags)
+	internal static void* DestroyLoadedAssetNameList(LoadedAssetNameList* List, uint Flags)
 	{
 		DestroyHostList(List);
 		if ((Flags & 1) != 0)
@@ -874,7 +873,7 @@ internal unsafe partial class Module1
 		return List;
 	}
 
-	internal static void ldv(TokenChainData* Target, TokenChainData* Source) { CopyHostList(Target, Source); }
+	internal static void CopyTokenChainData(TokenChainData* Target, TokenChainData* Source) { CopyHostList(Target, Source); }
 	internal static void CopyPropertyStorage(PropertyStorage* Target, PropertyStorage* Source) { CopyHostList(Target, Source); }
 	internal static void ConstructPropertyStorage(PropertyStorage* Storage) { *Storage = default(PropertyStorage); }
 	internal static void ConstructMetadataStore(MetadataStore* Store) { *Store = default(MetadataStore); }

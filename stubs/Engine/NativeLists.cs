@@ -52,59 +52,59 @@ public unsafe struct NativeObjectBase
 
 /// <summary>A set of classes (UClass*), held by ClassSetHandle.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeHandleF
+public unsafe struct ClassSet
 {
 	[FieldOffset(0)] public void** Data;
 	[FieldOffset(8)] public int Num;
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A native map, torn down as NativeDeeData (same layout).</summary>
+/// <summary>A native map, torn down as NativeMapData (same layout).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeHandleG
+public unsafe struct BrowsableTypeToClassMap
 {
 	[FieldOffset(0)] public void** Data;
 	[FieldOffset(8)] public int Num;
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A list of object types, torn down as NativeDdwData (same layout).</summary>
+/// <summary>A list of object types, torn down as NativeSetData (same layout).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeHandleH
+public unsafe struct ClassToBrowsableTypeMap
 {
 	[FieldOffset(0)] public void** Data;
 	[FieldOffset(8)] public int Num;
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A list of objects (UObject*); the content browser reads it as ObjectList (a global using alias).</summary>
+/// <summary>A list of objects (UObject*).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeHandleI
+public unsafe struct ObjectList
 {
 	[FieldOffset(0)] public void** Data;
 	[FieldOffset(8)] public int Num;
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A native list held by the J wrappers.</summary>
+/// <summary>A list of asset names, held by AssetNameListHandle.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeHandleJ
+public unsafe struct AssetNameList
 {
 	[FieldOffset(0)] public void** Data;
 	[FieldOffset(8)] public int Num;
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A native list held by the K wrappers.</summary>
+/// <summary>A list of loaded asset names, held by LoadedAssetNameListHandle.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeHandleK
+public unsafe struct LoadedAssetNameList
 {
 	[FieldOffset(0)] public void** Data;
 	[FieldOffset(8)] public int Num;
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A list of names; the J wrappers' lists are read as one.</summary>
+/// <summary>A list of names; AssetNameListHandle's lists are read as one.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NameEntry
 {
@@ -115,7 +115,7 @@ public unsafe struct NameEntry
 
 /// <summary>A list of packages (UPackage*).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe struct NativeHandleM
+public unsafe struct PackageList
 {
 	[FieldOffset(0)] public void** Data;
 	[FieldOffset(8)] public int Num;
@@ -147,32 +147,32 @@ internal unsafe partial class Module1
 		return List->Num;
 	}
 
-	internal static int NumPackages(NativeHandleM* List)
+	internal static int NumPackages(PackageList* List)
 	{
 		return List->Num;
 	}
 
-	internal static UPackage** GetPackageAt(NativeHandleM* List, int Index)
+	internal static UPackage** GetPackageAt(PackageList* List, int Index)
 	{
 		return (UPackage**)List->Data + Index;
 	}
 
-	internal static UPackage** GetPackageElement(NativeHandleM* List, int Index)
+	internal static UPackage** GetPackageElement(PackageList* List, int Index)
 	{
 		return (UPackage**)List->Data + Index;
 	}
 
-	internal static void EmptyPackages(NativeHandleM* List, int Slack)
+	internal static void EmptyPackages(PackageList* List, int Slack)
 	{
 		EmptyList(List, Slack);
 	}
 
-	internal static int NumClasses(NativeHandleF* List)
+	internal static int NumClasses(ClassSet* List)
 	{
 		return List->Num;
 	}
 
-	internal static UClass** GetClassAt(NativeHandleF* List, int Index)
+	internal static UClass** GetClassAt(ClassSet* List, int Index)
 	{
 		return (UClass**)List->Data + Index;
 	}

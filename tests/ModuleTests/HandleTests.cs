@@ -16,21 +16,21 @@ public unsafe class HandleTests
 		}
 	}
 
-	private static NativeHandleF* NewClassSet()
+	private static ClassSet* NewClassSet()
 	{
-		NativeHandleF* List = (NativeHandleF*)Marshal.AllocHGlobal(sizeof(NativeHandleF));
-		*List = default(NativeHandleF);
+		ClassSet* List = (ClassSet*)Marshal.AllocHGlobal(sizeof(ClassSet));
+		*List = default(ClassSet);
 		return List;
 	}
 
 	[Fact]
 	public void OwningWrapperFreesOldPointerOnResetAndNothingTwice()
 	{
-		NativeHandleF* First = NewClassSet();
-		NativeHandleF* Second = NewClassSet();
+		ClassSet* First = NewClassSet();
+		ClassSet* Second = NewClassSet();
 		int FirstBefore = Destroyed(First);
 		int SecondBefore = Destroyed(Second);
-		var Handle = new DisposableHfHandle();
+		var Handle = new DisposableClassSetHandle();
 
 		Handle.Reset(First);
 		Handle.Reset(First);

@@ -20,7 +20,7 @@ public unsafe class ModuleStartupTests
 	{
 		// The module initializer set up both exit lists, ran the static initializers and recorded
 		// the static clean-up on the app-domain list.
-		Assert.Equal(32u, Module1.jal);
+		Assert.Equal(32u, Module1.__exit_list_size);
 		Assert.Equal(0.5f, Module1.HalfRegister.W);
 		void** begin = (void**)Module1._decode_pointer(Module1.__onexitbegin_app_domain);
 		void** end = (void**)Module1._decode_pointer(Module1.__onexitend_app_domain);
