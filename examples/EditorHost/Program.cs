@@ -1,5 +1,5 @@
 // The example host: does the native host's part (allocates the native objects through stubs/Engine)
-// and runs one job's Module1 entry point per run, with the arguments given, printing what came back.
+// and runs one feature's Module1 entry point per run, with the arguments given, printing what came back.
 using System;
 using System.Linq;
 
@@ -11,7 +11,7 @@ internal static partial class Program
 		string[] rest = args.Skip(1).ToArray();
 		switch (command)
 		{
-			// One case per job; each job's commands live in their own file beside this one.
+			// One case per feature; each feature's commands live in their own file beside this one.
 			case "perforce": return RunPerforce(rest);
 			case "survey": return RunSurvey(rest);
 			case "HasTag": return HasTagCommand(rest);
