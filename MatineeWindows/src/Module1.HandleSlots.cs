@@ -126,8 +126,7 @@ internal static unsafe ManagedHandleSlot* SetContentBrowserControl(ManagedHandle
   // Only the target changes; the handle and the slot value stay the same, and the previous target
   // is not disposed. The slot must already hold a handle from a Create call.
   gcHandle.Target = (object) value;
-  ManagedHandleSlot* cgkPtr = handle;
-  return cgkPtr;
+  return handle;
 }
 
 internal static unsafe ManagedHandleSlot* CopyContentBrowserControl(ManagedHandleSlot* handle, ManagedHandleSlot* source)
@@ -140,8 +139,7 @@ internal static unsafe ManagedHandleSlot* CopyContentBrowserControl(ManagedHandl
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
   gcHandle2.Target = (object) contentBrowserControl;
-  ManagedHandleSlot* cgkPtr = handle;
-  return cgkPtr;
+  return handle;
 }
 
 internal static unsafe MContentBrowserControl GetContentBrowserControl(ManagedHandleSlot* handle)
@@ -176,8 +174,7 @@ internal static unsafe MarshalSupport.NativeDictionaryHandle* SetStringIntDictio
 {
   // Replacement is handed to ResetStringIntDictionary, and the same slot pointer is returned.
   ResetStringIntDictionary(handle, _right);
-  MarshalSupport.NativeDictionaryHandle* cgpPtr = handle;
-  return cgpPtr;
+  return handle;
 }
 
 /// <summary>
@@ -208,8 +205,7 @@ internal static unsafe MarshalSupport.GameAssetJournalClientHandle* SetGameAsset
 {
   // Replacement is handed to ResetGameAssetJournalClient, and the same slot pointer is returned.
   ResetGameAssetJournalClient(handle, _right);
-  MarshalSupport.GameAssetJournalClientHandle* cgqPtr = handle;
-  return cgqPtr;
+  return handle;
 }
 
 internal static unsafe MGameAssetJournalClient GetGameAssetJournalClient(MarshalSupport.GameAssetJournalClientHandle* handle)
@@ -230,8 +226,7 @@ internal static unsafe MarshalSupport.GameAssetJournalFileHandle* SetGameAssetJo
 {
   // Replacement is handed to ResetGameAssetJournalFile, and the same slot pointer is returned.
   ResetGameAssetJournalFile(handle, _right);
-  MarshalSupport.GameAssetJournalFileHandle* cgrPtr = handle;
-  return cgrPtr;
+  return handle;
 }
 
 internal static unsafe MGameAssetJournalFile GetGameAssetJournalFile(MarshalSupport.GameAssetJournalFileHandle* handle)
@@ -277,8 +272,7 @@ internal static unsafe WpfFrameHandle* SetWpfFrame(WpfFrameHandle* handle, MWPFF
   // Swaps the frame without disposing the previous one; compare SetWpfFrameReference, which
   // disposes it.
   gcHandle.Target = (object) value;
-  WpfFrameHandle* cgsPtr = handle;
-  return cgsPtr;
+  return handle;
 }
 
 /// <summary>
@@ -292,8 +286,7 @@ internal static unsafe WpfFrameHandle* CopyWpfFrame(WpfFrameHandle* handle, WpfF
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
   gcHandle2.Target = (object) mwpfFrame;
-  WpfFrameHandle* cgsPtr = handle;
-  return cgsPtr;
+  return handle;
 }
 
 internal static unsafe MWPFFrame GetWpfFrame(WpfFrameHandle* handle)
@@ -342,8 +335,7 @@ internal static unsafe ConsolidateObjectsPanelHandle* SetConsolidateObjectsPanel
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   gcHandle.Target = (object) value;
-  ConsolidateObjectsPanelHandle* cgtPtr = handle;
-  return cgtPtr;
+  return handle;
 }
 
 /// <summary>
@@ -357,8 +349,7 @@ internal static unsafe ConsolidateObjectsPanelHandle* CopyConsolidateObjectsPane
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
   gcHandle2.Target = (object) consolidateObjectsPanel;
-  ConsolidateObjectsPanelHandle* cgtPtr = handle;
-  return cgtPtr;
+  return handle;
 }
 
 internal static unsafe MConsolidateObjectsPanel GetConsolidateObjectsPanel(ConsolidateObjectsPanelHandle* handle)
@@ -407,8 +398,7 @@ internal static unsafe ColorPickerHandle* SetColorPickerPanel(ColorPickerHandle*
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   gcHandle.Target = (object) value;
-  ColorPickerHandle* ciaPtr = handle;
-  return ciaPtr;
+  return handle;
 }
 
 /// <summary>
@@ -422,8 +412,7 @@ internal static unsafe ColorPickerHandle* CopyColorPickerPanel(ColorPickerHandle
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
   gcHandle2.Target = (object) colorPickerPanel;
-  ColorPickerHandle* ciaPtr = handle;
-  return ciaPtr;
+  return handle;
 }
 
 internal static unsafe MColorPickerPanel GetColorPickerPanel(ColorPickerHandle* handle)
@@ -457,8 +446,7 @@ internal static unsafe MarshalSupport.NativeWpfFrameHandle* CreateWpfFrameRefere
 internal static unsafe MarshalSupport.NativeWpfFrameHandle* AssignWpfFrameReference(MarshalSupport.NativeWpfFrameHandle* handle, MWPFFrame _right)
 {
   SetWpfFrameReference(handle, _right);
-  MarshalSupport.NativeWpfFrameHandle* cibPtr = handle;
-  return cibPtr;
+  return handle;
 }
 
 internal static unsafe MWPFFrame GetWpfFrameReference(MarshalSupport.NativeWpfFrameHandle* handle)
@@ -517,8 +505,7 @@ internal static unsafe MarshalSupport.MeshPaintWindowHandle* CreateMeshPaintWind
 internal static unsafe MarshalSupport.MeshPaintWindowHandle* AssignMeshPaintWindow(MarshalSupport.MeshPaintWindowHandle* handle, MMeshPaintWindow _right)
 {
   SetMeshPaintWindow(handle, _right);
-  MarshalSupport.MeshPaintWindowHandle* cicPtr = handle;
-  return cicPtr;
+  return handle;
 }
 
 internal static unsafe MMeshPaintWindow GetMeshPaintWindow(MarshalSupport.MeshPaintWindowHandle* handle)
@@ -586,8 +573,7 @@ internal static unsafe HandleSlot* SetStartPageControl(HandleSlot* handle, MStar
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the target without disposing the previous control.
   gcHandle.Target = (object) value;
-  HandleSlot* cilPtr = handle;
-  return cilPtr;
+  return handle;
 }
 
 internal static unsafe MStartPageControl GetStartPageControl(HandleSlot* handle)
@@ -620,8 +606,7 @@ internal static unsafe MarshalSupport.ManagedLightmapHandle* CreateLightmapResRa
 internal static unsafe MarshalSupport.ManagedLightmapHandle* AssignLightmapResRatioWindow(MarshalSupport.ManagedLightmapHandle* handle, MLightmapResRatioWindow _right)
 {
   SetLightmapResRatioWindow(handle, _right);
-  MarshalSupport.ManagedLightmapHandle* cinPtr = handle;
-  return cinPtr;
+  return handle;
 }
 
 internal static unsafe MLightmapResRatioWindow GetLightmapResRatioWindow(MarshalSupport.ManagedLightmapHandle* handle)
@@ -689,8 +674,7 @@ internal static unsafe DirectorPanelHandle* SetDirectorPanelHelper(DirectorPanel
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the helper without disposing the previous one.
   gcHandle.Target = (object) value;
-  DirectorPanelHandle* ciuPtr = handle;
-  return ciuPtr;
+  return handle;
 }
 
 internal static unsafe MatineeWindows.MDirectorPanelHelper GetDirectorPanelHelper(DirectorPanelHandle* handle)
@@ -735,8 +719,7 @@ internal static unsafe RecordPanelHandle* SetRecordPanelHelper(RecordPanelHandle
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the helper without disposing the previous one.
   gcHandle.Target = (object) value;
-  RecordPanelHandle* civPtr = handle;
-  return civPtr;
+  return handle;
 }
 
 internal static unsafe MatineeWindows.MRecordPanelHelper GetRecordPanelHelper(RecordPanelHandle* handle)
@@ -786,8 +769,7 @@ internal static unsafe FileSystemNotificationHandle* SetFileSystemNotificationWr
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the wrapper without disposing the previous one.
   gcHandle.Target = (object) value;
-  FileSystemNotificationHandle* ciyPtr = handle;
-  return ciyPtr;
+  return handle;
 }
 
 /// <summary>
@@ -802,8 +784,7 @@ internal static unsafe FileSystemNotificationHandle* CopyFileSystemNotificationW
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
   gcHandle2.Target = (object) systemNotificationWrapper;
-  FileSystemNotificationHandle* ciyPtr = handle;
-  return ciyPtr;
+  return handle;
 }
 
 internal static unsafe MFileSystemNotificationWrapper GetFileSystemNotificationWrapper(FileSystemNotificationHandle* handle)
@@ -853,8 +834,7 @@ internal static unsafe K2AITreeHandle* SetK2AITreePanel(K2AITreeHandle* handle, 
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the panel without disposing the previous one.
   gcHandle.Target = (object) value;
-  K2AITreeHandle* ckhPtr = handle;
-  return ckhPtr;
+  return handle;
 }
 
 /// <summary>
@@ -868,8 +848,7 @@ internal static unsafe K2AITreeHandle* CopyK2AITreePanel(K2AITreeHandle* handle,
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
   gcHandle2.Target = (object) k2AiTreePanel;
-  K2AITreeHandle* ckhPtr = handle;
-  return ckhPtr;
+  return handle;
 }
 
 internal static unsafe MK2AITreePanel GetK2AITreePanel(K2AITreeHandle* handle)
