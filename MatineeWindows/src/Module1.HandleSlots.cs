@@ -47,7 +47,7 @@ internal static unsafe void ShowWelcomeScreen()
   // this runs.
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*)native1);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
-  ((MWPFFrame) gcHandle2.Target).SetContentAndShow((object) target);
+  ((MWPFFrame) gcHandle2.Target).SetContentAndShow(target);
 }
 
 internal static unsafe void ReleaseWelcomeScreenStatic()
@@ -90,7 +90,7 @@ internal static unsafe ManagedHandleSlot* CreateEmptyContentBrowserHandle(Manage
   // Set can store an object into it without allocating. The handle is narrowed to 32 bits to fit
   // the slot. This assumes a 32-bit process, since ToInt32 throws OverflowException when the value
   // does not fit.
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -101,7 +101,7 @@ internal static unsafe ManagedHandleSlot* CreateEmptyContentBrowserHandle(Manage
 /// </summary>
 internal static unsafe ManagedHandleSlot* CreateContentBrowserHandleFor(ManagedHandleSlot* handle, MContentBrowserControl value)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) value);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(value);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -125,7 +125,7 @@ internal static unsafe ManagedHandleSlot* SetContentBrowserControl(ManagedHandle
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Only the target changes; the handle and the slot value stay the same, and the previous target
   // is not disposed. The slot must already hold a handle from a Create call.
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -138,7 +138,7 @@ internal static unsafe ManagedHandleSlot* CopyContentBrowserControl(ManagedHandl
   MContentBrowserControl contentBrowserControl = (MContentBrowserControl) gcHandle1.Target;
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
-  gcHandle2.Target = (object) contentBrowserControl;
+  gcHandle2.Target = contentBrowserControl;
   return handle;
 }
 
@@ -165,7 +165,7 @@ internal static unsafe MContentBrowserControl GetContentBrowserControlFromHandle
 /// </summary>
 internal static unsafe MarshalSupport.NativeDictionaryHandle* CreateStringIntDictionaryHandle(MarshalSupport.NativeDictionaryHandle* handle, System.Collections.Generic.Dictionary<string, int> _ptr)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) _ptr);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(_ptr);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -196,7 +196,7 @@ internal static unsafe System.Collections.Generic.Dictionary<string, int> GetStr
 
 internal static unsafe MarshalSupport.GameAssetJournalClientHandle* CreateGameAssetJournalClientHandle(MarshalSupport.GameAssetJournalClientHandle* handle, MGameAssetJournalClient _ptr)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) _ptr);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(_ptr);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -217,7 +217,7 @@ internal static unsafe MGameAssetJournalClient GetGameAssetJournalClient(Marshal
 
 internal static unsafe MarshalSupport.GameAssetJournalFileHandle* CreateGameAssetJournalFileHandle(MarshalSupport.GameAssetJournalFileHandle* handle, MGameAssetJournalFile _ptr)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) _ptr);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(_ptr);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -241,14 +241,14 @@ internal static unsafe WpfFrameHandle* CreateEmptyWpfFrameHandle(WpfFrameHandle*
 {
   // Same empty-handle rule as the content browser slot: a live handle with a null target, narrowed
   // to 32 bits.
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
 
 internal static unsafe WpfFrameHandle* CreateWpfFrameHandleFor(WpfFrameHandle* handle, MWPFFrame value)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) value);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(value);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -271,7 +271,7 @@ internal static unsafe WpfFrameHandle* SetWpfFrame(WpfFrameHandle* handle, MWPFF
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Swaps the frame without disposing the previous one; compare SetWpfFrameReference, which
   // disposes it.
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -285,7 +285,7 @@ internal static unsafe WpfFrameHandle* CopyWpfFrame(WpfFrameHandle* handle, WpfF
   MWPFFrame mwpfFrame = (MWPFFrame) gcHandle1.Target;
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
-  gcHandle2.Target = (object) mwpfFrame;
+  gcHandle2.Target = mwpfFrame;
   return handle;
 }
 
@@ -307,14 +307,14 @@ internal static unsafe MWPFFrame GetWpfFrameFromHandle(WpfFrameHandle* handle)
 internal static unsafe ConsolidateObjectsPanelHandle* CreateEmptyConsolidateObjectsPanelHandle(ConsolidateObjectsPanelHandle* handle)
 {
   // Same empty-handle rule as the other panel slots.
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
 
 internal static unsafe ConsolidateObjectsPanelHandle* CreateConsolidateObjectsPanelHandleFor(ConsolidateObjectsPanelHandle* handle, MConsolidateObjectsPanel value)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) value);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(value);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -334,7 +334,7 @@ internal static unsafe ConsolidateObjectsPanelHandle* SetConsolidateObjectsPanel
 {
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -348,7 +348,7 @@ internal static unsafe ConsolidateObjectsPanelHandle* CopyConsolidateObjectsPane
   MConsolidateObjectsPanel consolidateObjectsPanel = (MConsolidateObjectsPanel) gcHandle1.Target;
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
-  gcHandle2.Target = (object) consolidateObjectsPanel;
+  gcHandle2.Target = consolidateObjectsPanel;
   return handle;
 }
 
@@ -370,14 +370,14 @@ internal static unsafe MConsolidateObjectsPanel GetConsolidateObjectsPanelFromHa
 internal static unsafe ColorPickerHandle* CreateEmptyColorPickerHandle(ColorPickerHandle* handle)
 {
   // Same empty-handle rule as the other panel slots.
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
 
 internal static unsafe ColorPickerHandle* CreateColorPickerHandleFor(ColorPickerHandle* handle, MColorPickerPanel value)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) value);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(value);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -397,7 +397,7 @@ internal static unsafe ColorPickerHandle* SetColorPickerPanel(ColorPickerHandle*
 {
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -411,7 +411,7 @@ internal static unsafe ColorPickerHandle* CopyColorPickerPanel(ColorPickerHandle
   MColorPickerPanel colorPickerPanel = (MColorPickerPanel) gcHandle1.Target;
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
-  gcHandle2.Target = (object) colorPickerPanel;
+  gcHandle2.Target = colorPickerPanel;
   return handle;
 }
 
@@ -434,7 +434,7 @@ internal static unsafe MColorPickerPanel GetColorPickerPanelFromHandle(ColorPick
 /// </summary>
 internal static unsafe MarshalSupport.NativeWpfFrameHandle* CreateWpfFrameReference(MarshalSupport.NativeWpfFrameHandle* handle, MWPFFrame _ptr)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) _ptr);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(_ptr);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -469,7 +469,7 @@ internal static unsafe void SetWpfFrameReference(MarshalSupport.NativeWpfFrameHa
   System.Runtime.InteropServices.GCHandle gcHandle1 = (System.Runtime.InteropServices.GCHandle) nativeValue1;
   // The same object is left alone. Without this check it would be disposed and then stored again,
   // leaving the slot holding a disposed frame.
-  if (gcHandle1.Target == (object) _new_ptr)
+  if (gcHandle1.Target == _new_ptr)
     return;
   // The slot owns its frame: the old one is disposed before the replacement is stored, and any
   // other reference to it then sees a disposed object.
@@ -486,7 +486,7 @@ internal static unsafe void SetWpfFrameReference(MarshalSupport.NativeWpfFrameHa
   // Passing null disposes the current frame and leaves the handle allocated with a null target.
   System.IntPtr nativeValue3 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle3 = (System.Runtime.InteropServices.GCHandle) nativeValue3;
-  gcHandle3.Target = (object) _new_ptr;
+  gcHandle3.Target = _new_ptr;
 }
 
 /// <summary>
@@ -494,7 +494,7 @@ internal static unsafe void SetWpfFrameReference(MarshalSupport.NativeWpfFrameHa
 /// </summary>
 internal static unsafe MarshalSupport.MeshPaintWindowHandle* CreateMeshPaintWindowHandle(MarshalSupport.MeshPaintWindowHandle* handle, MMeshPaintWindow _ptr)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) _ptr);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(_ptr);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -527,7 +527,7 @@ internal static unsafe void SetMeshPaintWindow(MarshalSupport.MeshPaintWindowHan
   System.IntPtr nativeValue1 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle1 = (System.Runtime.InteropServices.GCHandle) nativeValue1;
   // Reassigning the same window returns early so it is not disposed and then stored again.
-  if (gcHandle1.Target == (object) _new_ptr)
+  if (gcHandle1.Target == _new_ptr)
     return;
   // Same ownership rule as SetWpfFrameReference: the old window is disposed before the new one is
   // stored.
@@ -542,7 +542,7 @@ internal static unsafe void SetMeshPaintWindow(MarshalSupport.MeshPaintWindowHan
   System.IntPtr nativeValue3 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle3 = (System.Runtime.InteropServices.GCHandle) nativeValue3;
   // A null _new_ptr leaves the slot empty after disposing the previous window.
-  gcHandle3.Target = (object) _new_ptr;
+  gcHandle3.Target = _new_ptr;
 }
 
 /// <summary>
@@ -551,7 +551,7 @@ internal static unsafe void SetMeshPaintWindow(MarshalSupport.MeshPaintWindowHan
 [System.Diagnostics.DebuggerStepThrough]
 internal static unsafe HandleSlot* CreateEmptyStartPageHandle(HandleSlot* handle)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -572,7 +572,7 @@ internal static unsafe HandleSlot* SetStartPageControl(HandleSlot* handle, MStar
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the target without disposing the previous control.
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -595,7 +595,7 @@ internal static unsafe MStartPageControl GetStartPageControlFromHandle(HandleSlo
 /// </summary>
 internal static unsafe MarshalSupport.ManagedLightmapHandle* CreateLightmapResRatioHandle(MarshalSupport.ManagedLightmapHandle* handle, MLightmapResRatioWindow _ptr)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) _ptr);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(_ptr);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -628,7 +628,7 @@ internal static unsafe void SetLightmapResRatioWindow(MarshalSupport.ManagedLigh
   System.IntPtr nativeValue1 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle1 = (System.Runtime.InteropServices.GCHandle) nativeValue1;
   // Reassigning the same window returns early so it is not disposed and then stored again.
-  if (gcHandle1.Target == (object) _new_ptr)
+  if (gcHandle1.Target == _new_ptr)
     return;
   // Same ownership rule as SetWpfFrameReference: the old window is disposed before the new one is
   // stored.
@@ -642,7 +642,7 @@ internal static unsafe void SetLightmapResRatioWindow(MarshalSupport.ManagedLigh
   }
   System.IntPtr nativeValue3 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle3 = (System.Runtime.InteropServices.GCHandle) nativeValue3;
-  gcHandle3.Target = (object) _new_ptr;
+  gcHandle3.Target = _new_ptr;
 }
 
 /// <summary>
@@ -652,7 +652,7 @@ internal static unsafe void SetLightmapResRatioWindow(MarshalSupport.ManagedLigh
 [System.Diagnostics.DebuggerStepThrough]
 internal static unsafe DirectorPanelHandle* CreateEmptyDirectorPanelHandle(DirectorPanelHandle* handle)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -673,7 +673,7 @@ internal static unsafe DirectorPanelHandle* SetDirectorPanelHelper(DirectorPanel
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the helper without disposing the previous one.
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -697,7 +697,7 @@ internal static unsafe MatineeWindows.MDirectorPanelHelper GetDirectorPanelHelpe
 [System.Diagnostics.DebuggerStepThrough]
 internal static unsafe RecordPanelHandle* CreateEmptyRecordPanelHandle(RecordPanelHandle* handle)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -718,7 +718,7 @@ internal static unsafe RecordPanelHandle* SetRecordPanelHelper(RecordPanelHandle
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the helper without disposing the previous one.
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -740,14 +740,14 @@ internal static unsafe MatineeWindows.MRecordPanelHelper GetRecordPanelHelperFro
 internal static unsafe FileSystemNotificationHandle* CreateEmptyFileSystemNotificationHandle(FileSystemNotificationHandle* handle)
 {
   // Same empty-handle rule as the other slots: a live handle with a null target.
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
 
 internal static unsafe FileSystemNotificationHandle* CreateFileSystemNotificationHandleFor(FileSystemNotificationHandle* handle, MFileSystemNotificationWrapper value)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) value);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(value);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -768,7 +768,7 @@ internal static unsafe FileSystemNotificationHandle* SetFileSystemNotificationWr
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the wrapper without disposing the previous one.
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -783,7 +783,7 @@ internal static unsafe FileSystemNotificationHandle* CopyFileSystemNotificationW
   MFileSystemNotificationWrapper systemNotificationWrapper = (MFileSystemNotificationWrapper) gcHandle1.Target;
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
-  gcHandle2.Target = (object) systemNotificationWrapper;
+  gcHandle2.Target = systemNotificationWrapper;
   return handle;
 }
 
@@ -805,14 +805,14 @@ internal static unsafe MFileSystemNotificationWrapper GetFileSystemNotificationW
 internal static unsafe K2AITreeHandle* CreateEmptyK2AITreeHandle(K2AITreeHandle* handle)
 {
   // Same empty-handle rule as the other slots: a live handle with a null target.
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
 
 internal static unsafe K2AITreeHandle* CreateK2AITreeHandleFor(K2AITreeHandle* handle, MK2AITreePanel value)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) value);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(value);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
@@ -833,7 +833,7 @@ internal static unsafe K2AITreeHandle* SetK2AITreePanel(K2AITreeHandle* handle, 
   System.IntPtr nativeValue = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle) nativeValue;
   // Replaces the panel without disposing the previous one.
-  gcHandle.Target = (object) value;
+  gcHandle.Target = value;
   return handle;
 }
 
@@ -847,7 +847,7 @@ internal static unsafe K2AITreeHandle* CopyK2AITreePanel(K2AITreeHandle* handle,
   MK2AITreePanel k2AiTreePanel = (MK2AITreePanel) gcHandle1.Target;
   System.IntPtr nativeValue2 = new System.IntPtr(*(int*) handle);
   System.Runtime.InteropServices.GCHandle gcHandle2 = (System.Runtime.InteropServices.GCHandle) nativeValue2;
-  gcHandle2.Target = (object) k2AiTreePanel;
+  gcHandle2.Target = k2AiTreePanel;
   return handle;
 }
 
@@ -869,14 +869,14 @@ internal static unsafe MK2AITreePanel GetK2AITreePanelFromHandle(K2AITreeHandle*
 internal static unsafe K2AITreeUtilityHandle* CreateEmptyK2AITreeUtilityHandle(K2AITreeUtilityHandle* handle)
 {
   // Same empty-handle rule as the other slots: a live handle with a null target.
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) null);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
 
 internal static unsafe K2AITreeUtilityHandle* CreateK2AITreeUtilityHandleFor(K2AITreeUtilityHandle* handle, MK2AITreeUtilityPanel value)
 {
-  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc((object) value);
+  System.IntPtr nativeValue = (System.IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(value);
   *(int*) handle = nativeValue.ToInt32();
   return handle;
 }
