@@ -151,18 +151,7 @@ internal class ClassToBrowsableTypeMapHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool IsValid()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     public unsafe ClassToBrowsableTypeMap* Get()
@@ -241,35 +230,13 @@ internal class ObjectListHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool op_Implicit()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool IsValid()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     public unsafe ObjectList* Get()
@@ -462,18 +429,7 @@ namespace msclr
         [return: MarshalAs(UnmanagedType.U1)]
         private bool valid()
         {
-            int num;
-            if (m_handle != null)
-            {
-                num = 1;
-            }
-            else
-            {
-                num = 0;
-            }
-
-            bool result = num != 0;
-            return result;
+            return m_handle != null;
         }
 
         /// <summary>
@@ -507,18 +463,7 @@ internal class AssetNameListHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool IsValid()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     public unsafe AssetNameList* Get()
@@ -604,18 +549,7 @@ internal class LoadedAssetNameListHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool IsValid()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     /// <summary>
@@ -697,18 +631,7 @@ internal class PackageListHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool op_Implicit()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     public unsafe PackageList* Get()
