@@ -364,23 +364,13 @@ namespace msclr
         /// </summary>
         public void reset(MContentBrowserControl.CachedQueryDataType _new_ptr)
         {
-            if ((object)m_handle != (object)_new_ptr)
+            if (m_handle != _new_ptr)
             {
-                int num;
                 if (m_handle != null)
-                {
-                    num = 1;
-                }
-                else
-                {
-                    num = 0;
-                }
-
-                if ((byte)num != 0)
                 {
                     // The handle is disposed only if it implements IDisposable. Any other handle
                     // is just dropped from the wrapper.
-                    IDisposable disposable = (object)m_handle as IDisposable;
+                    IDisposable disposable = m_handle as IDisposable;
                     if (disposable != null)
                     {
                         disposable.Dispose();
@@ -406,19 +396,9 @@ namespace msclr
 
         private void DisposeHandle()
         {
-            int num;
             if (m_handle != null)
             {
-                num = 1;
-            }
-            else
-            {
-                num = 0;
-            }
-
-            if ((byte)num != 0)
-            {
-                IDisposable disposable = (object)m_handle as IDisposable;
+                IDisposable disposable = m_handle as IDisposable;
                 if (disposable != null)
                 {
                     disposable.Dispose();
