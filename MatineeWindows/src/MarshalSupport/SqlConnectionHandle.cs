@@ -55,7 +55,7 @@ namespace MarshalSupport
 		{
 			// Passing the connection already held does nothing, so it is not disposed while still
 			// in use. Otherwise the old one is disposed before the new one is stored.
-			if ((object)m_handle != (object)_new_ptr)
+			if (m_handle != _new_ptr)
 			{
 				if (m_handle != null)
 				{
