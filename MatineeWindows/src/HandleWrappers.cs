@@ -151,18 +151,7 @@ internal class ClassToBrowsableTypeMapHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool IsValid()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     public unsafe ClassToBrowsableTypeMap* Get()
@@ -241,35 +230,13 @@ internal class ObjectListHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool op_Implicit()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool IsValid()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     public unsafe ObjectList* Get()
@@ -397,23 +364,13 @@ namespace msclr
         /// </summary>
         public void reset(MContentBrowserControl.CachedQueryDataType _new_ptr)
         {
-            if ((object)m_handle != (object)_new_ptr)
+            if (m_handle != _new_ptr)
             {
-                int num;
                 if (m_handle != null)
-                {
-                    num = 1;
-                }
-                else
-                {
-                    num = 0;
-                }
-
-                if ((byte)num != 0)
                 {
                     // The handle is disposed only if it implements IDisposable. Any other handle
                     // is just dropped from the wrapper.
-                    IDisposable disposable = (object)m_handle as IDisposable;
+                    IDisposable disposable = m_handle as IDisposable;
                     if (disposable != null)
                     {
                         disposable.Dispose();
@@ -439,19 +396,9 @@ namespace msclr
 
         private void DisposeHandle()
         {
-            int num;
             if (m_handle != null)
             {
-                num = 1;
-            }
-            else
-            {
-                num = 0;
-            }
-
-            if ((byte)num != 0)
-            {
-                IDisposable disposable = (object)m_handle as IDisposable;
+                IDisposable disposable = m_handle as IDisposable;
                 if (disposable != null)
                 {
                     disposable.Dispose();
@@ -462,18 +409,7 @@ namespace msclr
         [return: MarshalAs(UnmanagedType.U1)]
         private bool valid()
         {
-            int num;
-            if (m_handle != null)
-            {
-                num = 1;
-            }
-            else
-            {
-                num = 0;
-            }
-
-            bool result = num != 0;
-            return result;
+            return m_handle != null;
         }
 
         /// <summary>
@@ -507,18 +443,7 @@ internal class AssetNameListHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool IsValid()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     public unsafe AssetNameList* Get()
@@ -604,18 +529,7 @@ internal class LoadedAssetNameListHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool IsValid()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     /// <summary>
@@ -697,18 +611,7 @@ internal class PackageListHandle
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool op_Implicit()
     {
-        int num;
-        if (NativePointer != null)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        bool result = num != 0;
-        return result;
+        return NativePointer != null;
     }
 
     public unsafe PackageList* Get()
