@@ -40,8 +40,7 @@ internal partial class DisposableClassSetHandle : ClassSetHandle, IDisposable
     }
 
     /// <summary>
-    /// Only the disposing path frees the native object here. The other path leaves NativePointer
-    /// alone and calls DestroyNative instead.
+    /// Dispose and the finalizer both free the native object.
     /// </summary>
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
