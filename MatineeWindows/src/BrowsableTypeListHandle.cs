@@ -17,14 +17,12 @@ internal class BrowsableTypeListHandle
 
 	public unsafe bool IsValid()
 	{
-		bool retValue = NativePointer != null;
-		return retValue;
+		return NativePointer != null;
 	}
 
 	public unsafe ResourceTypeList* Get()
 	{
-		ResourceTypeList* retValue = NativePointer;
-		return retValue;
+		return NativePointer;
 	}
 
 	/// <summary>

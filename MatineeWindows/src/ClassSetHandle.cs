@@ -15,20 +15,17 @@ internal class ClassSetHandle
 	}
 	public unsafe bool op_Implicit()
 	{
-		bool retValue = NativePointer != null;
-		return retValue;
+		return NativePointer != null;
 	}
 	// explicit conversion
 	public unsafe ClassSet* Get()
 	{
-		ClassSet* retValue = NativePointer;
-		return retValue;
+		return NativePointer;
 	}
 	// verifying for the presence of the data
 	public unsafe bool IsValid()
 	{
-		bool retValue = NativePointer != null;
-		return retValue;
+		return NativePointer != null;
 	}
 	/// <summary>
 	/// Overwrites the pointer without freeing the previous one.
