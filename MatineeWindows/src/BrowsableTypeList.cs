@@ -15,11 +15,7 @@ internal partial class BrowsableTypeList : BrowsableTypeListHandle, IDisposable
 		if( Instance != null )
 		{
 			Module1.DestroyResourceTypeList( Instance );
-			bool CondNativeDelete = true;
-			if( CondNativeDelete == true )
-			{
-				Module1.delete( (void*)Instance );
-			}
+			Module1.delete( (void*)Instance );
 		}
 		NativePointer = null;
 	}
@@ -35,11 +31,7 @@ internal partial class BrowsableTypeList : BrowsableTypeListHandle, IDisposable
 			if( NativeToDelete != null )
 			{
 				Module1.DestroyResourceTypeList( NativeToDelete );
-				bool CondNativeDelete = true;
-				if( CondNativeDelete == true )
-				{
-					Module1.delete( (void*)NativeToDelete );
-				}
+				Module1.delete( (void*)NativeToDelete );
 			}
 			NativePointer = InNativePointer;
 		}
