@@ -11,9 +11,6 @@ internal unsafe partial class FPerforceNET : IDisposable
 	public FPerforceNET( FPerforceSourceControlProvider* InSourceControlProvider )
 	{
 		string Server, User, Workspace;
-		Server = null;
-		User = null;
-		Workspace = null;
 		SourceControlProvider = InSourceControlProvider;
 
 		// Server, user and workspace are read from fixed byte offsets in the native provider.
