@@ -84,38 +84,32 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe FString* GetPrimaryStringField(FPerforceSourceControlProvider* provider)
 	{
-		FString* result = (FString*)((byte*)provider + 8);
-		return result;
+		return (FString*)((byte*)provider + 8);
 	}
 
 	internal static unsafe FString* GetSecondaryStringField(FPerforceSourceControlProvider* provider)
 	{
-		FString* result = (FString*)((byte*)provider + 20);
-		return result;
+		return (FString*)((byte*)provider + 20);
 	}
 
 	internal static unsafe FString* GetTertiaryStringField(FPerforceSourceControlProvider* provider)
 	{
-		FString* result = (FString*)((byte*)provider + 32);
-		return result;
+		return (FString*)((byte*)provider + 32);
 	}
 
 	internal static unsafe uint GetBrowserFlagOne(FContentBrowser* browser)
 	{
-		uint result = 1;
-		return result;
+		return 1;
 	}
 
 	internal static unsafe uint GetBrowserFlagTwo(FContentBrowser* browser)
 	{
-		uint result = 1;
-		return result;
+		return 1;
 	}
 
 	internal static unsafe uint GetBrowserFlagThree(FContentBrowser* browser)
 	{
-		uint result = 1;
-		return result;
+		return 1;
 	}
 
 	/// <summary>
@@ -140,17 +134,14 @@ internal partial class Module1
 
 	internal static unsafe uint HasSharedHandle()
 	{
-		uint result = ((HandlePointer != null) ? 1u : 0u);
-		return result;
+		return (HandlePointer != null) ? 1u : 0u;
 	}
 
 	internal static unsafe System.Collections.Generic.Dictionary<string, int> GetTagDictionary(FGameAssetDatabase* database)
 	{
-		System.Collections.Generic.Dictionary<string, int> result;
 		// The int at byte offset 196 holds a GCHandle to the managed tag dictionary.
 		System.IntPtr gCHandle = new System.IntPtr(*((int*)((byte*)database + 196)));
-		result = (System.Collections.Generic.Dictionary<string, int>)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
-		return result;
+		return (System.Collections.Generic.Dictionary<string, int>)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 	}
 
 	internal static unsafe void* DestroyWithOptionalFree(FStringArray* array, uint flags)
@@ -162,8 +153,7 @@ internal partial class Module1
 		{
 			delete((void*)array);
 		}
-		void* result = array;
-		return result;
+		return array;
 	}
 
 	[SpecialName]
@@ -225,14 +215,12 @@ internal partial class Module1
 
 	internal static unsafe uint IsEditableAssetPath(FString* AssetPathName)
 	{
-		uint result = (IsValidAssetPath(ConvertFStringToString(AssetPathName)) ? 1u : 0u);
-		return result;
+		return IsValidAssetPath(ConvertFStringToString(AssetPathName)) ? 1u : 0u;
 	}
 
 	internal static unsafe uint IsReadOnlyAssetPath(FString* AssetPathName)
 	{
-		uint result = (IsReadOnlyPath(ConvertFStringToString(AssetPathName)) ? 1u : 0u);
-		return result;
+		return IsReadOnlyPath(ConvertFStringToString(AssetPathName)) ? 1u : 0u;
 	}
 
 	/// <summary>
@@ -243,15 +231,13 @@ internal partial class Module1
 	internal static unsafe uint InitializeContentBrowser(FContentBrowser* browser, WxContentBrowserHost* InParentBrowser, HWND__* InParentWindowHandle)
 	{
 		MContentBrowserControl mContentBrowserControl = null;
-		uint result;
 		MContentBrowserControl mContentBrowserControl2 = new MContentBrowserControl(browser);
 		ManagedHandleSlot* handleSlot = (ManagedHandleSlot*)((byte*)browser + 16);
 		System.Runtime.InteropServices.GCHandle slotHandle = System.Runtime.InteropServices.GCHandle.FromIntPtr(new System.IntPtr(*((int*)handleSlot)));
 		slotHandle.Target = mContentBrowserControl2;
 		System.IntPtr gCHandle2 = new System.IntPtr(*((int*)((byte*)browser + 16)));
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle2).Target;
-		result = ((mContentBrowserControl == null) ? 0u : mContentBrowserControl.InitContentBrowser(InParentBrowser, InParentWindowHandle));
-		return result;
+		return (mContentBrowserControl == null) ? 0u : mContentBrowserControl.InitContentBrowser(InParentBrowser, InParentWindowHandle);
 	}
 
 	/// <summary>The host made the browser's native half: its control slot at 16 gets an empty handle.</summary>
@@ -498,32 +484,27 @@ internal partial class Module1
 	internal static unsafe bool IsDatabaseEmpty(FGameAssetDatabase* database)
 	{
 		// The database counts as empty only when the ints at index 50 and 52 are both zero.
-		bool result = *((int*)database + 50) == 0 && *((int*)database + 52) == 0;
-		return result;
+		return *((int*)database + 50) == 0 && *((int*)database + 52) == 0;
 	}
 
 	internal static unsafe uint HasTag(FGameAssetDatabase* database, FString* InTag)
 	{
-		uint result = (HasTag(database, ConvertFStringToString(InTag)) ? 1u : 0u);
-		return result;
+		return HasTag(database, ConvertFStringToString(InTag)) ? 1u : 0u;
 	}
 
 	internal static unsafe uint RemoveTag(FGameAssetDatabase* database, FString* InTag)
 	{
-		uint result = (RemoveTag(database, ConvertFStringToString(InTag)) ? 1u : 0u);
-		return result;
+		return RemoveTag(database, ConvertFStringToString(InTag)) ? 1u : 0u;
 	}
 
 	internal static unsafe uint AddTagToAssetsNative(FGameAssetDatabase* database, FStringArray* InAssetFullNames, FString* InTag)
 	{
-		uint result = (AddTagToAssets(database, (System.Collections.Generic.ICollection<string>)ConvertFStringArrayToList(InAssetFullNames), ConvertFStringToString(InTag)) ? 1u : 0u);
-		return result;
+		return AddTagToAssets(database, ConvertFStringArrayToList(InAssetFullNames), ConvertFStringToString(InTag)) ? 1u : 0u;
 	}
 
 	internal static unsafe uint RemoveTagFromAssetsNative(FGameAssetDatabase* database, FStringArray* InAssetFullNames, FString* InTag)
 	{
-		uint result = (RemoveTagFromAssets(database, (System.Collections.Generic.ICollection<string>)ConvertFStringArrayToList(InAssetFullNames), ConvertFStringToString(InTag)) ? 1u : 0u);
-		return result;
+		return RemoveTagFromAssets(database, ConvertFStringArrayToList(InAssetFullNames), ConvertFStringToString(InTag)) ? 1u : 0u;
 	}
 
 	/// <summary>
@@ -602,14 +583,12 @@ internal partial class Module1
 		{
 			result = HasTag(database, BuildSystemTag(eSystemTagType, InCollectionName));
 		}
-		bool result2 = result;
-		return result2;
+		return result;
 	}
 
 	internal static unsafe uint HasCollectionNative(FGameAssetDatabase* database, FString* InCollectionName, EGADCollection.Type InType)
 	{
-		uint result = (HasCollection(database, ConvertFStringToString(InCollectionName), InType) ? 1u : 0u);
-		return result;
+		return HasCollection(database, ConvertFStringToString(InCollectionName), InType) ? 1u : 0u;
 	}
 
 	/// <summary>
@@ -635,8 +614,7 @@ internal partial class Module1
 
 	internal static unsafe uint RemoveCollectionNative(FGameAssetDatabase* database, FString* InCollectionName, EGADCollection.Type InType)
 	{
-		uint result = (RemoveCollection(database, ConvertFStringToString(InCollectionName), InType) ? 1u : 0u);
-		return result;
+		return RemoveCollection(database, ConvertFStringToString(InCollectionName), InType) ? 1u : 0u;
 	}
 
 	/// <summary>
@@ -705,8 +683,7 @@ internal partial class Module1
 		{
 			result = AddTagToAssets(database, InAssetFullNames, BuildSystemTag(eSystemTagType, InCollectionName));
 		}
-		bool result2 = result;
-		return result2;
+		return result;
 	}
 
 	/// <summary>
@@ -745,14 +722,12 @@ internal partial class Module1
 
 	internal static unsafe uint AddAssetsToCollectionNative(FGameAssetDatabase* database, FString* InCollectionName, EGADCollection.Type InType, FStringArray* InAssetFullNames)
 	{
-		uint result = (AddAssetsToCollection(database, ConvertFStringToString(InCollectionName), InType, (System.Collections.Generic.ICollection<string>)ConvertFStringArrayToList(InAssetFullNames)) ? 1u : 0u);
-		return result;
+		return AddAssetsToCollection(database, ConvertFStringToString(InCollectionName), InType, ConvertFStringArrayToList(InAssetFullNames)) ? 1u : 0u;
 	}
 
 	internal static unsafe uint RemoveAssetsFromCollectionNative(FGameAssetDatabase* database, FString* InCollectionName, EGADCollection.Type InType, FStringArray* InAssetFullNames)
 	{
-		uint result = (RemoveAssetsFromCollection(database, ConvertFStringToString(InCollectionName), InType, (System.Collections.Generic.ICollection<string>)ConvertFStringArrayToList(InAssetFullNames)) ? 1u : 0u);
-		return result;
+		return RemoveAssetsFromCollection(database, ConvertFStringToString(InCollectionName), InType, ConvertFStringArrayToList(InAssetFullNames)) ? 1u : 0u;
 	}
 
 	internal static unsafe void GetAssetsInCollectionNative(FGameAssetDatabase* database, FString* InCollectionName, EGADCollection.Type InType, FStringArray* OutAssetFullNames)
@@ -777,8 +752,7 @@ internal partial class Module1
 		{
 			result = RemoveTagFromAssets(database, InAssetFullNames, BuildSystemTag(eSystemTagType, InCollectionName));
 		}
-		bool result2 = result;
-		return result2;
+		return result;
 	}
 
 	/// <summary>
@@ -856,8 +830,7 @@ internal partial class Module1
 
 	internal static unsafe FString* GetNameStringField(FGameAssetDatabase* database)
 	{
-		FString* result = (FString*)((byte*)database + 4);
-		return result;
+		return (FString*)((byte*)database + 4);
 	}
 
 	/// <summary>
