@@ -366,8 +366,7 @@ internal partial class Module1
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
-			ECallbackEventType num = Event;
-			switch (num)
+			switch (Event)
 			{
 				case ECallbackEventType.SelectionChanged:
 					// The flag at offset 20 is the selection-authority flag set by
@@ -423,8 +422,7 @@ internal partial class Module1
 		mContentBrowserControl = (MContentBrowserControl)System.Runtime.InteropServices.GCHandle.FromIntPtr(gCHandle).Target;
 		if (mContentBrowserControl != null)
 		{
-			ECallbackEventType num = Event;
-			if (num == ECallbackEventType.ObjectPropertyChanged)
+			if (Event == ECallbackEventType.ObjectPropertyChanged)
 			{
 				mContentBrowserControl.OnObjectModification(InObject);
 			}
