@@ -44,7 +44,6 @@ internal unsafe partial class Module1
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	internal static int FilterCppException(_EXCEPTION_POINTERS *pExPtrs)
 	{
-		int retValue;
 		// The first field of the exception pointers is the record pointer, and the record's first
 		// uint is the exception code.
 		byte *pBuffer = *(byte**)pExPtrs;
@@ -52,26 +51,23 @@ internal unsafe partial class Module1
 		{
 			terminate();
 		}
-		retValue = 0;
-		return retValue;
+		return 0;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static ValueType GetDomainHandle()
 	{
-		ValueType retValue;
 		// A null HandlePointer yields null rather than a GCHandle, so callers must check before
 		// unboxing.
 		if (HandlePointer != null)
 		{
 			IntPtr value = new IntPtr(HandlePointer);
-			retValue = GCHandle.FromIntPtr(value);
+			return GCHandle.FromIntPtr(value);
 		}
 		else
 		{
-			retValue = null;
+			return null;
 		}
-		return retValue;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
@@ -86,8 +82,7 @@ internal unsafe partial class Module1
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static bool HasDomainHandle()
 	{
-		bool retValue = GetDomainLockObject() != null;
-		return retValue;
+		return GetDomainLockObject() != null;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
@@ -106,17 +101,7 @@ internal unsafe partial class Module1
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static void ReleaseReference()
 	{
-		byte condition;
-		if (ReferenceCount > 0)
-		{
-			condition = 1;
-		}
-		else
-		{
-			condition = 0;
-		}
-
-		Debug.Assert(condition != 0, "Reference count must be greater than zero");
+		Debug.Assert(ReferenceCount > 0, "Reference count must be greater than zero");
 		ReferenceCount--;
 		// When the last reference is released, FreeDomainHandle runs.
 		if (ReferenceCount == 0)
@@ -142,33 +127,30 @@ internal unsafe partial class Module1
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static bool TryEnterLock()
 	{
-		bool retValue = false;
 		if (HasDomainHandle())
 		{
 			EnterLock();
-			retValue = true;
+			return true;
 		}
-		return retValue;
+		return false;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static bool TryExitLock()
 	{
-		bool retValue = false;
 		if (HasDomainHandle())
 		{
 			ExitLock();
-			retValue = true;
+			return true;
 		}
-		return retValue;
+		return false;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static bool AcquireInitLock()
 	{
 		AddReference();
-		bool retValue = HasDomainHandle();
-		return retValue;
+		return HasDomainHandle();
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
@@ -183,17 +165,15 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, void*** __ponexitend_e, void*** __ponexitbegin_e)
 	{
-		bool doUnlock = true;
 		delegate*<void> error = null;
 
-		int retValue;
 		if (func == null)
 		{
-			retValue = -1;
+			return -1;
 		}
 		else
 		{
-			if (TryEnterLock() == doUnlock)
+			if (TryEnterLock())
 			{
 				try
 				{
@@ -262,21 +242,18 @@ internal unsafe partial class Module1
 				}
 			}
 
-			retValue = ((error == null) ? -1 : 0);
+			return ((error == null) ? -1 : 0);
 		}
-		return retValue;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static int _initatexit_m()
 	{
-		bool doUnlock = true;
-
 		// Allocates 32 pointer-sized slots. Returns 1 only when the init lock was acquired, otherwise
 		// 0.
 		Debug.Assert(AppDomain.CurrentDomain.IsDefaultAppDomain(), "This function must be called in the default domain");
 		int number = 0;
-		if (AcquireInitLock() == doUnlock)
+		if (AcquireInitLock())
 		{
 			IntPtr buffer = Marshal.AllocHGlobal(sizeof(void*) * 32);
 			__onexitbegin_m = (void**)_encode_pointer(buffer.ToPointer());
@@ -285,17 +262,13 @@ internal unsafe partial class Module1
 			number = 1;
 		}
 
-		int retValue = number;
-		return retValue;
+		return number;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static int _initatexit_app_domain()
 	{
-		bool doUnlock = true;
-
-		int number;
-		if (AcquireInitLock() == doUnlock)
+		if (AcquireInitLock())
 		{
 			IntPtr buffer = Marshal.AllocHGlobal(sizeof(void*) * 32);
 			__onexitbegin_app_domain = (void**)_encode_pointer(buffer.ToPointer());
@@ -304,15 +277,13 @@ internal unsafe partial class Module1
 		}
 
 		// Returns 1 even when the init lock was not acquired and nothing was allocated.
-		number = 1;
-		return number;
+		return 1;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		ModuleHandle retValue = typeof(ThisModule).Module.ModuleHandle;
-		return retValue;
+		return typeof(ThisModule).Module.ModuleHandle;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
