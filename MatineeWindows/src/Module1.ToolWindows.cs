@@ -79,8 +79,7 @@ internal partial class Module1
 
     internal static unsafe System.String ConvertFStringToString(FString* InFString)
     {
-        var Result = new System.String(GetFStringData(InFString), 0, GetFStringLength(InFString));
-        return Result;
+        return new System.String(GetFStringData(InFString), 0, GetFStringLength(InFString));
     }
 
     internal static unsafe System.Collections.Generic.List<System.String> ConvertFStringArrayToList(FStringArray* InFStrings)
@@ -98,8 +97,7 @@ internal partial class Module1
     {
         // FColor is stored B,G,R in memory: byte 0 is blue, 1 green, 2 red. FromRgb takes red
         // first, so offset 2 goes first; alpha is dropped and the result is fully opaque.
-        var Result = System.Windows.Media.Color.FromRgb(*(byte*)((byte*)InFColor + 2), *(byte*)((byte*)InFColor + 1), *(byte*)InFColor);
-        return Result;
+        return System.Windows.Media.Color.FromRgb(*(byte*)((byte*)InFColor + 2), *(byte*)((byte*)InFColor + 1), *(byte*)InFColor);
     }
 
     internal static unsafe System.Windows.Interop.HwndSource CreateHwndSource(HWND__* ParentWindow, System.Windows.Media.Visual InWPFVisual, System.String WindowTitle, System.Int32 X, System.Int32 Y, System.Int32 Width, System.Int32 Height, System.Int32 WindowStyle, System.Int32 ExtendedWindowStyle, System.Int32 WindowClassStyle, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean bUsesPerPixelOpacity, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean bSizeToContent)
@@ -125,16 +123,13 @@ internal partial class Module1
         OutHwndSource.SizeToContent = bSizeToContent ? System.Windows.SizeToContent.WidthAndHeight : System.Windows.SizeToContent.Manual;
         // Called after RootVisual is set, so any remaining setup sees the finished window.
         FinishHwndSourceSetup();
-        var Result = OutHwndSource;
-        return Result;
+        return OutHwndSource;
     }
 
     internal static unsafe System.Windows.Interop.HwndSource CreateHwndSourceFromXaml(HWND__* ParentWindow, System.String XamlFileName, System.String WindowTitle, System.Int32 X, System.Int32 Y, System.Int32 Width, System.Int32 Height, System.Int32 WindowStyle, System.Int32 ExtendedWindowStyle, System.Int32 WindowClassStyle, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean bUsesPerPixelOpacity, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] System.Boolean bSizeToContent)
     {
-        var ControlInstance = default(System.Windows.Media.Visual);
-        ControlInstance = LoadXaml(XamlFileName);
-        var Result = CreateHwndSource(ParentWindow, ControlInstance, WindowTitle, X, Y, Width, Height, WindowStyle, ExtendedWindowStyle, WindowClassStyle, bUsesPerPixelOpacity, bSizeToContent);
-        return Result;
+        var ControlInstance = LoadXaml(XamlFileName);
+        return CreateHwndSource(ParentWindow, ControlInstance, WindowTitle, X, Y, Width, Height, WindowStyle, ExtendedWindowStyle, WindowClassStyle, bUsesPerPixelOpacity, bSizeToContent);
     }
 
     /// <summary>
@@ -149,10 +144,6 @@ internal partial class Module1
         var HeaderString = default(System.String);
         var ChildrenEnumerator = default(System.Collections.IEnumerator);
         var ChildVisual = default(System.Windows.Media.Visual);
-        HCCObj = null;
-        HeaderString = null;
-        ChildrenEnumerator = null;
-        ChildVisual = null;
         if (VisualObj != null)
         {
             ContentObj = VisualObj as System.Windows.Controls.ContentControl;
@@ -228,8 +219,7 @@ internal partial class Module1
     {
         // Copies the native GUID field by field: a 32-bit value, two 16-bit values, then eight
         // single bytes, matching the System.Guid constructor order.
-        var Result = new System.Guid((uint)(*(int*)SrcGuid), *(ushort*)((byte*)SrcGuid + 4), *(ushort*)((byte*)SrcGuid + 6), *((byte*)SrcGuid + 8), *((byte*)SrcGuid + 9), *((byte*)SrcGuid + 10), *((byte*)SrcGuid + 11), *((byte*)SrcGuid + 12), *((byte*)SrcGuid + 13), *((byte*)SrcGuid + 14), *((byte*)SrcGuid + 15));
-        return Result;
+        return new System.Guid((uint)(*(int*)SrcGuid), *(ushort*)((byte*)SrcGuid + 4), *(ushort*)((byte*)SrcGuid + 6), *((byte*)SrcGuid + 8), *((byte*)SrcGuid + 9), *((byte*)SrcGuid + 10), *((byte*)SrcGuid + 11), *((byte*)SrcGuid + 12), *((byte*)SrcGuid + 13), *((byte*)SrcGuid + 14), *((byte*)SrcGuid + 15));
     }
 
     internal static void ReadPrimaryMonitorEdid(UDKSurveyPostProcessor.UDKSurvey SurveyData)
@@ -308,15 +298,12 @@ internal partial class Module1
 
     internal static unsafe void PerformHardwareSurveyCLR(PayloadBuffer* OutPayload)
     {
-        var BytesArray = default(System.Byte[]);
-        var Result = default(System.IO.MemoryStream);
-        BytesArray = null;
-        Result = new System.IO.MemoryStream();
+        var Result = new System.IO.MemoryStream();
         var Serializer = new System.Xml.Serialization.XmlSerializer(typeof(UDKSurveyPostProcessor.UDKSurvey));
         // The XmlWriter is never flushed here; the bytes read from Result are only what the writer
         // has pushed into the stream by this point.
         Serializer.Serialize(System.Xml.XmlWriter.Create(Result), CollectHardwareSurvey());
-        BytesArray = Result.ToArray();
+        var BytesArray = Result.ToArray();
         // One extra byte is reserved so the buffer can be NUL-terminated after the XML. For
         // example, 100 bytes of XML make a 101-byte payload.
         ResizePayload(OutPayload, BytesArray.Length + 1);
@@ -345,8 +332,7 @@ internal partial class Module1
         }
         else
         {
-            var OutResult = OutStartPageControl.InitStartPage(InParent, InParentWindowHandle);
-            return OutResult;
+            return OutStartPageControl.InitStartPage(InParent, InParentWindowHandle);
         }
     }
 
@@ -375,9 +361,8 @@ internal partial class Module1
 
     internal static unsafe void FocusStartPage(FStartPage* param_this)
     {
-        var OutStartPageControl = default(MStartPageControl);
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        OutStartPageControl = (MStartPageControl)Temp.Target;
+        var OutStartPageControl = (MStartPageControl)Temp.Target;
         if (OutStartPageControl != null)
         {
             OutStartPageControl.SetFocus();
@@ -389,8 +374,7 @@ internal partial class Module1
         var OutLRRWindow = new MLightmapResRatioWindow();
         AssignLightmapHandle((MarshalSupport.ManagedLightmapHandle*)((byte*)param_this + 4), OutLRRWindow);
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        var OutResult = ((MLightmapResRatioWindow)Temp.Target).InitLightmapResRatioWindow(InParentWindowHandle);
-        return OutResult;
+        return ((MLightmapResRatioWindow)Temp.Target).InitLightmapResRatioWindow(InParentWindowHandle);
     }
 
     /// <summary>The host made the lightmap window's native half: its slot at 4 gets an empty handle.</summary>
@@ -410,11 +394,9 @@ internal partial class Module1
     {
         const int SW_HIDE = 0;
         const int SW_SHOW = 5;
-        System.Boolean bShowBool;
-        bShowBool = bShow != 0;
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
         HWND__* __internal_WindowHandle = ((MWPFWindowWrapper)Temp.Target).GetWindowHandle();
-        var ShowType = (bShowBool) ? SW_SHOW : SW_HIDE;
+        var ShowType = (bShow != 0) ? SW_SHOW : SW_HIDE;
         ShowWindow(__internal_WindowHandle, ShowType);
         // Hiding also informs the native side through OnLightmapWindowHidden; showing does nothing
         // more.
@@ -436,7 +418,7 @@ internal partial class Module1
         if (__internal_handle.Target != null)
         {
             var __internal_rootvisual = (System.Windows.FrameworkElement)((MWPFWindowWrapper)__internal_handle.Target).GetRootVisual();
-            if (__internal_rootvisual.IsMouseOver == true)
+            if (__internal_rootvisual.IsMouseOver)
             {
                 return 1u;
             }
@@ -492,8 +474,7 @@ internal partial class Module1
     {
         FConsolidateWindow* FConsolidateWindowPtr = GetConsolidateWindow();
         var PanelHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)FConsolidateWindowPtr + 12));
-        var Result = ((MConsolidateObjectsPanel)PanelHandle.Target).DetermineAssetCompatibility(InProposedObjects, OutCompatibleObjects);
-        return Result;
+        return ((MConsolidateObjectsPanel)PanelHandle.Target).DetermineAssetCompatibility(InProposedObjects, OutCompatibleObjects);
     }
 
     internal static unsafe void HandleConsolidateWindowEvent(FConsolidateWindow* param_this, ECallbackEventType InType, System.UInt32 InFlag)
@@ -668,11 +649,9 @@ internal partial class Module1
     {
         const int SW_HIDE = 0;
         const int SW_SHOW = 5;
-        System.Boolean bShowBool;
-        bShowBool = bShow != 0;
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
         HWND__* __internal_WindowHandle = ((MWPFWindowWrapper)Temp.Target).GetWindowHandle();
-        var ShowType = (bShowBool) ? SW_SHOW : SW_HIDE;
+        var ShowType = (bShow != 0) ? SW_SHOW : SW_HIDE;
         ShowWindow(__internal_WindowHandle, ShowType);
         // Showing refreshes the lighting tools data; hiding informs the native side instead.
         if (bShow != 0)
@@ -695,7 +674,7 @@ internal partial class Module1
         if (__internal_handle.Target != null)
         {
             var __internal_rootvisual = (System.Windows.FrameworkElement)((MWPFWindowWrapper)__internal_handle.Target).GetRootVisual();
-            if (__internal_rootvisual.IsMouseOver == true)
+            if (__internal_rootvisual.IsMouseOver)
             {
                 return 1u;
             }
@@ -732,8 +711,7 @@ internal partial class Module1
         // new window.
         AssignLandscapeEditHandle((MarshalSupport.ManagedLandscapeHandle*)((byte*)param_this + 4), OutLEWindow);
         var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        var OutResult = ((MLandscapeEditWindow)Temp.Target).InitLandscapeEditWindow(InParentWindowHandle);
-        return OutResult;
+        return ((MLandscapeEditWindow)Temp.Target).InitLandscapeEditWindow(InParentWindowHandle);
     }
 
     /// <summary>The host made the landscape window's native half: its slot at 4 gets an empty handle.</summary>
@@ -767,7 +745,7 @@ internal partial class Module1
         if (__internal_handle.Target != null)
         {
             var __internal_rootvisual = (System.Windows.FrameworkElement)((MWPFWindowWrapper)__internal_handle.Target).GetRootVisual();
-            if (__internal_rootvisual.IsMouseOver == true)
+            if (__internal_rootvisual.IsMouseOver)
             {
                 return 1u;
             }
