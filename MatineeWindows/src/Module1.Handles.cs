@@ -615,18 +615,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasDictionaryTarget(MarshalSupport.NativeDictionaryHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     /// <summary>
     /// Stores a strong handle to the dictionary, which may be null. The slot must not already hold
@@ -676,18 +669,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasJournalClientTarget(MarshalSupport.GameAssetJournalClientHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeJournalClientSlot* AllocJournalClientHandle(NativeJournalClientSlot* _Lhs, MGameAssetJournalClient? _val)
     {
@@ -729,18 +715,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasJournalFileTarget(MarshalSupport.GameAssetJournalFileHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeJournalFileSlot* AllocJournalFileHandle(NativeJournalFileSlot* _Lhs, MGameAssetJournalFile? _val)
     {
@@ -782,18 +761,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasWpfFrameTarget(MarshalSupport.NativeWpfFrameHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     /// <summary>
     /// The store is done by SetMeshPaintWindow, and the slot is returned for chaining.
@@ -808,18 +780,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasMeshPaintTarget(MarshalSupport.MeshPaintWindowHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeMeshPaintSlot* AllocMeshPaintHandle(NativeMeshPaintSlot* _Lhs, MMeshPaintWindow? _val)
     {
@@ -876,18 +841,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLightmapTarget(MarshalSupport.ManagedLightmapHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeLightmapSlot* AllocLightmapHandle(NativeLightmapSlot* _Lhs, MLightmapResRatioWindow? _val)
     {
@@ -945,18 +903,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLightingToolsTarget(MarshalSupport.NativeLightingToolsHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     /// <summary>
     /// This overload writes a NativeLightingToolsSlot. Its handle is released with
@@ -1019,18 +970,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLandscapeEditTarget(MarshalSupport.ManagedLandscapeHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeLandscapeEditSlot* AllocLandscapeEditHandle(NativeLandscapeEditSlot* _Lhs, MLandscapeEditWindow? _val)
     {
