@@ -8,7 +8,6 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe K2AITreeUtilityHandle* SetUtilityPanelTarget(K2AITreeUtilityHandle* _Lhs, MK2AITreeUtilityPanel? _val)
     {
-        K2AITreeUtilityHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         // The slot stores the handle as a 32-bit int, and each reader widens it back with new
@@ -16,8 +15,7 @@ internal partial class Module1
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Makes the left slot refer to the same panel as the right slot. Only the target is copied,
@@ -27,12 +25,10 @@ internal partial class Module1
     internal static unsafe K2AITreeUtilityHandle* CopyUtilityPanelTarget(K2AITreeUtilityHandle* _Lhs, K2AITreeUtilityHandle* _Right)
     {
         MK2AITreeUtilityPanel? _right;
-        K2AITreeUtilityHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         nint _Native1;
         System.Runtime.InteropServices.GCHandle _Managed1;
-        _right = null;
         _Native1 = new System.IntPtr(*(int*)_Right);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native1);
         // The cast throws InvalidCastException if the source handle holds an object of another
@@ -41,8 +37,7 @@ internal partial class Module1
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _right;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Returns null for an allocated handle with no target. ReadUtilityPanel behaves the same way,
@@ -106,14 +101,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeGatherPanelHandle* SetGatherPanelTarget(NativeGatherPanelHandle* _Lhs, MK2AITreeGatherPanel? _val)
     {
-        NativeGatherPanelHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Copies the target, not the handle, so both slots still need their own Free. A self-copy is a
@@ -122,20 +115,17 @@ internal partial class Module1
     internal static unsafe NativeGatherPanelHandle* CopyGatherPanelTarget(NativeGatherPanelHandle* _Lhs, NativeGatherPanelHandle* _Right)
     {
         MK2AITreeGatherPanel? _right;
-        NativeGatherPanelHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         nint _Native1;
         System.Runtime.InteropServices.GCHandle _Managed1;
-        _right = null;
         _Native1 = new System.IntPtr(*(int*)_Right);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native1);
         _right = ((MK2AITreeGatherPanel)_Managed1.Target);
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _right;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MK2AITreeGatherPanel? GetGatherPanel(NativeGatherPanelHandle* _Operand)
     {
@@ -187,14 +177,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativePanelHandle* SetPanelTarget(NativePanelHandle* _Lhs, MK2Panel? _val)
     {
-        NativePanelHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Copies the target, not the handle. Each slot is still freed on its own.
@@ -202,20 +190,17 @@ internal partial class Module1
     internal static unsafe NativePanelHandle* CopyPanelTarget(NativePanelHandle* _Lhs, NativePanelHandle* _Right)
     {
         MK2Panel? _right;
-        NativePanelHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         nint _Native1;
         System.Runtime.InteropServices.GCHandle _Managed1;
-        _right = null;
         _Native1 = new System.IntPtr(*(int*)_Right);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native1);
         _right = ((MK2Panel)_Managed1.Target);
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _right;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MK2Panel? GetPanel(NativePanelHandle* _Operand)
     {
@@ -254,10 +239,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.NativeLightingToolsHandle* AssignLightingToolsHandle(MarshalSupport.NativeLightingToolsHandle* _Lhs, MLightingToolsWindow? _right)
     {
-        MarshalSupport.NativeLightingToolsHandle* _Result;
         ReplaceLightingToolsTarget(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLightingToolsWindow? GetLightingToolsWindow(MarshalSupport.NativeLightingToolsHandle* _Operand)
     {
@@ -332,10 +315,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.ManagedLandscapeHandle* AssignLandscapeEditHandle(MarshalSupport.ManagedLandscapeHandle* _Lhs, MLandscapeEditWindow? _right)
     {
-        MarshalSupport.ManagedLandscapeHandle* _Result;
         ReplaceLandscapeEditTarget(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLandscapeEditWindow? GetLandscapeEditWindow(MarshalSupport.ManagedLandscapeHandle* _Operand)
     {
@@ -420,14 +401,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeWelcomeScreenHandle* SetWelcomeScreenTarget(NativeWelcomeScreenHandle* _Lhs, MWelcomeScreenPanel? _val)
     {
-        NativeWelcomeScreenHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Copies the target, not the handle. Each slot is still freed on its own.
@@ -435,20 +414,17 @@ internal partial class Module1
     internal static unsafe NativeWelcomeScreenHandle* CopyWelcomeScreenTarget(NativeWelcomeScreenHandle* _Lhs, NativeWelcomeScreenHandle* _Right)
     {
         MWelcomeScreenPanel? _right;
-        NativeWelcomeScreenHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         nint _Native1;
         System.Runtime.InteropServices.GCHandle _Managed1;
-        _right = null;
         _Native1 = new System.IntPtr(*(int*)_Right);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native1);
         _right = ((MWelcomeScreenPanel)_Managed1.Target);
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _right;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MWelcomeScreenPanel? GetWelcomeScreenPanel(NativeWelcomeScreenHandle* _Operand)
     {
@@ -602,10 +578,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.NativeDictionaryHandle* AssignDictionaryHandle(MarshalSupport.NativeDictionaryHandle* _Lhs, System.Collections.Generic.Dictionary<string, int>? _right)
     {
-        MarshalSupport.NativeDictionaryHandle* _Result;
         ResetStringIntDictionary(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Reports whether the handle currently has a target. It does not test whether the slot holds a
@@ -661,10 +635,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.GameAssetJournalClientHandle* AssignJournalClientHandle(MarshalSupport.GameAssetJournalClientHandle* _Lhs, MGameAssetJournalClient? _right)
     {
-        MarshalSupport.GameAssetJournalClientHandle* _Result;
         ResetGameAssetJournalClient(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasJournalClientTarget(MarshalSupport.GameAssetJournalClientHandle* _Operand)
@@ -707,10 +679,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.GameAssetJournalFileHandle* AssignJournalFileHandle(MarshalSupport.GameAssetJournalFileHandle* _Lhs, MGameAssetJournalFile? _right)
     {
-        MarshalSupport.GameAssetJournalFileHandle* _Result;
         ResetGameAssetJournalFile(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasJournalFileTarget(MarshalSupport.GameAssetJournalFileHandle* _Operand)
@@ -753,10 +723,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.NativeWpfFrameHandle* AssignWpfFrameHandle(MarshalSupport.NativeWpfFrameHandle* _Lhs, MWPFFrame? _right)
     {
-        MarshalSupport.NativeWpfFrameHandle* _Result;
         SetWpfFrameReference(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasWpfFrameTarget(MarshalSupport.NativeWpfFrameHandle* _Operand)
@@ -772,10 +740,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.MeshPaintWindowHandle* AssignMeshPaintHandle(MarshalSupport.MeshPaintWindowHandle* _Lhs, MMeshPaintWindow? _right)
     {
-        MarshalSupport.MeshPaintWindowHandle* _Result;
         SetMeshPaintWindow(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasMeshPaintTarget(MarshalSupport.MeshPaintWindowHandle* _Operand)
@@ -809,14 +775,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeMeshPaintSlot* SetMeshPaintTarget(NativeMeshPaintSlot* _Lhs, MMeshPaintWindow? _val)
     {
-        NativeMeshPaintSlot* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MMeshPaintWindow? GetMeshPaintWindow(NativeMeshPaintSlot* _Operand)
     {
@@ -833,10 +797,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.ManagedLightmapHandle* AssignLightmapHandle(MarshalSupport.ManagedLightmapHandle* _Lhs, MLightmapResRatioWindow? _right)
     {
-        MarshalSupport.ManagedLightmapHandle* _Result;
         SetLightmapResRatioWindow(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLightmapTarget(MarshalSupport.ManagedLightmapHandle* _Operand)
@@ -870,14 +832,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeLightmapSlot* SetLightmapTarget(NativeLightmapSlot* _Lhs, MLightmapResRatioWindow? _val)
     {
-        NativeLightmapSlot* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLightmapResRatioWindow? GetLightmapWindow(NativeLightmapSlot* _Operand)
     {
@@ -895,10 +855,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.NativeLightingToolsHandle* ReassignLightingToolsHandle(MarshalSupport.NativeLightingToolsHandle* _Lhs, MLightingToolsWindow? _right)
     {
-        MarshalSupport.NativeLightingToolsHandle* _Result;
         ReplaceLightingToolsTarget(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLightingToolsTarget(MarshalSupport.NativeLightingToolsHandle* _Operand)
@@ -937,14 +895,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeLightingToolsSlot* SetLightingToolsTarget(NativeLightingToolsSlot* _Lhs, MLightingToolsWindow? _val)
     {
-        NativeLightingToolsSlot* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLightingToolsWindow? GetLightingToolsWindow(NativeLightingToolsSlot* _Operand)
     {
@@ -962,10 +918,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.ManagedLandscapeHandle* ReassignLandscapeEditHandle(MarshalSupport.ManagedLandscapeHandle* _Lhs, MLandscapeEditWindow? _right)
     {
-        MarshalSupport.ManagedLandscapeHandle* _Result;
         ReplaceLandscapeEditTarget(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLandscapeEditTarget(MarshalSupport.ManagedLandscapeHandle* _Operand)
@@ -999,14 +953,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeLandscapeEditSlot* SetLandscapeEditTarget(NativeLandscapeEditSlot* _Lhs, MLandscapeEditWindow? _val)
     {
-        NativeLandscapeEditSlot* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLandscapeEditWindow? GetLandscapeEditWindow(NativeLandscapeEditSlot* _Operand)
     {
