@@ -45,23 +45,19 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MK2AITreeUtilityPanel? GetUtilityPanel(K2AITreeUtilityHandle* _Operand)
     {
-        MK2AITreeUtilityPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2AITreeUtilityPanel)_Managed.Target);
-        return _Result;
+        return (MK2AITreeUtilityPanel)_Managed.Target;
     }
     internal static unsafe MK2AITreeUtilityPanel? ReadUtilityPanel(K2AITreeUtilityHandle* _Operand)
     {
-        MK2AITreeUtilityPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2AITreeUtilityPanel)_Managed.Target);
-        return _Result;
+        return (MK2AITreeUtilityPanel)_Managed.Target;
     }
     /// <summary>
     /// Allocates a normal, strong handle with no target and stores it in the slot, so Set*Target
@@ -129,23 +125,19 @@ internal partial class Module1
     }
     internal static unsafe MK2AITreeGatherPanel? GetGatherPanel(NativeGatherPanelHandle* _Operand)
     {
-        MK2AITreeGatherPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2AITreeGatherPanel)_Managed.Target);
-        return _Result;
+        return (MK2AITreeGatherPanel)_Managed.Target;
     }
     internal static unsafe MK2AITreeGatherPanel? ReadGatherPanel(NativeGatherPanelHandle* _Operand)
     {
-        MK2AITreeGatherPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2AITreeGatherPanel)_Managed.Target);
-        return _Result;
+        return (MK2AITreeGatherPanel)_Managed.Target;
     }
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativePanelHandle* AllocPanelHandle(NativePanelHandle* _Lhs)
@@ -279,7 +271,7 @@ internal partial class Module1
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native2);
         // This compares references. Passing the window already held does nothing, so a window is
         // never disposed and then stored again. Passing null to an empty slot also does nothing.
-        if ((_Managed1.Target != ((object)_new_ptr)))
+        if (_Managed1.Target != _new_ptr)
         {
             if (HasLightingToolsTarget(_Lhs))
             {
@@ -354,7 +346,7 @@ internal partial class Module1
         System.Runtime.InteropServices.GCHandle _Managed2;
         _Native2 = new System.IntPtr(*(int*)_Lhs);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native2);
-        if ((_Managed1.Target != ((object)_new_ptr)))
+        if (_Managed1.Target != _new_ptr)
         {
             if (HasLandscapeEditTarget(_Lhs))
             {
