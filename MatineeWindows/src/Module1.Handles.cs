@@ -8,7 +8,6 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe K2AITreeUtilityHandle* SetUtilityPanelTarget(K2AITreeUtilityHandle* _Lhs, MK2AITreeUtilityPanel? _val)
     {
-        K2AITreeUtilityHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         // The slot stores the handle as a 32-bit int, and each reader widens it back with new
@@ -16,8 +15,7 @@ internal partial class Module1
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Makes the left slot refer to the same panel as the right slot. Only the target is copied,
@@ -27,12 +25,10 @@ internal partial class Module1
     internal static unsafe K2AITreeUtilityHandle* CopyUtilityPanelTarget(K2AITreeUtilityHandle* _Lhs, K2AITreeUtilityHandle* _Right)
     {
         MK2AITreeUtilityPanel? _right;
-        K2AITreeUtilityHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         nint _Native1;
         System.Runtime.InteropServices.GCHandle _Managed1;
-        _right = null;
         _Native1 = new System.IntPtr(*(int*)_Right);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native1);
         // The cast throws InvalidCastException if the source handle holds an object of another
@@ -41,8 +37,7 @@ internal partial class Module1
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _right;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Returns null for an allocated handle with no target. ReadUtilityPanel behaves the same way,
@@ -50,23 +45,19 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MK2AITreeUtilityPanel? GetUtilityPanel(K2AITreeUtilityHandle* _Operand)
     {
-        MK2AITreeUtilityPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2AITreeUtilityPanel)_Managed.Target);
-        return _Result;
+        return (MK2AITreeUtilityPanel)_Managed.Target;
     }
     internal static unsafe MK2AITreeUtilityPanel? ReadUtilityPanel(K2AITreeUtilityHandle* _Operand)
     {
-        MK2AITreeUtilityPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2AITreeUtilityPanel)_Managed.Target);
-        return _Result;
+        return (MK2AITreeUtilityPanel)_Managed.Target;
     }
     /// <summary>
     /// Allocates a normal, strong handle with no target and stores it in the slot, so Set*Target
@@ -106,14 +97,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeGatherPanelHandle* SetGatherPanelTarget(NativeGatherPanelHandle* _Lhs, MK2AITreeGatherPanel? _val)
     {
-        NativeGatherPanelHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Copies the target, not the handle, so both slots still need their own Free. A self-copy is a
@@ -122,40 +111,33 @@ internal partial class Module1
     internal static unsafe NativeGatherPanelHandle* CopyGatherPanelTarget(NativeGatherPanelHandle* _Lhs, NativeGatherPanelHandle* _Right)
     {
         MK2AITreeGatherPanel? _right;
-        NativeGatherPanelHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         nint _Native1;
         System.Runtime.InteropServices.GCHandle _Managed1;
-        _right = null;
         _Native1 = new System.IntPtr(*(int*)_Right);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native1);
         _right = ((MK2AITreeGatherPanel)_Managed1.Target);
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _right;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MK2AITreeGatherPanel? GetGatherPanel(NativeGatherPanelHandle* _Operand)
     {
-        MK2AITreeGatherPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2AITreeGatherPanel)_Managed.Target);
-        return _Result;
+        return (MK2AITreeGatherPanel)_Managed.Target;
     }
     internal static unsafe MK2AITreeGatherPanel? ReadGatherPanel(NativeGatherPanelHandle* _Operand)
     {
-        MK2AITreeGatherPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2AITreeGatherPanel)_Managed.Target);
-        return _Result;
+        return (MK2AITreeGatherPanel)_Managed.Target;
     }
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativePanelHandle* AllocPanelHandle(NativePanelHandle* _Lhs)
@@ -187,14 +169,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativePanelHandle* SetPanelTarget(NativePanelHandle* _Lhs, MK2Panel? _val)
     {
-        NativePanelHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Copies the target, not the handle. Each slot is still freed on its own.
@@ -202,20 +182,17 @@ internal partial class Module1
     internal static unsafe NativePanelHandle* CopyPanelTarget(NativePanelHandle* _Lhs, NativePanelHandle* _Right)
     {
         MK2Panel? _right;
-        NativePanelHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         nint _Native1;
         System.Runtime.InteropServices.GCHandle _Managed1;
-        _right = null;
         _Native1 = new System.IntPtr(*(int*)_Right);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native1);
         _right = ((MK2Panel)_Managed1.Target);
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _right;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MK2Panel? GetPanel(NativePanelHandle* _Operand)
     {
@@ -254,10 +231,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.NativeLightingToolsHandle* AssignLightingToolsHandle(MarshalSupport.NativeLightingToolsHandle* _Lhs, MLightingToolsWindow? _right)
     {
-        MarshalSupport.NativeLightingToolsHandle* _Result;
         ReplaceLightingToolsTarget(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLightingToolsWindow? GetLightingToolsWindow(MarshalSupport.NativeLightingToolsHandle* _Operand)
     {
@@ -296,7 +271,7 @@ internal partial class Module1
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native2);
         // This compares references. Passing the window already held does nothing, so a window is
         // never disposed and then stored again. Passing null to an empty slot also does nothing.
-        if ((_Managed1.Target != ((object)_new_ptr)))
+        if (_Managed1.Target != _new_ptr)
         {
             if (HasLightingToolsTarget(_Lhs))
             {
@@ -332,10 +307,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.ManagedLandscapeHandle* AssignLandscapeEditHandle(MarshalSupport.ManagedLandscapeHandle* _Lhs, MLandscapeEditWindow? _right)
     {
-        MarshalSupport.ManagedLandscapeHandle* _Result;
         ReplaceLandscapeEditTarget(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLandscapeEditWindow? GetLandscapeEditWindow(MarshalSupport.ManagedLandscapeHandle* _Operand)
     {
@@ -373,7 +346,7 @@ internal partial class Module1
         System.Runtime.InteropServices.GCHandle _Managed2;
         _Native2 = new System.IntPtr(*(int*)_Lhs);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native2);
-        if ((_Managed1.Target != ((object)_new_ptr)))
+        if (_Managed1.Target != _new_ptr)
         {
             if (HasLandscapeEditTarget(_Lhs))
             {
@@ -420,14 +393,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeWelcomeScreenHandle* SetWelcomeScreenTarget(NativeWelcomeScreenHandle* _Lhs, MWelcomeScreenPanel? _val)
     {
-        NativeWelcomeScreenHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Copies the target, not the handle. Each slot is still freed on its own.
@@ -435,20 +406,17 @@ internal partial class Module1
     internal static unsafe NativeWelcomeScreenHandle* CopyWelcomeScreenTarget(NativeWelcomeScreenHandle* _Lhs, NativeWelcomeScreenHandle* _Right)
     {
         MWelcomeScreenPanel? _right;
-        NativeWelcomeScreenHandle* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         nint _Native1;
         System.Runtime.InteropServices.GCHandle _Managed1;
-        _right = null;
         _Native1 = new System.IntPtr(*(int*)_Right);
         _Managed1 = ((System.Runtime.InteropServices.GCHandle)_Native1);
         _right = ((MWelcomeScreenPanel)_Managed1.Target);
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _right;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MWelcomeScreenPanel? GetWelcomeScreenPanel(NativeWelcomeScreenHandle* _Operand)
     {
@@ -602,10 +570,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.NativeDictionaryHandle* AssignDictionaryHandle(MarshalSupport.NativeDictionaryHandle* _Lhs, System.Collections.Generic.Dictionary<string, int>? _right)
     {
-        MarshalSupport.NativeDictionaryHandle* _Result;
         ResetStringIntDictionary(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     /// <summary>
     /// Reports whether the handle currently has a target. It does not test whether the slot holds a
@@ -615,18 +581,11 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasDictionaryTarget(MarshalSupport.NativeDictionaryHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     /// <summary>
     /// Stores a strong handle to the dictionary, which may be null. The slot must not already hold
@@ -668,26 +627,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.GameAssetJournalClientHandle* AssignJournalClientHandle(MarshalSupport.GameAssetJournalClientHandle* _Lhs, MGameAssetJournalClient? _right)
     {
-        MarshalSupport.GameAssetJournalClientHandle* _Result;
         ResetGameAssetJournalClient(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasJournalClientTarget(MarshalSupport.GameAssetJournalClientHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeJournalClientSlot* AllocJournalClientHandle(NativeJournalClientSlot* _Lhs, MGameAssetJournalClient? _val)
     {
@@ -721,26 +671,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.GameAssetJournalFileHandle* AssignJournalFileHandle(MarshalSupport.GameAssetJournalFileHandle* _Lhs, MGameAssetJournalFile? _right)
     {
-        MarshalSupport.GameAssetJournalFileHandle* _Result;
         ResetGameAssetJournalFile(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasJournalFileTarget(MarshalSupport.GameAssetJournalFileHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeJournalFileSlot* AllocJournalFileHandle(NativeJournalFileSlot* _Lhs, MGameAssetJournalFile? _val)
     {
@@ -774,52 +715,34 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.NativeWpfFrameHandle* AssignWpfFrameHandle(MarshalSupport.NativeWpfFrameHandle* _Lhs, MWPFFrame? _right)
     {
-        MarshalSupport.NativeWpfFrameHandle* _Result;
         SetWpfFrameReference(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasWpfFrameTarget(MarshalSupport.NativeWpfFrameHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     /// <summary>
     /// The store is done by SetMeshPaintWindow, and the slot is returned for chaining.
     /// </summary>
     internal static unsafe MarshalSupport.MeshPaintWindowHandle* AssignMeshPaintHandle(MarshalSupport.MeshPaintWindowHandle* _Lhs, MMeshPaintWindow? _right)
     {
-        MarshalSupport.MeshPaintWindowHandle* _Result;
         SetMeshPaintWindow(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasMeshPaintTarget(MarshalSupport.MeshPaintWindowHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeMeshPaintSlot* AllocMeshPaintHandle(NativeMeshPaintSlot* _Lhs, MMeshPaintWindow? _val)
     {
@@ -844,14 +767,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeMeshPaintSlot* SetMeshPaintTarget(NativeMeshPaintSlot* _Lhs, MMeshPaintWindow? _val)
     {
-        NativeMeshPaintSlot* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MMeshPaintWindow? GetMeshPaintWindow(NativeMeshPaintSlot* _Operand)
     {
@@ -868,26 +789,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.ManagedLightmapHandle* AssignLightmapHandle(MarshalSupport.ManagedLightmapHandle* _Lhs, MLightmapResRatioWindow? _right)
     {
-        MarshalSupport.ManagedLightmapHandle* _Result;
         SetLightmapResRatioWindow(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLightmapTarget(MarshalSupport.ManagedLightmapHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeLightmapSlot* AllocLightmapHandle(NativeLightmapSlot* _Lhs, MLightmapResRatioWindow? _val)
     {
@@ -912,14 +824,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeLightmapSlot* SetLightmapTarget(NativeLightmapSlot* _Lhs, MLightmapResRatioWindow? _val)
     {
-        NativeLightmapSlot* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLightmapResRatioWindow? GetLightmapWindow(NativeLightmapSlot* _Operand)
     {
@@ -937,26 +847,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.NativeLightingToolsHandle* ReassignLightingToolsHandle(MarshalSupport.NativeLightingToolsHandle* _Lhs, MLightingToolsWindow? _right)
     {
-        MarshalSupport.NativeLightingToolsHandle* _Result;
         ReplaceLightingToolsTarget(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLightingToolsTarget(MarshalSupport.NativeLightingToolsHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     /// <summary>
     /// This overload writes a NativeLightingToolsSlot. Its handle is released with
@@ -986,14 +887,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeLightingToolsSlot* SetLightingToolsTarget(NativeLightingToolsSlot* _Lhs, MLightingToolsWindow? _val)
     {
-        NativeLightingToolsSlot* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLightingToolsWindow? GetLightingToolsWindow(NativeLightingToolsSlot* _Operand)
     {
@@ -1011,26 +910,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MarshalSupport.ManagedLandscapeHandle* ReassignLandscapeEditHandle(MarshalSupport.ManagedLandscapeHandle* _Lhs, MLandscapeEditWindow? _right)
     {
-        MarshalSupport.ManagedLandscapeHandle* _Result;
         ReplaceLandscapeEditTarget(_Lhs, _right);
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool HasLandscapeEditTarget(MarshalSupport.ManagedLandscapeHandle* _Operand)
     {
-        bool _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
-        int _Temp;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        if ((_Managed.Target != null))
-            _Temp = 1;
-        else
-            _Temp = 0;
-        _Result = (_Temp != 0);
-        return _Result;
+        return _Managed.Target != null;
     }
     internal static unsafe NativeLandscapeEditSlot* AllocLandscapeEditHandle(NativeLandscapeEditSlot* _Lhs, MLandscapeEditWindow? _val)
     {
@@ -1055,14 +945,12 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough()]
     internal static unsafe NativeLandscapeEditSlot* SetLandscapeEditTarget(NativeLandscapeEditSlot* _Lhs, MLandscapeEditWindow? _val)
     {
-        NativeLandscapeEditSlot* _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Lhs);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
         _Managed.Target = _val;
-        _Result = _Lhs;
-        return _Result;
+        return _Lhs;
     }
     internal static unsafe MLandscapeEditWindow? GetLandscapeEditWindow(NativeLandscapeEditSlot* _Operand)
     {
