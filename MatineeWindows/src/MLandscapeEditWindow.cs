@@ -930,13 +930,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         }
         set
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_Normal)
-            {
-                bResult = true;
-            }
-
-            if (value != bResult)
+            if (value != IsViewModeNormal)
             {
                 if (value == true)
                 {
@@ -964,13 +958,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         }
         set
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_EditLayer)
-            {
-                bResult = true;
-            }
-
-            if (value != bResult)
+            if (value != IsViewModeEditLayer)
             {
                 if (value == true)
                 {
@@ -998,13 +986,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         }
         set
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_DebugLayer)
-            {
-                bResult = true;
-            }
-
-            if (value != bResult)
+            if (value != IsViewModeDebugLayer)
             {
                 if (value == true)
                 {

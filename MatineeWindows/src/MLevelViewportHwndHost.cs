@@ -36,8 +36,6 @@ internal partial class MLevelViewportHwndHost : System.Windows.Interop.HwndHost
     /// </summary>
     protected override IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
     {
-        IntPtr referenceToReturn = IntPtr.Zero;
-
-        return referenceToReturn;
+        return IntPtr.Zero;
     }
 };
