@@ -563,9 +563,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if all specified assets were successfully quarantined</returns>
     public virtual bool QuarantineAssets(ICollection<ContentBrowser.AssetItem> AssetsToQuarantine)
     {
-        bool QuarantineSucceeded = false;
-        QuarantineSucceeded = AddTagToAssets(AssetsToQuarantine, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""));
-        return QuarantineSucceeded;
+        return AddTagToAssets(AssetsToQuarantine, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""));
     }
 
     /// <summary>
@@ -575,9 +573,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if all specified assets were released</returns>
     public virtual bool LiftQuarantine(ICollection<ContentBrowser.AssetItem> AssetsToRelease)
     {
-        bool ReleaseSucceeded = false;
-        ReleaseSucceeded = RemoveTagFromAssets(AssetsToRelease, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""));
-        return ReleaseSucceeded;
+        return RemoveTagFromAssets(AssetsToRelease, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""));
     }
 
     /// <summary>
@@ -610,8 +606,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             }
         }
 
-        string FinalResult = ReturnValue.ToString();
-        return FinalResult;
+        return ReturnValue.ToString();
     }
 
     /// <summary>
@@ -621,9 +616,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if the GAD is in a mode that wouldn't allow it to change data on the FS</returns>
     public virtual unsafe bool IsGameAssetDatabaseReadonly()
     {
-        bool ReturnResult = Module1.IsDatabaseEmpty(Module1.GAssetDB());
-
-        return ReturnResult;
+        return Module1.IsDatabaseEmpty(Module1.GAssetDB());
     }
 
     /// <summary>
@@ -682,9 +675,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>True if any of the items in the list matches the AssetType while respecting the archetype flag</returns>
     public virtual bool IsAssetAnyOfBrowsableTypes(ContentBrowser.AssetItem ItemToCheck, ICollection<string> BrowsableTypeNames)
     {
-        bool ReturnResult = IsAssetAnyOfBrowsableTypes(ItemToCheck.AssetType, ItemToCheck.IsArchetype, BrowsableTypeNames);
-
-        return ReturnResult;
+        return IsAssetAnyOfBrowsableTypes(ItemToCheck.AssetType, ItemToCheck.IsArchetype, BrowsableTypeNames);
     }
 
     /// <summary>
@@ -1081,9 +1072,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             ReturnValue = BitmapSource.Create( Module1.GetImageWidth(InThumbnail), Module1.GetImageHeight(InThumbnail), 96.0, 96.0, CurrentPixelFormat, null, TmpPointer, (int)(BufferSize), (int)(Stride) );
         }
 
-        BitmapSource FinalResult = ReturnValue;
-
-        return FinalResult;
+        return ReturnValue;
     }
 
     /// <summary>
@@ -1101,8 +1090,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 
         CopyThumbnailToWriteableBitmap(InThumbnail, Returnvalue);
 
-        var FinalResult = Returnvalue;
-        return FinalResult;
+        return Returnvalue;
     }
 
     /// <summary>
@@ -1175,9 +1163,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 	/// <returns></returns>
 	public virtual UnrealEd.NameSet GetAssetTypeNames()
 	{
-		var ReturnList = AssetTypeNames;
-
-		return ReturnList;
+		return AssetTypeNames;
 	}
 
 	/// <summary>
@@ -1474,9 +1460,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
         // The enum value is used as an array index. The array has four entries, so values outside
         // 0 to 3 throw IndexOutOfRangeException. The array is static, so the settings are shared
         // by every browser instance.
-        bool TypeResult = ShowConfirmationPrompt[(int)InType];
-
-        return TypeResult;
+        return ShowConfirmationPrompt[(int)InType];
     }
 
     /// <summary>
@@ -2314,9 +2298,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if the specified object path contains a map package</returns>
     public virtual bool IsMapPackageAsset(string AssetPathName)
     {
-        bool Returnvalue = Module1.appIsMapPackageAsset( AssetPathName );
-
-        return Returnvalue;
+        return Module1.appIsMapPackageAsset( AssetPathName );
     }
 
     /// <summary>
@@ -2327,9 +2309,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if the asset is valid for loading</returns>
     public virtual bool IsAssetValidForLoading(string AssetPathName)
     {
-        bool Returnvalue = Module1.IsValidAssetPath( AssetPathName );
-
-        return Returnvalue;
+        return Module1.IsValidAssetPath( AssetPathName );
     }
 
     /// <summary>
@@ -2339,9 +2319,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>True if the asset in the current configuration is valid for being placed in the world</returns>
     public virtual bool IsAssetValidForPlacing(string AssetPathName)
     {
-        bool Returnvalue = Module1.appIsAssetValidForPlacing( AssetPathName );
-
-        return Returnvalue;
+        return Module1.appIsAssetValidForPlacing( AssetPathName );
     }
 
     /// <summary>
@@ -2352,9 +2330,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns></returns>
     public virtual bool IsAssetValidForTagging(string AssetFullName)
     {
-        bool Returnvalue = Module1.IsNonEmptyName( AssetFullName );
-
-        return Returnvalue;
+        return Module1.IsNonEmptyName( AssetFullName );
     }
 
     #region IDisposable Support
