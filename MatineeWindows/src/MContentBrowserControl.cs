@@ -880,8 +880,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                 MenuEntry.CommandParameter = (*SupportedCommand).ID;
 
                 // Set as a default event for this MenuItem if appropriate
-                uint EnableBoldText = (InDefaultCommandId != -1 && (*SupportedCommand).ID == InDefaultCommandId ? 1U : 0U);
-                if ( EnableBoldText != 0 )
+                if ( InDefaultCommandId != -1 && (*SupportedCommand).ID == InDefaultCommandId )
                 {
                     MenuEntry.FontWeight = FontWeights.Bold;
                 }
@@ -1430,19 +1429,19 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 
 				if (MyRoutedCommand == ContentBrowser.CollectionCommands.CreateSharedCopy)
 				{
-                    CanExecuteValue = (ItemsInSelection == 1) ? true : false;
+                    CanExecuteValue = (ItemsInSelection == 1);
 				}
 
 				if (MyRoutedCommand == ContentBrowser.CollectionCommands.CreatePrivateCopy)
 				{
-                    CanExecuteValue = (ItemsInSelection == 1) ? true : false;
+                    CanExecuteValue = (ItemsInSelection == 1);
 				}
 
 				if (MyRoutedCommand == ContentBrowser.CollectionCommands.Destroy)
 				{
 					// Destroy is allowed for local or private selections, and for any selection
 					// when the user is a collections admin.
-					CanExecuteValue = (bWasLocal == true || bWasPrivate == true || IsUserCollectionsAdmin()) ? true : false;
+					CanExecuteValue = (bWasLocal || bWasPrivate || IsUserCollectionsAdmin());
 				}
 			}
         }
@@ -1541,7 +1540,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             UpdateAssetQuery();
 
             // Update any slide-in animations that are going in the UI
-            bool HasQueryEngineWork = (QueryEngineState == EContentBrowserQueryState.Idle) ? false : true;
+            bool HasQueryEngineWork = QueryEngineState != EContentBrowserQueryState.Idle;
             ContentBrowserCtrl.AssetView.FilterRefreshTick( HasQueryEngineWork );
 
             // Give the Canvas a chance to update its animations
@@ -1659,7 +1658,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 				  // do a smooth transition
 				  QueryEngineState = EContentBrowserQueryState.GatherObjects;
 
-                  ContentBrowserCtrl.OnAssetPopulationStarted( (QueryMode & QueryUpdateMode.QuickUpdate) == QueryUpdateMode.QuickUpdate ? true : false );
+                  ContentBrowserCtrl.OnAssetPopulationStarted( (QueryMode & QueryUpdateMode.QuickUpdate) == QueryUpdateMode.QuickUpdate );
 			 }
 
              if ( QueryEngineState == EContentBrowserQueryState.GatherObjects )
@@ -1721,7 +1720,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 
                     ContentBrowserCtrl.RequestFilterRefresh(ContentBrowser.RefreshFlags.Default);
 
-                    bool IsQuickUpdate = ((QueryMode & QueryUpdateMode.QuickUpdate) == QueryUpdateMode.QuickUpdate) ? true : false;
+                    bool IsQuickUpdate = (QueryMode & QueryUpdateMode.QuickUpdate) == QueryUpdateMode.QuickUpdate;
                     ContentBrowserCtrl.OnAssetPopulationComplete( IsQuickUpdate );
                 }
                 else
@@ -1888,7 +1887,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                 // This equals bDoFullAssetViewUpdate OR bFoundThings. A full update that was
                 // already requested stays requested, and finding objects to show also forces one.
                 // For example, false and false stays false, while false and true becomes true.
-                bDoFullAssetViewUpdate = !bDoFullAssetViewUpdate && !bFoundThings ? false : true;
+                bDoFullAssetViewUpdate = bDoFullAssetViewUpdate || bFoundThings;
                 // The sync list is emptied after use so the same objects are not synced again on
                 // the next tick.
                 Module1.EmptyObjects(CallbackEventSyncObjects.Get(), 0);
