@@ -159,7 +159,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
         // The null check and the reset to null make repeated calls harmless.
         if ( InteropWindow != null )
         {
-            (InteropWindow as IDisposable).Dispose();
+            InteropWindow.Dispose();
         }
         InteropWindow = null;
     }
@@ -246,12 +246,10 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 		UpdateCollectionsList();
 
 		// The HwndSource handle is turned into the native window pointer that ShowWindow expects.
-		IntPtr InteropWindowPointer = InteropWindow.Handle;
-		void* InteropWindowVoidPointer = InteropWindowPointer.ToPointer();
-		HWND__* parentHwndPtr = (HWND__*)(InteropWindowVoidPointer);
+		HWND__* InteropHwnd = (HWND__*)InteropWindow.Handle.ToPointer();
 
 		// Immediately show this window
-		Module1.ShowWindow( parentHwndPtr, SW_SHOW );
+		Module1.ShowWindow( InteropHwnd, SW_SHOW );
 
 		return InitContentBrowserResultOK;
     }
@@ -1510,12 +1508,10 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <param name="hWndParent"> Window handle of the parent window</param>
     public unsafe void Resize(HWND__* hWndParent, int x, int y, int Width, int Height)
     {
-        IntPtr InteropWindowPointer = InteropWindow.Handle;
-        void* InteropWindowVoidPointer = InteropWindowPointer.ToPointer();
-        HWND__* parentHwndPtr = (HWND__*)(InteropWindowVoidPointer);
+        HWND__* InteropHwnd = (HWND__*)InteropWindow.Handle.ToPointer();
 
         // SWP_NOMOVE means the x and y arguments are ignored, and only the size is applied.
-        Module1.SetWindowPos( parentHwndPtr, null, 0, 0, Width, Height, (uint)(SWP.SWP_NOMOVE | SWP.SWP_NOZORDER) );
+        Module1.SetWindowPos( InteropHwnd, null, 0, 0, Width, Height, (uint)(SWP.SWP_NOMOVE | SWP.SWP_NOZORDER) );
     }
 
     public unsafe void Tick()
