@@ -159,7 +159,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
         // The null check and the reset to null make repeated calls harmless.
         if ( InteropWindow != null )
         {
-            (InteropWindow as IDisposable).Dispose();
+            InteropWindow.Dispose();
         }
         InteropWindow = null;
     }
@@ -246,12 +246,10 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 		UpdateCollectionsList();
 
 		// The HwndSource handle is turned into the native window pointer that ShowWindow expects.
-		IntPtr InteropWindowPointer = InteropWindow.Handle;
-		void* InteropWindowVoidPointer = InteropWindowPointer.ToPointer();
-		HWND__* parentHwndPtr = (HWND__*)(InteropWindowVoidPointer);
+		HWND__* InteropHwnd = (HWND__*)InteropWindow.Handle.ToPointer();
 
 		// Immediately show this window
-		Module1.ShowWindow( parentHwndPtr, SW_SHOW );
+		Module1.ShowWindow( InteropHwnd, SW_SHOW );
 
 		return InitContentBrowserResultOK;
     }
@@ -563,9 +561,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if all specified assets were successfully quarantined</returns>
     public virtual bool QuarantineAssets(ICollection<ContentBrowser.AssetItem> AssetsToQuarantine)
     {
-        bool QuarantineSucceeded = false;
-        QuarantineSucceeded = AddTagToAssets(AssetsToQuarantine, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""));
-        return QuarantineSucceeded;
+        return AddTagToAssets(AssetsToQuarantine, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""));
     }
 
     /// <summary>
@@ -575,9 +571,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if all specified assets were released</returns>
     public virtual bool LiftQuarantine(ICollection<ContentBrowser.AssetItem> AssetsToRelease)
     {
-        bool ReleaseSucceeded = false;
-        ReleaseSucceeded = RemoveTagFromAssets(AssetsToRelease, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""));
-        return ReleaseSucceeded;
+        return RemoveTagFromAssets(AssetsToRelease, Module1.BuildSystemTag(ESystemTagType.Quarantined, ""));
     }
 
     /// <summary>
@@ -610,8 +604,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             }
         }
 
-        string FinalResult = ReturnValue.ToString();
-        return FinalResult;
+        return ReturnValue.ToString();
     }
 
     /// <summary>
@@ -621,9 +614,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if the GAD is in a mode that wouldn't allow it to change data on the FS</returns>
     public virtual unsafe bool IsGameAssetDatabaseReadonly()
     {
-        bool ReturnResult = Module1.IsDatabaseEmpty(Module1.GAssetDB());
-
-        return ReturnResult;
+        return Module1.IsDatabaseEmpty(Module1.GAssetDB());
     }
 
     /// <summary>
@@ -682,9 +673,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>True if any of the items in the list matches the AssetType while respecting the archetype flag</returns>
     public virtual bool IsAssetAnyOfBrowsableTypes(ContentBrowser.AssetItem ItemToCheck, ICollection<string> BrowsableTypeNames)
     {
-        bool ReturnResult = IsAssetAnyOfBrowsableTypes(ItemToCheck.AssetType, ItemToCheck.IsArchetype, BrowsableTypeNames);
-
-        return ReturnResult;
+        return IsAssetAnyOfBrowsableTypes(ItemToCheck.AssetType, ItemToCheck.IsArchetype, BrowsableTypeNames);
     }
 
     /// <summary>
@@ -889,8 +878,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                 MenuEntry.CommandParameter = (*SupportedCommand).ID;
 
                 // Set as a default event for this MenuItem if appropriate
-                uint EnableBoldText = (InDefaultCommandId != -1 && (*SupportedCommand).ID == InDefaultCommandId ? 1U : 0U);
-                if ( EnableBoldText != 0 )
+                if ( InDefaultCommandId != -1 && (*SupportedCommand).ID == InDefaultCommandId )
                 {
                     MenuEntry.FontWeight = FontWeights.Bold;
                 }
@@ -1081,9 +1069,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             ReturnValue = BitmapSource.Create( Module1.GetImageWidth(InThumbnail), Module1.GetImageHeight(InThumbnail), 96.0, 96.0, CurrentPixelFormat, null, TmpPointer, (int)(BufferSize), (int)(Stride) );
         }
 
-        BitmapSource FinalResult = ReturnValue;
-
-        return FinalResult;
+        return ReturnValue;
     }
 
     /// <summary>
@@ -1101,8 +1087,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 
         CopyThumbnailToWriteableBitmap(InThumbnail, Returnvalue);
 
-        var FinalResult = Returnvalue;
-        return FinalResult;
+        return Returnvalue;
     }
 
     /// <summary>
@@ -1175,9 +1160,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 	/// <returns></returns>
 	public virtual UnrealEd.NameSet GetAssetTypeNames()
 	{
-		var ReturnList = AssetTypeNames;
-
-		return ReturnList;
+		return AssetTypeNames;
 	}
 
 	/// <summary>
@@ -1444,19 +1427,19 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 
 				if (MyRoutedCommand == ContentBrowser.CollectionCommands.CreateSharedCopy)
 				{
-                    CanExecuteValue = (ItemsInSelection == 1) ? true : false;
+                    CanExecuteValue = (ItemsInSelection == 1);
 				}
 
 				if (MyRoutedCommand == ContentBrowser.CollectionCommands.CreatePrivateCopy)
 				{
-                    CanExecuteValue = (ItemsInSelection == 1) ? true : false;
+                    CanExecuteValue = (ItemsInSelection == 1);
 				}
 
 				if (MyRoutedCommand == ContentBrowser.CollectionCommands.Destroy)
 				{
 					// Destroy is allowed for local or private selections, and for any selection
 					// when the user is a collections admin.
-					CanExecuteValue = (bWasLocal == true || bWasPrivate == true || IsUserCollectionsAdmin()) ? true : false;
+					CanExecuteValue = (bWasLocal || bWasPrivate || IsUserCollectionsAdmin());
 				}
 			}
         }
@@ -1474,9 +1457,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
         // The enum value is used as an array index. The array has four entries, so values outside
         // 0 to 3 throw IndexOutOfRangeException. The array is static, so the settings are shared
         // by every browser instance.
-        bool TypeResult = ShowConfirmationPrompt[(int)InType];
-
-        return TypeResult;
+        return ShowConfirmationPrompt[(int)InType];
     }
 
     /// <summary>
@@ -1527,12 +1508,10 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <param name="hWndParent"> Window handle of the parent window</param>
     public unsafe void Resize(HWND__* hWndParent, int x, int y, int Width, int Height)
     {
-        IntPtr InteropWindowPointer = InteropWindow.Handle;
-        void* InteropWindowVoidPointer = InteropWindowPointer.ToPointer();
-        HWND__* parentHwndPtr = (HWND__*)(InteropWindowVoidPointer);
+        HWND__* InteropHwnd = (HWND__*)InteropWindow.Handle.ToPointer();
 
         // SWP_NOMOVE means the x and y arguments are ignored, and only the size is applied.
-        Module1.SetWindowPos( parentHwndPtr, null, 0, 0, Width, Height, (uint)(SWP.SWP_NOMOVE | SWP.SWP_NOZORDER) );
+        Module1.SetWindowPos( InteropHwnd, null, 0, 0, Width, Height, (uint)(SWP.SWP_NOMOVE | SWP.SWP_NOZORDER) );
     }
 
     public unsafe void Tick()
@@ -1557,7 +1536,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
             UpdateAssetQuery();
 
             // Update any slide-in animations that are going in the UI
-            bool HasQueryEngineWork = (QueryEngineState == EContentBrowserQueryState.Idle) ? false : true;
+            bool HasQueryEngineWork = QueryEngineState != EContentBrowserQueryState.Idle;
             ContentBrowserCtrl.AssetView.FilterRefreshTick( HasQueryEngineWork );
 
             // Give the Canvas a chance to update its animations
@@ -1675,7 +1654,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 				  // do a smooth transition
 				  QueryEngineState = EContentBrowserQueryState.GatherObjects;
 
-                  ContentBrowserCtrl.OnAssetPopulationStarted( (QueryMode & QueryUpdateMode.QuickUpdate) == QueryUpdateMode.QuickUpdate ? true : false );
+                  ContentBrowserCtrl.OnAssetPopulationStarted( (QueryMode & QueryUpdateMode.QuickUpdate) == QueryUpdateMode.QuickUpdate );
 			 }
 
              if ( QueryEngineState == EContentBrowserQueryState.GatherObjects )
@@ -1737,7 +1716,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
 
                     ContentBrowserCtrl.RequestFilterRefresh(ContentBrowser.RefreshFlags.Default);
 
-                    bool IsQuickUpdate = ((QueryMode & QueryUpdateMode.QuickUpdate) == QueryUpdateMode.QuickUpdate) ? true : false;
+                    bool IsQuickUpdate = (QueryMode & QueryUpdateMode.QuickUpdate) == QueryUpdateMode.QuickUpdate;
                     ContentBrowserCtrl.OnAssetPopulationComplete( IsQuickUpdate );
                 }
                 else
@@ -1904,7 +1883,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
                 // This equals bDoFullAssetViewUpdate OR bFoundThings. A full update that was
                 // already requested stays requested, and finding objects to show also forces one.
                 // For example, false and false stays false, while false and true becomes true.
-                bDoFullAssetViewUpdate = !bDoFullAssetViewUpdate && !bFoundThings ? false : true;
+                bDoFullAssetViewUpdate = bDoFullAssetViewUpdate || bFoundThings;
                 // The sync list is emptied after use so the same objects are not synced again on
                 // the next tick.
                 Module1.EmptyObjects(CallbackEventSyncObjects.Get(), 0);
@@ -2314,9 +2293,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if the specified object path contains a map package</returns>
     public virtual bool IsMapPackageAsset(string AssetPathName)
     {
-        bool Returnvalue = Module1.appIsMapPackageAsset( AssetPathName );
-
-        return Returnvalue;
+        return Module1.appIsMapPackageAsset( AssetPathName );
     }
 
     /// <summary>
@@ -2327,9 +2304,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>true if the asset is valid for loading</returns>
     public virtual bool IsAssetValidForLoading(string AssetPathName)
     {
-        bool Returnvalue = Module1.IsValidAssetPath( AssetPathName );
-
-        return Returnvalue;
+        return Module1.IsValidAssetPath( AssetPathName );
     }
 
     /// <summary>
@@ -2339,9 +2314,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns>True if the asset in the current configuration is valid for being placed in the world</returns>
     public virtual bool IsAssetValidForPlacing(string AssetPathName)
     {
-        bool Returnvalue = Module1.appIsAssetValidForPlacing( AssetPathName );
-
-        return Returnvalue;
+        return Module1.appIsAssetValidForPlacing( AssetPathName );
     }
 
     /// <summary>
@@ -2352,9 +2325,7 @@ internal partial class MContentBrowserControl : ContentBrowser.IContentBrowserBa
     /// <returns></returns>
     public virtual bool IsAssetValidForTagging(string AssetFullName)
     {
-        bool Returnvalue = Module1.IsNonEmptyName( AssetFullName );
-
-        return Returnvalue;
+        return Module1.IsNonEmptyName( AssetFullName );
     }
 
     #region IDisposable Support
