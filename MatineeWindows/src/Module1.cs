@@ -852,16 +852,16 @@ internal partial class Module1
 		{
 			if ((Tag.Length > 0) && (Tag[0] == '['))
 			{
-				int num = Tag.IndexOf(']');
-				if (num != -1)
+				int closeIndex = Tag.IndexOf(']');
+				if (closeIndex != -1)
 				{
-					// The length num - 1 drops the opening bracket. For "[Abc]x" the ']' is at
+					// The length closeIndex - 1 drops the opening bracket. For "[Abc]x" the ']' is at
 					// index 4, which gives Substring(1, 3), that is "Abc".
-					string text = Tag.Substring(1, num - 1);
-					int num2 = Array.IndexOf(GADDefs.SystemTagTypeNames, text);
-					if (num2 != -1)
+					string text = Tag.Substring(1, closeIndex - 1);
+					int typeIndex = Array.IndexOf(GADDefs.SystemTagTypeNames, text);
+					if (typeIndex != -1)
 					{
-						result = (ESystemTagType)num2;
+						result = (ESystemTagType)typeIndex;
 					}
 				}
 			}
@@ -880,18 +880,18 @@ internal partial class Module1
 		{
 			if ((Tag.Length > 0) && (Tag[0] == '['))
 			{
-				int num = Tag.IndexOf(']');
-				if (num != -1)
+				int closeIndex = Tag.IndexOf(']');
+				if (closeIndex != -1)
 				{
-					result = Tag.Substring(num + 1);
+					result = Tag.Substring(closeIndex + 1);
 					// For private collections this removes everything up to and including the
 					// first user delimiter, reversing the prefix added by BuildSystemTag.
 					if (IsTagOfType(Tag, EGADCollection.Type.Private))
 					{
-						int num2 = result.IndexOf(GADDefs.PrivateCollectionUserDelimiter);
-						if (num2 != -1)
+						int delimiterIndex = result.IndexOf(GADDefs.PrivateCollectionUserDelimiter);
+						if (delimiterIndex != -1)
 						{
-							result = result.Substring(num2 + 1);
+							result = result.Substring(delimiterIndex + 1);
 						}
 					}
 					return result;
@@ -969,18 +969,18 @@ internal partial class Module1
 
 	internal static unsafe void TickColorPickerWPF()
 	{
-		uint num = 0u;
+		uint panelIndex = 0u;
 		// The panel count is read again on every pass. Only panels whose parent frame window is
 		// visible get a tick.
-		while (num < MColorPickerPanel.GetNumColorPickerPanels())
+		while (panelIndex < MColorPickerPanel.GetNumColorPickerPanels())
 		{
-			MColorPickerPanel staticColorPicker = MColorPickerPanel.GetStaticColorPicker(num);
+			MColorPickerPanel staticColorPicker = MColorPickerPanel.GetStaticColorPicker(panelIndex);
 			MWPFFrame parentFrame = (staticColorPicker != null) ? staticColorPicker.GetParentFrame() : null;
 			if (staticColorPicker != null && parentFrame != null && IsWindowVisible(parentFrame.GetWindowHandle()) != 0)
 			{
 				staticColorPicker.Tick();
 			}
-			num++;
+			panelIndex++;
 		}
 	}
 
