@@ -322,8 +322,8 @@ internal partial class Module1
         // instead of allocating a new one.
         var PageRefHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)PageRefSlot);
         PageRefHandle.Target = NewStartPageControl;
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        OutStartPageControl = (MStartPageControl)Temp.Target;
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        OutStartPageControl = (MStartPageControl)ManagedHandle.Target;
         // Read back through the same slot; if it ends up null, 0 is returned to signal that
         // initialisation failed.
         if (OutStartPageControl == null)
@@ -355,14 +355,14 @@ internal partial class Module1
 
     internal static unsafe void ResizeStartPage(FStartPage* param_this, HWND__* hWndParent, System.Int32 x, System.Int32 y, System.Int32 Width, System.Int32 Height)
     {
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        ((MStartPageControl)Temp.Target).Resize(hWndParent, x, y, Width, Height);
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        ((MStartPageControl)ManagedHandle.Target).Resize(hWndParent, x, y, Width, Height);
     }
 
     internal static unsafe void FocusStartPage(FStartPage* param_this)
     {
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        var OutStartPageControl = (MStartPageControl)Temp.Target;
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        var OutStartPageControl = (MStartPageControl)ManagedHandle.Target;
         if (OutStartPageControl != null)
         {
             OutStartPageControl.SetFocus();
@@ -373,8 +373,8 @@ internal partial class Module1
     {
         var OutLRRWindow = new MLightmapResRatioWindow();
         AssignLightmapHandle((MarshalSupport.ManagedLightmapHandle*)((byte*)param_this + 4), OutLRRWindow);
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        return ((MLightmapResRatioWindow)Temp.Target).InitLightmapResRatioWindow(InParentWindowHandle);
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        return ((MLightmapResRatioWindow)ManagedHandle.Target).InitLightmapResRatioWindow(InParentWindowHandle);
     }
 
     /// <summary>The host made the lightmap window's native half: its slot at 4 gets an empty handle.</summary>
@@ -394,8 +394,8 @@ internal partial class Module1
     {
         const int SW_HIDE = 0;
         const int SW_SHOW = 5;
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        HWND__* __internal_WindowHandle = ((MWPFWindowWrapper)Temp.Target).GetWindowHandle();
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        HWND__* __internal_WindowHandle = ((MWPFWindowWrapper)ManagedHandle.Target).GetWindowHandle();
         var ShowType = (bShow != 0) ? SW_SHOW : SW_HIDE;
         ShowWindow(__internal_WindowHandle, ShowType);
         // Hiding also informs the native side through OnLightmapWindowHidden; showing does nothing
@@ -408,8 +408,8 @@ internal partial class Module1
 
     internal static unsafe void NotifyLightmapPropertiesChanged(FLightmapResRatioWindow* param_this)
     {
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        ((MLightmapResRatioWindow)Temp.Target).OnPropertyChanged(null);
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        ((MLightmapResRatioWindow)ManagedHandle.Target).OnPropertyChanged(null);
     }
 
     internal static unsafe System.UInt32 IsLightmapWindowMouseOver(FLightmapResRatioWindow* param_this)
@@ -649,8 +649,8 @@ internal partial class Module1
     {
         const int SW_HIDE = 0;
         const int SW_SHOW = 5;
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        HWND__* __internal_WindowHandle = ((MWPFWindowWrapper)Temp.Target).GetWindowHandle();
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        HWND__* __internal_WindowHandle = ((MWPFWindowWrapper)ManagedHandle.Target).GetWindowHandle();
         var ShowType = (bShow != 0) ? SW_SHOW : SW_HIDE;
         ShowWindow(__internal_WindowHandle, ShowType);
         // Showing refreshes the lighting tools data; hiding informs the native side instead.
@@ -664,8 +664,8 @@ internal partial class Module1
 
     internal static unsafe void NotifyLightingToolsPropertiesChanged(FLightingToolsWindow* param_this)
     {
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        ((MLightingToolsWindow)Temp.Target).OnPropertyChanged(null);
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        ((MLightingToolsWindow)ManagedHandle.Target).OnPropertyChanged(null);
     }
 
     internal static unsafe System.UInt32 IsLightingToolsMouseOver(FLightingToolsWindow* param_this)
@@ -710,8 +710,8 @@ internal partial class Module1
         // AssignLandscapeEditHandle fills the slot at offset 4, which is then read back to reach the
         // new window.
         AssignLandscapeEditHandle((MarshalSupport.ManagedLandscapeHandle*)((byte*)param_this + 4), OutLEWindow);
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        return ((MLandscapeEditWindow)Temp.Target).InitLandscapeEditWindow(InParentWindowHandle);
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        return ((MLandscapeEditWindow)ManagedHandle.Target).InitLandscapeEditWindow(InParentWindowHandle);
     }
 
     /// <summary>The host made the landscape window's native half: its slot at 4 gets an empty handle.</summary>
@@ -729,14 +729,14 @@ internal partial class Module1
 
     internal static unsafe void NotifyLandscapeEditPropertiesChanged(FLandscapeEditWindow* param_this)
     {
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        ((MLandscapeEditWindow)Temp.Target).OnPropertyChanged(null);
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        ((MLandscapeEditWindow)ManagedHandle.Target).OnPropertyChanged(null);
     }
 
     internal static unsafe void PersistLandscapeEditSettings(FLandscapeEditWindow* param_this)
     {
-        var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-        ((MLandscapeEditWindow)Temp.Target).SaveWindowSettings();
+        var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+        ((MLandscapeEditWindow)ManagedHandle.Target).SaveWindowSettings();
     }
 
     internal static unsafe System.UInt32 IsLandscapeEditMouseOver(FLandscapeEditWindow* param_this)
@@ -767,8 +767,8 @@ internal partial class Module1
                 case ECallbackEventType.Event_WorldChange :
                 case ECallbackEventType.Event_LevelAdded :
                 {
-                    var Temp = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
-                    ((MLandscapeEditWindow)Temp.Target).UpdateLandscapeList();
+                    var ManagedHandle = (System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)((byte*)param_this + 4));
+                    ((MLandscapeEditWindow)ManagedHandle.Target).UpdateLandscapeList();
                     break;
                 }
                 case ECallbackEventType.Event_PreModal :
