@@ -196,23 +196,19 @@ internal partial class Module1
     }
     internal static unsafe MK2Panel? GetPanel(NativePanelHandle* _Operand)
     {
-        MK2Panel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2Panel)_Managed.Target);
-        return _Result;
+        return (MK2Panel)_Managed.Target;
     }
     internal static unsafe MK2Panel? ReadPanel(NativePanelHandle* _Operand)
     {
-        MK2Panel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MK2Panel)_Managed.Target);
-        return _Result;
+        return (MK2Panel)_Managed.Target;
     }
     /// <summary>
     /// Stores a strong handle to the window in a MarshalSupport lighting tools slot, overwriting
@@ -236,23 +232,19 @@ internal partial class Module1
     }
     internal static unsafe MLightingToolsWindow? GetLightingToolsWindow(MarshalSupport.NativeLightingToolsHandle* _Operand)
     {
-        MLightingToolsWindow? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MLightingToolsWindow)_Managed.Target);
-        return _Result;
+        return (MLightingToolsWindow)_Managed.Target;
     }
     internal static unsafe MLightingToolsWindow? ReadLightingToolsWindow(MarshalSupport.NativeLightingToolsHandle* _Operand)
     {
-        MLightingToolsWindow? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MLightingToolsWindow)_Managed.Target);
-        return _Result;
+        return (MLightingToolsWindow)_Managed.Target;
     }
     /// <summary>
     /// Swaps the window held by a lighting tools slot and disposes the one it replaces. The handle
@@ -312,23 +304,19 @@ internal partial class Module1
     }
     internal static unsafe MLandscapeEditWindow? GetLandscapeEditWindow(MarshalSupport.ManagedLandscapeHandle* _Operand)
     {
-        MLandscapeEditWindow? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MLandscapeEditWindow)_Managed.Target);
-        return _Result;
+        return (MLandscapeEditWindow)_Managed.Target;
     }
     internal static unsafe MLandscapeEditWindow? ReadLandscapeEditWindow(MarshalSupport.ManagedLandscapeHandle* _Operand)
     {
-        MLandscapeEditWindow? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MLandscapeEditWindow)_Managed.Target);
-        return _Result;
+        return (MLandscapeEditWindow)_Managed.Target;
     }
     /// <summary>
     /// Follows the same rules as ReplaceLightingToolsTarget. The same reference is a no-op, the old
@@ -420,13 +408,11 @@ internal partial class Module1
     }
     internal static unsafe MWelcomeScreenPanel? GetWelcomeScreenPanel(NativeWelcomeScreenHandle* _Operand)
     {
-        MWelcomeScreenPanel? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MWelcomeScreenPanel)_Managed.Target);
-        return _Result;
+        return (MWelcomeScreenPanel)_Managed.Target;
     }
     /// <summary>
     /// Destruct releases contents only and never frees the storage, unlike DestructAndFree.
