@@ -600,13 +600,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe System.Collections.Generic.Dictionary<string, int>? GetDictionary(NativeDictionarySlot* _Operand)
     {
-        System.Collections.Generic.Dictionary<string, int>? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((System.Collections.Generic.Dictionary<string, int>)_Managed.Target);
-        return _Result;
+        return (System.Collections.Generic.Dictionary<string, int>)_Managed.Target;
     }
     /// <summary>
     /// The store is done by ResetGameAssetJournalClient, and the slot is returned for chaining.
@@ -644,13 +642,11 @@ internal partial class Module1
     }
     internal static unsafe MGameAssetJournalClient? GetJournalClient(NativeJournalClientSlot* _Operand)
     {
-        MGameAssetJournalClient? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MGameAssetJournalClient)_Managed.Target);
-        return _Result;
+        return (MGameAssetJournalClient)_Managed.Target;
     }
     /// <summary>
     /// The store is done by ResetGameAssetJournalFile, and the slot is returned for chaining.
@@ -688,13 +684,11 @@ internal partial class Module1
     }
     internal static unsafe MGameAssetJournalFile? GetJournalFile(NativeJournalFileSlot* _Operand)
     {
-        MGameAssetJournalFile? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MGameAssetJournalFile)_Managed.Target);
-        return _Result;
+        return (MGameAssetJournalFile)_Managed.Target;
     }
     /// <summary>
     /// The store is done by SetWpfFrameReference, and the slot is returned for chaining.
@@ -762,13 +756,11 @@ internal partial class Module1
     }
     internal static unsafe MMeshPaintWindow? GetMeshPaintWindow(NativeMeshPaintSlot* _Operand)
     {
-        MMeshPaintWindow? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MMeshPaintWindow)_Managed.Target);
-        return _Result;
+        return (MMeshPaintWindow)_Managed.Target;
     }
     /// <summary>
     /// The store is done by SetLightmapResRatioWindow, and the slot is returned for chaining.
@@ -819,13 +811,11 @@ internal partial class Module1
     }
     internal static unsafe MLightmapResRatioWindow? GetLightmapWindow(NativeLightmapSlot* _Operand)
     {
-        MLightmapResRatioWindow? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MLightmapResRatioWindow)_Managed.Target);
-        return _Result;
+        return (MLightmapResRatioWindow)_Managed.Target;
     }
     /// <summary>
     /// Behaves the same as AssignLightingToolsHandle: the replaced window is disposed and the slot
@@ -882,13 +872,11 @@ internal partial class Module1
     }
     internal static unsafe MLightingToolsWindow? GetLightingToolsWindow(NativeLightingToolsSlot* _Operand)
     {
-        MLightingToolsWindow? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MLightingToolsWindow)_Managed.Target);
-        return _Result;
+        return (MLightingToolsWindow)_Managed.Target;
     }
     /// <summary>
     /// Behaves the same as AssignLandscapeEditHandle: the replaced window is disposed and the slot
@@ -940,13 +928,11 @@ internal partial class Module1
     }
     internal static unsafe MLandscapeEditWindow? GetLandscapeEditWindow(NativeLandscapeEditSlot* _Operand)
     {
-        MLandscapeEditWindow? _Result;
         nint _Native;
         System.Runtime.InteropServices.GCHandle _Managed;
         _Native = new System.IntPtr(*(int*)_Operand);
         _Managed = ((System.Runtime.InteropServices.GCHandle)_Native);
-        _Result = ((MLandscapeEditWindow)_Managed.Target);
-        return _Result;
+        return (MLandscapeEditWindow)_Managed.Target;
     }
     internal static unsafe void* DestructAndFree(FString* _Pval, uint __flags)
     {
