@@ -76,8 +76,7 @@ internal class BrowsableTypeToClassMapHandle
 
     public unsafe BrowsableTypeToClassMap* Get()
     {
-        BrowsableTypeToClassMap* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     /// <summary>
@@ -155,8 +154,7 @@ internal class ClassToBrowsableTypeMapHandle
 
     public unsafe ClassToBrowsableTypeMap* Get()
     {
-        ClassToBrowsableTypeMap* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     public virtual unsafe void Reset(ClassToBrowsableTypeMap* InNativePointer)
@@ -240,8 +238,7 @@ internal class ObjectListHandle
 
     public unsafe ObjectList* Get()
     {
-        ObjectList* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     public virtual unsafe void Reset(ObjectList* InNativePointer)
@@ -447,8 +444,7 @@ internal class AssetNameListHandle
 
     public unsafe AssetNameList* Get()
     {
-        AssetNameList* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     /// <summary>
@@ -615,8 +611,7 @@ internal class PackageListHandle
 
     public unsafe PackageList* Get()
     {
-        PackageList* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     public virtual unsafe void Reset(PackageList* InNativePointer)
