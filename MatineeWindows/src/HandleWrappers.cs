@@ -332,21 +332,18 @@ namespace msclr
         public ScopedHandle op_Assign(ScopedHandle _right)
         {
             reset(_right.release());
-            ScopedHandle result = this;
-            return result;
+            return this;
         }
 
         public MContentBrowserControl.CachedQueryDataType GetHandle()
         {
-            MContentBrowserControl.CachedQueryDataType result = m_handle;
-            return result;
+            return m_handle;
         }
 
         [SpecialName]
         public MContentBrowserControl.CachedQueryDataType op_MemberSelection()
         {
-            MContentBrowserControl.CachedQueryDataType result = m_handle;
-            return result;
+            return m_handle;
         }
 
         public void reset()
@@ -383,11 +380,9 @@ namespace msclr
         /// </summary>
         public MContentBrowserControl.CachedQueryDataType release()
         {
-            MContentBrowserControl.CachedQueryDataType result = null;
-            result = m_handle;
+            MContentBrowserControl.CachedQueryDataType result = m_handle;
             m_handle = null;
-            MContentBrowserControl.CachedQueryDataType result2 = result;
-            return result2;
+            return result;
         }
 
         private void DisposeHandle()
