@@ -19,14 +19,12 @@ namespace MarshalSupport
 
 		public SqlConnection GetConnection()
 		{
-			SqlConnection retValue = m_handle;
-			return retValue;
+			return m_handle;
 		}
 
 		public SqlConnection op_MemberSelection()
 		{
-			SqlConnection retValue = m_handle;
-			return retValue;
+			return m_handle;
 		}
 
 		/// <summary>
@@ -77,14 +75,13 @@ namespace MarshalSupport
 
 		private bool valid()
 		{
-			bool retValue = m_handle != null;
-			return retValue;
+			return m_handle != null;
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
 		{
 			// When bDisposing is false, nothing is released.
-			if (bDisposing == true)
+			if (bDisposing)
 			{
 				DisposeManaged();
 			}
