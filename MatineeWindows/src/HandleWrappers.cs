@@ -76,8 +76,7 @@ internal class BrowsableTypeToClassMapHandle
 
     public unsafe BrowsableTypeToClassMap* Get()
     {
-        BrowsableTypeToClassMap* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     /// <summary>
@@ -155,8 +154,7 @@ internal class ClassToBrowsableTypeMapHandle
 
     public unsafe ClassToBrowsableTypeMap* Get()
     {
-        ClassToBrowsableTypeMap* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     public virtual unsafe void Reset(ClassToBrowsableTypeMap* InNativePointer)
@@ -240,8 +238,7 @@ internal class ObjectListHandle
 
     public unsafe ObjectList* Get()
     {
-        ObjectList* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     public virtual unsafe void Reset(ObjectList* InNativePointer)
@@ -335,21 +332,18 @@ namespace msclr
         public ScopedHandle op_Assign(ScopedHandle _right)
         {
             reset(_right.release());
-            ScopedHandle result = this;
-            return result;
+            return this;
         }
 
         public MContentBrowserControl.CachedQueryDataType GetHandle()
         {
-            MContentBrowserControl.CachedQueryDataType result = m_handle;
-            return result;
+            return m_handle;
         }
 
         [SpecialName]
         public MContentBrowserControl.CachedQueryDataType op_MemberSelection()
         {
-            MContentBrowserControl.CachedQueryDataType result = m_handle;
-            return result;
+            return m_handle;
         }
 
         public void reset()
@@ -386,11 +380,9 @@ namespace msclr
         /// </summary>
         public MContentBrowserControl.CachedQueryDataType release()
         {
-            MContentBrowserControl.CachedQueryDataType result = null;
-            result = m_handle;
+            MContentBrowserControl.CachedQueryDataType result = m_handle;
             m_handle = null;
-            MContentBrowserControl.CachedQueryDataType result2 = result;
-            return result2;
+            return result;
         }
 
         private void DisposeHandle()
@@ -447,8 +439,7 @@ internal class AssetNameListHandle
 
     public unsafe AssetNameList* Get()
     {
-        AssetNameList* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     /// <summary>
@@ -615,8 +606,7 @@ internal class PackageListHandle
 
     public unsafe PackageList* Get()
     {
-        PackageList* nativePointer = NativePointer;
-        return nativePointer;
+        return NativePointer;
     }
 
     public virtual unsafe void Reset(PackageList* InNativePointer)
