@@ -436,7 +436,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsFlattenModeBoth)
             {
-                if (value == true)
+                if (value)
                 {
                     SetFlattenMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Both);
                 }
@@ -463,7 +463,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsFlattenModeAdd)
             {
-                if (value == true)
+                if (value)
                 {
                     SetFlattenMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Add);
                 }
@@ -489,7 +489,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsFlattenModeSub)
             {
-                if (value == true)
+                if (value)
                 {
                     SetFlattenMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Sub);
                 }
@@ -565,7 +565,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsErosionNoiseModeBoth)
             {
-                if (value == true)
+                if (value)
                 {
                     SetErosionNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Both);
                 }
@@ -592,7 +592,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsErosionNoiseModeAdd)
             {
-                if (value == true)
+                if (value)
                 {
                     SetErosionNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Add);
                 }
@@ -618,7 +618,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsErosionNoiseModeSub)
             {
-                if (value == true)
+                if (value)
                 {
                     SetErosionNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Sub);
                 }
@@ -699,7 +699,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsRainDistModeBoth)
             {
-                if (value == true)
+                if (value)
                 {
                     SetRainDistMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Both);
                 }
@@ -726,7 +726,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsRainDistModeAdd)
             {
-                if (value == true)
+                if (value)
                 {
                     SetRainDistMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Add);
                 }
@@ -798,7 +798,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsNoiseModeBoth)
             {
-                if (value == true)
+                if (value)
                 {
                     SetNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Both);
                 }
@@ -825,7 +825,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsNoiseModeAdd)
             {
-                if (value == true)
+                if (value)
                 {
                     SetNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Add);
                 }
@@ -852,7 +852,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsNoiseModeSub)
             {
-                if (value == true)
+                if (value)
                 {
                     SetNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Sub);
                 }
@@ -932,7 +932,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsViewModeNormal)
             {
-                if (value == true)
+                if (value)
                 {
                     GLandscapeViewMode = ELandscapeViewMode.ELVM_Normal;
                 }
@@ -960,7 +960,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsViewModeEditLayer)
             {
-                if (value == true)
+                if (value)
                 {
                     GLandscapeViewMode = ELandscapeViewMode.ELVM_EditLayer;
                 }
@@ -988,7 +988,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsViewModeDebugLayer)
             {
-                if (value == true)
+                if (value)
                 {
                     GLandscapeViewMode = ELandscapeViewMode.ELVM_DebugLayer;
                 }
