@@ -193,12 +193,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (bExportLayers != 0)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return bExportLayers != 0;
         }
         set 
         {
@@ -921,12 +916,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_Normal)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GLandscapeViewMode == ELandscapeViewMode.ELVM_Normal;
         }
         set
         {
@@ -949,12 +939,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_EditLayer)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GLandscapeViewMode == ELandscapeViewMode.ELVM_EditLayer;
         }
         set
         {
@@ -977,12 +962,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_DebugLayer)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GLandscapeViewMode == ELandscapeViewMode.ELVM_DebugLayer;
         }
         set
         {
