@@ -420,12 +420,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Both)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Both;
         }
         set
         {
@@ -447,12 +442,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Add)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Add;
         }
         set
         {
@@ -473,12 +463,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Sub)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Sub;
         }
         set
         {
@@ -683,12 +668,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetRainDistMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Both)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetRainDistMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Both;
         }
         set
         {
@@ -710,12 +690,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetRainDistMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Add)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetRainDistMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Add;
         }
         set
         {
