@@ -1273,7 +1273,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
             // leaves every button unchecked.
             if (ToolButtonIndex == ToolIndex)
             {
-                CurrentToolButton.IsChecked = (true);
+                CurrentToolButton.IsChecked = true;
             }
             else
             {
