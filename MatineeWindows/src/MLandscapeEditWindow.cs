@@ -193,12 +193,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (bExportLayers != 0)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return bExportLayers != 0;
         }
         set 
         {
@@ -425,18 +420,13 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Both)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Both;
         }
         set
         {
             if (value != IsFlattenModeBoth)
             {
-                if (value == true)
+                if (value)
                 {
                     SetFlattenMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Both);
                 }
@@ -452,18 +442,13 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Add)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Add;
         }
         set
         {
             if (value != IsFlattenModeAdd)
             {
-                if (value == true)
+                if (value)
                 {
                     SetFlattenMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Add);
                 }
@@ -478,18 +463,13 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Sub)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetFlattenMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Sub;
         }
         set
         {
             if (value != IsFlattenModeSub)
             {
-                if (value == true)
+                if (value)
                 {
                     SetFlattenMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Sub);
                 }
@@ -565,7 +545,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsErosionNoiseModeBoth)
             {
-                if (value == true)
+                if (value)
                 {
                     SetErosionNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Both);
                 }
@@ -592,7 +572,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsErosionNoiseModeAdd)
             {
-                if (value == true)
+                if (value)
                 {
                     SetErosionNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Add);
                 }
@@ -618,7 +598,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsErosionNoiseModeSub)
             {
-                if (value == true)
+                if (value)
                 {
                     SetErosionNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Sub);
                 }
@@ -688,18 +668,13 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetRainDistMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Both)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetRainDistMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Both;
         }
         set
         {
             if (value != IsRainDistModeBoth)
             {
-                if (value == true)
+                if (value)
                 {
                     SetRainDistMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Both);
                 }
@@ -715,18 +690,13 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GetRainDistMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Add)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GetRainDistMode(LandscapeEditSystem) == ELandscapeToolNoiseMode.ELTNM_Add;
         }
         set
         {
             if (value != IsRainDistModeAdd)
             {
-                if (value == true)
+                if (value)
                 {
                     SetRainDistMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Add);
                 }
@@ -798,7 +768,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsNoiseModeBoth)
             {
-                if (value == true)
+                if (value)
                 {
                     SetNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Both);
                 }
@@ -825,7 +795,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsNoiseModeAdd)
             {
-                if (value == true)
+                if (value)
                 {
                     SetNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Add);
                 }
@@ -852,7 +822,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
         {
             if (value != IsNoiseModeSub)
             {
-                if (value == true)
+                if (value)
                 {
                     SetNoiseMode(LandscapeEditSystem, ELandscapeToolNoiseMode.ELTNM_Sub);
                 }
@@ -921,18 +891,13 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_Normal)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GLandscapeViewMode == ELandscapeViewMode.ELVM_Normal;
         }
         set
         {
             if (value != IsViewModeNormal)
             {
-                if (value == true)
+                if (value)
                 {
                     GLandscapeViewMode = ELandscapeViewMode.ELVM_Normal;
                 }
@@ -949,18 +914,13 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_EditLayer)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GLandscapeViewMode == ELandscapeViewMode.ELVM_EditLayer;
         }
         set
         {
             if (value != IsViewModeEditLayer)
             {
-                if (value == true)
+                if (value)
                 {
                     GLandscapeViewMode = ELandscapeViewMode.ELVM_EditLayer;
                 }
@@ -977,18 +937,13 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
     {
         get 
         {
-            bool bResult = false;
-            if (GLandscapeViewMode == ELandscapeViewMode.ELVM_DebugLayer)
-            {
-                bResult = true;
-            }
-            return bResult;
+            return GLandscapeViewMode == ELandscapeViewMode.ELVM_DebugLayer;
         }
         set
         {
             if (value != IsViewModeDebugLayer)
             {
-                if (value == true)
+                if (value)
                 {
                     GLandscapeViewMode = ELandscapeViewMode.ELVM_DebugLayer;
                 }
@@ -1318,7 +1273,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
             // leaves every button unchecked.
             if (ToolButtonIndex == ToolIndex)
             {
-                CurrentToolButton.IsChecked = (true);
+                CurrentToolButton.IsChecked = true;
             }
             else
             {
