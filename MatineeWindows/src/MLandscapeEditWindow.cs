@@ -1277,7 +1277,7 @@ unsafe partial class MLandscapeEditWindow : MWPFWindowWrapper, INotifyPropertyCh
             }
             else
             {
-                CurrentToolButton.IsChecked = (false);
+                CurrentToolButton.IsChecked = false;
             }
         }
     }
