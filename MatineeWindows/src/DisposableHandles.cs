@@ -114,17 +114,6 @@ unsafe internal partial class NativeTargetDisposable
 
 internal unsafe partial class Module1
 {
-	/// <summary>Destroys what a pin's native data owns (not its memory).</summary>
-	internal static void DeleteNativeHandleStruct(NativeHandleStruct* InNativePointer)
-	{
-		DestroyNativeHandleStruct(InNativePointer);
-	}
-
-	internal static void DeleteNativeTargetStruct(NativeTargetStruct* InNativePointer)
-	{
-		DestroyNativeTargetStruct(InNativePointer);
-	}
-
 	/// <summary>Frees native memory.</summary>
 	internal static void DeleteNativePointer(void* InNativePointer)
 	{

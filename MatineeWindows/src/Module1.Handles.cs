@@ -505,7 +505,7 @@ internal partial class Module1
     internal static unsafe void* DestructAndFree(NativeHandleStruct* _Pval, uint __flags)
     {
         NativeHandleStruct* _Pval_ = _Pval;
-        DestroyNativeHandleStruct(_Pval);
+        DeleteNativeHandleStruct(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);
@@ -513,7 +513,7 @@ internal partial class Module1
     internal static unsafe void* DestructAndFree(NativeTargetStruct* _Pval, uint __flags)
     {
         NativeTargetStruct* _Pval_ = _Pval;
-        DestroyNativeTargetStruct(_Pval);
+        DeleteNativeTargetStruct(_Pval);
         if (((__flags & 1) != 0))
             delete(((void*)_Pval_));
         return ((void*)_Pval_);

@@ -140,7 +140,7 @@ public unsafe struct NativeResourceChp
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A node-graph pin's native data (released by DestroyNativeHandleStruct).</summary>
+/// <summary>A node-graph pin's native data (released by DeleteNativeHandleStruct).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeHandleStruct
 {
@@ -149,7 +149,7 @@ public unsafe struct NativeHandleStruct
 	[FieldOffset(12)] public int Max;
 }
 
-/// <summary>A node-graph pin target's native data (released by DestroyNativeTargetStruct).</summary>
+/// <summary>A node-graph pin target's native data (released by DeleteNativeTargetStruct).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe struct NativeTargetStruct
 {
@@ -831,8 +831,8 @@ internal unsafe partial class Module1
 	internal static void DestroyObjectList(ObjectList* List) { DestroyHostList(List); }
 	internal static void DestroyAssetNameList(AssetNameList* List) { DestroyHostList(List); }
 	internal static void DestroyPackageList(PackageList* List) { DestroyHostList(List); }
-	internal static void DestroyNativeHandleStruct(NativeHandleStruct* List) { DestroyHostList(List); }
-	internal static void DestroyNativeTargetStruct(NativeTargetStruct* List) { DestroyHostList(List); }
+	internal static void DeleteNativeHandleStruct(NativeHandleStruct* List) { DestroyHostList(List); }
+	internal static void DeleteNativeTargetStruct(NativeTargetStruct* List) { DestroyHostList(List); }
 	internal static void DestroyDefaultParameterValue(FDefaultParameterValue* List) { DestroyHostList(List); }
 	internal static void DestroyCpj(cpi.cpj* List) { DestroyHostList(List); }
 	internal static void DestroyNativeResourceBjc(NativeResourceBjc* List) { DestroyHostList(List); }
