@@ -44,14 +44,7 @@ internal partial class DisposableClassSetHandle : ClassSetHandle, IDisposable
     /// </summary>
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (disposing)
-        {
-            DestroyNative();
-        }
-        else
-        {
-            DestroyNative();
-        }
+        DestroyNative();
     }
 
     public void Dispose()
@@ -121,14 +114,7 @@ internal partial class DisposableBrowsableTypeToClassMapHandle : BrowsableTypeTo
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (disposing)
-        {
-            DestroyNative();
-        }
-        else
-        {
-            DestroyNative();
-        }
+        DestroyNative();
     }
 
     public void Dispose()
@@ -195,14 +181,7 @@ internal partial class DisposableClassToBrowsableTypeMapHandle : ClassToBrowsabl
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (disposing)
-        {
-            DestroyNative();
-        }
-        else
-        {
-            DestroyNative();
-        }
+        DestroyNative();
     }
 
     public void Dispose()
@@ -287,14 +266,7 @@ internal partial class DisposableObjectListHandle : ObjectListHandle, IDisposabl
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (disposing)
-        {
-            DestroyNative();
-        }
-        else
-        {
-            DestroyNative();
-        }
+        DestroyNative();
     }
 
     public void Dispose()
@@ -491,14 +463,7 @@ internal partial class DisposableAssetNameListHandle : AssetNameListHandle, IDis
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (disposing)
-        {
-            DestroyNative();
-        }
-        else
-        {
-            DestroyNative();
-        }
+        DestroyNative();
     }
 
     public void Dispose()
@@ -572,14 +537,7 @@ internal partial class DisposableLoadedAssetNameListHandle : LoadedAssetNameList
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (disposing)
-        {
-            DestroyNative();
-        }
-        else
-        {
-            DestroyNative();
-        }
+        DestroyNative();
     }
 
     public void Dispose()
@@ -649,14 +607,7 @@ internal partial class DisposablePackageListHandle : PackageListHandle, IDisposa
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (disposing)
-        {
-            DestroyNative();
-        }
-        else
-        {
-            DestroyNative();
-        }
+        DestroyNative();
     }
 
     public void Dispose()
